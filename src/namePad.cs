@@ -70,6 +70,22 @@ public partial class namePad : UnityEngine.MonoBehaviour {
     public void checkAnimation() {
         if (working) model.animation.Play("active"); else model.animation.Play("idle");
     }
+    public void OnTriggerEnter(UnityEngine.Collider other) {
+        if (working && other.gameObject.layer == UnityEngine.LayerMask.NameToLayer("items")) {
+            // Only items whose name starts with the letters set (the padding blanks aside) are pushed.
+            if (other.gameObject.rigidbody.isKinematic || !allLower(other.gameObject.name).StartsWith(initial.TrimEnd())) return;
+            gameObject.SendMessage("charge");
+            UnityEngine.GameObject item = other.gameObject;
+            item.transform.position = transform.position + UnityEngine.Vector3.up * 0.3f;
+            item.rigidbody.velocity = UnityEngine.Vector3.zero;
+            UnityEngine.Vector3 direction = transform.TransformDirection(UnityEngine.Vector3.forward);
+            item.SendMessage("applyMomentum", direction * pushForce);
+            item.SendMessage("resetLife");
+            model.animation.Play("push");
+            CancelInvoke("checkAnimation");
+            Invoke("checkAnimation", 1.3f);
+        }
+    }
     public void activate() {
         working = true;
         UnityEngine.Collider[] colliders = UnityEngine.Physics.OverlapSphere(transform.position, 0.3f);
