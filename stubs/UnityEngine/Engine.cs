@@ -108,6 +108,7 @@ namespace UnityEngine
 				if (!awoken.Add(c)) return;
 				if (c is MonoBehaviour) Call(b, "Awake", null, false);
 				toStart.Add(b);
+				b.pendingStart = true;
 			}
 		}
 
@@ -326,7 +327,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly && !engine) continue;
 					if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-					if (!engine && f.IsNotSerialized) continue;
+					if (!engine && (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
 					object v = f.GetValue(from);
 					if (engine ? f.IsInitOnly : !Serialisable(f.FieldType)) continue;
 					f.SetValue(to, CopyValue(v, map, engine));
@@ -367,10 +368,23 @@ namespace UnityEngine
 		// ---- The frame -------------------------------------------------------------------------
 
 		static IEnumerable<Behaviour> Behaviours() =>
-			Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>().Where(b => b.enabled_ && !b.destroyed && awoken.Contains(b))).ToList();
+			Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>().Where(b => b.enabled_ && !b.destroyed && awoken.Contains(b) && !b.pendingStart)).ToList();
+
+		/// <summary>Start runs before a script's first Update, whenever in the frame it was made.</summary>
+		static void RunStarts()
+		{
+			foreach (Behaviour b in toStart.ToList())
+			{
+				if (b.destroyed || !b.enabled_ || !b.gameObject.activeInHierarchy) continue;
+				toStart.Remove(b);
+				b.pendingStart = false;
+				if (b is MonoBehaviour) Call(b, "Start", null, false);
+			}
+		}
 
 		static void Each(string message)
 		{
+			RunStarts();
 			foreach (Behaviour b in Behaviours())
 				if (b is MonoBehaviour && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, message, null, false);
 		}
@@ -379,12 +393,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance();
-			foreach (Behaviour b in toStart.ToList())
-			{
-				if (b.destroyed || !b.enabled_ || !b.gameObject.activeInHierarchy) continue;
-				toStart.Remove(b);
-				if (b is MonoBehaviour) Call(b, "Start", null, false);
-			}
 			while (fixedTime + Time.fixedDeltaTime <= Time.time)
 			{
 				fixedTime += Time.fixedDeltaTime;
@@ -396,6 +404,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			Each("LateUpdate");
+			RunStarts();
 			GUI.BeginFrame();
 			foreach (Behaviour b in Behaviours())
 				if (b is MonoBehaviour && !b.destroyed) { GUI.BeginCall(); Call(b, "OnGUI", null, false); }

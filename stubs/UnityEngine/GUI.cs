@@ -65,7 +65,7 @@ namespace UnityEngine
 	{
 		public string kind, text;
 		public Rect rect;
-		public override string ToString() => $"{kind} [{rect.x:0},{rect.y:0} {rect.width:0}x{rect.height:0}] {text}";
+		public override string ToString() => $"{kind} [{rect.x:0},{rect.y:0} {rect.width:0}x{rect.height:0}] {text.Replace("\n", " / ")}";
 	}
 
 	public static class GUI

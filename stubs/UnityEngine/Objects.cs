@@ -196,7 +196,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool enabled_ = true;
+		internal bool enabled_ = true, pendingStart;
 		public bool enabled { get => enabled_; set => enabled_ = value; }
 	}
 

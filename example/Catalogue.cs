@@ -1,0 +1,102 @@
+// The start's prefabs: every item, machine, other good and hazard that the code names, with the
+// components and inspector values its scripts read. Item data comes from items.txt.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using static Scenes;
+
+public static class Catalogue
+{
+	static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+	static GameObject Once(string key, Func<GameObject> make) => made.TryGetValue(key, out GameObject g) && g ? g : made[key] = Engine.Asset(make);
+
+	/// <summary>Forgets the prefabs (a fresh engine makes them anew).</summary>
+	public static void Reset() { made.Clear(); items = null; }
+
+	public static GameObject Plain(string name) => Once(name, () => new GameObject(name));
+	public static GameObject Model(Transform parent)
+	{
+		GameObject m = Obj("model", parent.position, parent);
+		m.Add<MeshRenderer>();
+		m.Add<Animation>();
+		return m;
+	}
+	public static ParticleEmitter Particles(string name) => Once(name, () =>
+	{
+		var g = new GameObject(name);
+		g.Add<ParticleEmitter>();
+		return g;
+	}).particleEmitter;
+
+	public static AudioSource SoundEffect => Once("SE", () =>
+	{
+		var g = new GameObject("SE");
+		g.Add<AudioSource>();
+		string[] names = "ahh coin exellent explosion great haai lightning move nice nnyu oee oh perfect steam thunderLight yummy".Split(' ');
+		g.Add<SE>(s => { s.soundName = names; s.sound = names.Select(n => new AudioClip(n)).ToArray(); });
+		return g;
+	}).audio;
+
+	public static GameObject NewsInstance => Once("newsInstance", () => { var g = new GameObject("newsInstance"); g.Add<newsInstance>(); return g; });
+
+	/// <summary>A body that items are: a rigidbody with drag, a box on the items layer, a constant force and a model.</summary>
+	static GameObject Body(string name)
+	{
+		var g = new GameObject(name) { layer = LayerMask.NameToLayer("items") };
+		g.Add<Rigidbody>();
+		g.Box(new Vector3(0.4f, 0.4f, 0.4f));
+		g.Add<ConstantForce>();
+		return g;
+	}
+
+	/// <summary>An item of the title's demo line.</summary>
+	public static GameObject DemoItem(string gameName) => Once("OP " + gameName, () =>
+	{
+		GameObject g = Body(gameName);
+		g.Add<itemOP>(i => { i.gameName = gameName; i.niceName = gameName; i.model = Model(g.transform); i.deathParticle = Particles("deathParticle"); });
+		return g;
+	});
+
+	/// <summary>items.txt: gameName | niceName | price | ingredients, comma-separated | description.</summary>
+	public static GameObject[] Items => items ?? (items = LoadItems());
+	static GameObject[] items;
+
+	static GameObject[] LoadItems()
+	{
+		string path = Path.Combine(AppContext.BaseDirectory, "items.txt");
+		return File.ReadAllLines(path).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).Select(l =>
+		{
+			string[] f = l.Split('|').Select(x => x.Trim()).ToArray();
+			return Once("item " + f[0], () =>
+			{
+				GameObject g = Body(f[0]);
+				g.Add<item>(i =>
+				{
+					i.gameName = f[0]; i.niceName = f[1]; i.price = int.Parse(f[2], CultureInfo.InvariantCulture);
+					i.ingredients = f[3].Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToArray();
+					i.description = f.Length > 4 ? f[4] : ""; i.icon = Tex(f[0] + "Icon"); i.texture = Tex(f[0]);
+					i.model = Model(g.transform); i.deathParticle = Particles("deathParticle");
+					GameObject fresh = Obj("freshParticle", g.transform.position, g.transform);
+					i.freshParticle = fresh.Add<ParticleEmitter>();
+				});
+				return g;
+			});
+		}).ToArray();
+	}
+
+	public static GameObject[] Machines => new[] { Machine<pushPad>("pushPad", "Push Pad", 10), Machine<maker>("maker", "Maker", 100) };
+	public static GameObject[] Others => new GameObject[0];
+
+	static GameObject Machine<T>(string gameName, string niceName, int price, Action<GameObject, T> set = null) where T : MonoBehaviour => Once("machine " + gameName, () =>
+	{
+		var g = new GameObject(gameName) { layer = LayerMask.NameToLayer("machine") };
+		g.Box(new Vector3(1, 0.4f, 1), true);
+		g.Add<machine>(m => { m.gameName = gameName; m.niceName = niceName; m.price = price; m.icon = Tex(gameName + "Icon"); m.description = niceName; m.model = Model(g.transform); m.audioToPlay = ""; });
+		T script = g.Add<T>();
+		set?.Invoke(g, script);
+		return g;
+	});
+}
