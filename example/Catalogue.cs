@@ -11,7 +11,7 @@ using static Scenes;
 public static class Catalogue
 {
 	static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
-	static GameObject Once(string key, Func<GameObject> make) => made.TryGetValue(key, out GameObject g) && g ? g : made[key] = Engine.Asset(make);
+	public static GameObject Once(string key, Func<GameObject> make) => made.TryGetValue(key, out GameObject g) && g ? g : made[key] = Engine.Asset(make);
 
 	/// <summary>Forgets the prefabs (a fresh engine makes them anew).</summary>
 	public static void Reset() { made.Clear(); items = null; }
@@ -39,6 +39,16 @@ public static class Catalogue
 		g.Add<SE>(s => { s.soundName = names; s.sound = names.Select(n => new AudioClip(n)).ToArray(); });
 		return g;
 	}).audio;
+
+	public static GameObject FloatText => Hazards.Prefab<floatText>("floatText", (g, f) =>
+	{
+		f.tm = Obj("text", g.transform.position, g.transform).Add<TextMesh>(); f.tms = Obj("shade", g.transform.position, g.transform).Add<TextMesh>();
+	});
+	public static GameObject GUIParticles(string name) => Hazards.Prefab<GUIParticle>(name, (g, p) =>
+	{
+		p.tex = Tex(name); p.particleNum = 5; p.initialMin = new[] { -5, -5 }; p.initialMax = new[] { 5, 5 }; p.initialPos = new int[2]; p.life = 1; p.texSize = new Vector2(16, 16);
+	});
+	public static GameObject Explosion => Hazards.Prefab<fadeLight>("explosion", (g, f) => { g.Add<Light>(); f.fadeSeconds = 1; });
 
 	public static GameObject NewsInstance => Once("newsInstance", () => { var g = new GameObject("newsInstance"); g.Add<newsInstance>(); return g; });
 
@@ -87,7 +97,20 @@ public static class Catalogue
 		}).ToArray();
 	}
 
-	public static GameObject[] Machines => new[] { Machine<pushPad>("pushPad", "Push Pad", 10), Machine<maker>("maker", "Maker", 100) };
+	public static GameObject[] Machines => new[]
+	{
+		Machine<pushPad>("pushPad", "Push Pad", 10, (g, p) => { p.pushForce = 3; p.model = g.GetComponent<machine>().model; p.arrow = Arrow; }),
+		Machine<maker>("maker", "Maker", 100),
+	};
+
+	/// <summary>The reach marker that pads instantiate: a box on layer 11 that other arrows find, and its squares.</summary>
+	public static GameObject Arrow => Hazards.Prefab<arrow>("arrow", (g, a) =>
+	{
+		g.Box(new Vector3(0.9f, 0.2f, 0.9f), true);
+		a.square = Obj("square", g.transform.position, g.transform); a.square.Add<MeshRenderer>();
+		a.squareS = Obj("squareS", g.transform.position, g.transform); a.squareS.Add<MeshRenderer>();
+		a.arrowModel = Plain("arrowModel"); a.arrowTransModel = Plain("arrowTransModel");
+	}, "arrowTarget");
 	public static GameObject[] Others => new GameObject[0];
 
 	static GameObject Machine<T>(string gameName, string niceName, int price, Action<GameObject, T> set = null) where T : MonoBehaviour => Once("machine " + gameName, () =>

@@ -8,7 +8,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-	public static Texture Tex(string name) => textures.TryGetValue(name, out Texture t) ? t : textures[name] = new Texture(name);
+	public static Texture Tex(string name) => textures.TryGetValue(name, out Texture t) ? t : textures[name] = new Texture2D(64, 64) { name = name };
 	public static Texture[] Texs(string prefix, int count) => Enumerable.Range(0, count).Select(i => Tex(prefix + i)).ToArray();
 
 	static readonly string[] styleNames = ("black buttonCursor clock closeButton darkBox earnt glowBox large loss message messageShadow money moneyShadow " +
@@ -94,13 +94,6 @@ public static partial class Scenes
 			m.pushForce = 2; m.model = Catalogue.Model(maker.transform); m.comeOut = comeOut.transform;
 			m.product = Catalogue.DemoItem("hum"); m.nuke = Catalogue.Particles("nuke").gameObject; m.nukeLight = Catalogue.Plain("nukeLight");
 		});
-	}
-
-	/// <summary>The field; until it is built, a bare ground that newGame can reach.</summary>
-	static void TestScene()
-	{
-		Obj("machines", Vector3.zero);
-		Obj("items", Vector3.zero);
 	}
 
 	/// <summary>Every item in a row, the camera panning along it. Started on its own, it fetches the system first.</summary>

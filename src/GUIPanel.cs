@@ -56,10 +56,10 @@ public class GUIPanel : MonoBehaviour
 	{
 		system = GameObject.Find("system").GetComponent("system");
 		cameraController = Camera.main.gameObject.GetComponent("cameraController");
-		storeWindow = GetComponent("storeWindow");
-		newsWindow = GetComponent("newsWindow");
-		storageWindow = GetComponent("storageWindow");
-		pauseWindow = GetComponent("pauseWindow");
+		storeWindow = GetComponent("ab");
+		newsWindow = GetComponent("fullNews");
+		storageWindow = GetComponent("aa");
+		pauseWindow = GetComponent("w");
 		fieldGUI = GetComponent("fieldGUI");
 		news = system.news;
 		sun = fieldGUI.sun.GetComponent("sunLight");
@@ -193,12 +193,12 @@ public class GUIPanel : MonoBehaviour
 			// fieldIcons needs at least fieldWidth+1 entries.
 			for(var i = 0; i < system.fieldWidth; i++)
 				if(jumpButton( new Rect(i*35+40,posY,35,35), fieldIcons[i+1],gateIntToName(i) )){
-					// Areas are 12 camera units apart, and Home sits one step below area 0 at -12.
+					// Areas are 12 camera units apart, and Home sits at -10, the camera's left limit.
 					cameraController.moveTo(i*12);
 				}
 			
 			if(jumpButton( new Rect(5,posY,35,35), fieldIcons[0],"Home" )){
-				cameraController.moveTo(-12);
+				cameraController.moveTo(-10);
 			
 			}
 				
@@ -273,7 +273,7 @@ public class GUIPanel : MonoBehaviour
 	virtual public void openNews(){
 		if( !system.checkFlag("newsButtonPushed") ){
 			system.GetComponent("news").getTutorialNews();
-			fieldGUI.reward();
+			fieldGUI.StartCoroutine(fieldGUI.reward());
 			fieldGUI.message.Add("This is a news window.","This is where I find my newspaper, letters and flyers.", "I should check news everyday to seek for oppotunities to make more money!","Hmm what news do I have today...?" );
 			system.flag.Add("newsButtonPushed");
 			fieldGUI.realtimeMessage = null;

@@ -209,7 +209,7 @@ public class cameraController : MonoBehaviour
             Vector3 u = this.transform.position;
             // Step size grows with distance, so the camera slows as it nears moveToPos. It stops
             // within 0.01.
-            u.x = Mathf.MoveTowards(this.transform.position.x, this.moveToPos, Time.deltaTime * Mathf.Abs(this.transform.position.x - this.moveToPos + 1) * 5);
+            u.x = Mathf.MoveTowards(this.transform.position.x, this.moveToPos, Time.deltaTime * (Mathf.Abs(this.transform.position.x - this.moveToPos) + 1) * 5);
             this.transform.position = u;
 
             if (Mathf.Abs(this.transform.position.x - this.moveToPos) < 0.01f)

@@ -147,7 +147,7 @@ public class character : MonoBehaviour
         GUI.skin = this.msgSkin;
         // When magnified, the full message shows in the "large" style. Otherwise a short preview
         // shows in "small".
-        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.mag, "magnify")))
+        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.mag, "ax")))
         {
             UnityRuntimeServices.Invoke(typeof(GUI), "Box", new object[] { this.rec, this.msg[this.currentMsg], GUI.skin.FindStyle("large") }, typeof(MonoBehaviour));
         }

@@ -29,7 +29,7 @@ public class endOfDay : MonoBehaviour
 	{
 		savedData = -1;
 		showMax = 0;
-		Invoke("showMore", 1);
+		showMaxF = -1;
 		tempDelta = Time.deltaTime;
 		RuntimeServices.SetProperty(system, "currentSave", 3);
 		savedData = 1;

@@ -143,11 +143,11 @@ public class fieldGUI : MonoBehaviour
 			system=GameObject.Find("system").GetComponent("system");
 			recipeData=GameObject.Find("recipeData").GetComponent("recipeData");
 			cameraController=Camera.main.gameObject.GetComponent("cameraController");
-			storeWindow=GetComponent("storeWindow");
-			newsWindow=GetComponent("newsWindow");
-			storageWindow=GetComponent("storageWindow");
-			pauseWindow=GetComponent("pauseWindow");
-			bottomBar=GetComponent("bottomBar");
+			storeWindow=GetComponent("ab");
+			newsWindow=GetComponent("fullNews");
+			storageWindow=GetComponent("aa");
+			pauseWindow=GetComponent("w");
+			bottomBar=GetComponent("GUIPanel");
 			storeData=GameObject.Find("storeData").GetComponent("storeData");
 		} else {
 			Destroy(gameObject);

@@ -64,7 +64,7 @@ public class graph : MonoBehaviour
 		beginningMoney=system.beginningMoney;
 		moneySpent=system.moneySpent;
 		moneyEarned=system.moneyEarned;
-		electricityFee=system.electricityFee;
+		electricityFee=(int)system.electricityFee;
 		otherFee=system.otherFee;
 		totalMoneyLost=moneySpent+electricityFee+otherFee;
 

@@ -165,6 +165,7 @@ namespace Boo.Lang.Runtime
 			{
 				case null: throw new NullReferenceException($"Indexing null ({name}).");
 				case System.Array a: a.SetValue(Coerce(value, a.GetType().GetElementType()), UnboxInt32(args[0])); return value;
+				case UnityScript.Lang.Array ar: ar[UnboxInt32(args[0])] = value; return value;
 				case IList l: l[UnboxInt32(args[0])] = value; return value;
 				case IDictionary d: d[args[0]] = value; return value;
 			}

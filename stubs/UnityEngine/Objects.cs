@@ -189,6 +189,8 @@ namespace UnityEngine
 		public void SendMessage(string methodName) => owner.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
+		public void SendMessage(string methodName, SendMessageOptions options) => owner.SendMessage(methodName, options);
+		public void BroadcastMessage(string methodName, SendMessageOptions options) => owner.BroadcastMessage(methodName, options);
 		public void BroadcastMessage(string methodName) => owner.BroadcastMessage(methodName);
 		public void BroadcastMessage(string methodName, object value) => owner.BroadcastMessage(methodName, value);
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => owner.BroadcastMessage(methodName, value, options);

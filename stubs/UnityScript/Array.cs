@@ -12,13 +12,18 @@ namespace UnityScript.Lang
 	public class Array : CollectionBase
 	{
 		public Array() { }
-		public Array(params object[] items) { Add(items); }
+		public Array(params object[] items) { InnerList.AddRange(items); }
 
-		/// <summary>Elements are duck-typed, so they can go straight into typed parameters of late-bound calls.</summary>
+		/// <summary>Elements are duck-typed, so they can go straight into typed parameters of late-bound calls.
+		/// Setting past the end grows the array, as in JavaScript.</summary>
 		public dynamic this[int index]
 		{
 			get => InnerList[index];
-			set => InnerList[index] = value;
+			set
+			{
+				while (Count <= index) InnerList.Add(null);
+				InnerList[index] = value;
+			}
 		}
 
 		public int length
@@ -31,8 +36,9 @@ namespace UnityScript.Lang
 			}
 		}
 
-		public void Add(params object[] items) { foreach (object o in items) InnerList.Add(o); }
-		public int push(params object[] items) { Add(items); return Count; }
+		/// <summary>Adds a value and any more that follow it.</summary>
+		public void Add(object value, params object[] items) { InnerList.Add(value); InnerList.AddRange(items); }
+		public int push(params object[] items) { InnerList.AddRange(items); return Count; }
 		public int Push(params object[] items) => push(items);
 		public object Pop() { object o = InnerList[Count - 1]; InnerList.RemoveAt(Count - 1); return o; }
 		public object Shift() { object o = InnerList[0]; InnerList.RemoveAt(0); return o; }
