@@ -8,7 +8,7 @@ using System.Linq;
 using UnityEngine;
 using static Scenes;
 
-public static class Catalogue
+public static partial class Catalogue
 {
 	static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 	public static GameObject Once(string key, Func<GameObject> make) => made.TryGetValue(key, out GameObject g) && g ? g : made[key] = Engine.Asset(make);
@@ -91,17 +91,14 @@ public static class Catalogue
 					i.model = Model(g.transform); i.deathParticle = Particles("deathParticle");
 					GameObject fresh = Obj("freshParticle", g.transform.position, g.transform);
 					i.freshParticle = fresh.Add<ParticleEmitter>();
+					GameObject near = Obj("rejector", g.transform.position, g.transform);
+					near.Add<SphereCollider>(c => { c.radius = 0.35f; c.isTrigger = true; });
+					near.Add<rejector>(r => { r.body = g.rigidbody; r.reaction = Particles("reaction").gameObject; });
 				});
 				return g;
 			});
 		}).ToArray();
 	}
-
-	public static GameObject[] Machines => new[]
-	{
-		Machine<pushPad>("pushPad", "Push Pad", 10, (g, p) => { p.pushForce = 3; p.model = g.GetComponent<machine>().model; p.arrow = Arrow; }),
-		Machine<maker>("maker", "Maker", 100),
-	};
 
 	/// <summary>The reach marker that pads instantiate: a box on layer 11 that other arrows find, and its squares.</summary>
 	public static GameObject Arrow => Hazards.Prefab<arrow>("arrow", (g, a) =>
@@ -111,15 +108,5 @@ public static class Catalogue
 		a.squareS = Obj("squareS", g.transform.position, g.transform); a.squareS.Add<MeshRenderer>();
 		a.arrowModel = Plain("arrowModel"); a.arrowTransModel = Plain("arrowTransModel");
 	}, "arrowTarget");
-	public static GameObject[] Others => new GameObject[0];
 
-	static GameObject Machine<T>(string gameName, string niceName, int price, Action<GameObject, T> set = null) where T : MonoBehaviour => Once("machine " + gameName, () =>
-	{
-		var g = new GameObject(gameName) { layer = LayerMask.NameToLayer("machine") };
-		g.Box(new Vector3(1, 0.4f, 1), true);
-		g.Add<machine>(m => { m.gameName = gameName; m.niceName = niceName; m.price = price; m.icon = Tex(gameName + "Icon"); m.description = niceName; m.model = Model(g.transform); m.audioToPlay = ""; });
-		T script = g.Add<T>();
-		set?.Invoke(g, script);
-		return g;
-	});
 }

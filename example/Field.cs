@@ -99,7 +99,7 @@ public static partial class Scenes
 			p.sunTex = Tex("sun"); p.moonTex = Tex("moon"); p.timeTex = Tex("time"); p.clockPivot = Obj("clockPivot", Vector3.zero, gui.transform).transform;
 			p.electricityTex = Tex("electricity"); p.newsTex = Tex("news"); p.storeTex = Tex("store"); p.storageTex = Tex("storage"); p.pauseTex = Tex("pause");
 			p.sunnyTex = Tex("sunny"); p.rainyTex = Tex("rainy"); p.thunderTex = Tex("thunder"); p.fieldIcons = Texs("fieldIcon", 9); p.attentionIcon = Tex("attention");
-			p.veryFastTex = Tex("x4"); p.fastTex = Tex("x2"); p.normalTex = Tex("x1");
+			p.veryFastTex = Tex("x4"); p.fastTex = Tex("x2"); p.normalTex = Tex("x1"); p.middleArcTex = Tex("middleArc"); p.barTex = Tex("bar"); p.sunRadius = 40;
 		});
 		gui.Add<ab>(a =>
 		{

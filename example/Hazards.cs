@@ -66,7 +66,14 @@ public static class Hazards
 	public static GameObject Insect => Prefab<insect>("insect", (g, i) =>
 	{
 		g.Box(new Vector3(0.5f, 0.5f, 0.5f), true);
-		i.model = Model(g.transform); i.rendered = Model(g.transform); i.fakeMachine = Plain("fakeMachine");
+		i.model = Model(g.transform); i.rendered = Model(g.transform); i.fakeMachine = FakeMachine;
+	});
+	/// <summary>What an insect leaves on the cell it heads for, so nothing else takes it.</summary>
+	static GameObject FakeMachine => Once("fakeMachine", () =>
+	{
+		var g = new GameObject("fakeMachine");
+		g.Add<machine>(m => { m.gameName = "fakeMachine"; m.fakeMachineMode = true; m.unmovable = true; m.model = Model(g.transform); m.audioToPlay = ""; });
+		return g;
 	});
 	public static GameObject Cloud => Prefab<flatCloud>("cloud", (g, c) => { c.speed = 0.5f; g.Add<MeshRenderer>(); });
 }

@@ -10,6 +10,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.Path_ = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".field-of-machines-prefs.txt");
 		Scenes.RegisterAll();
 		Engine.LoadFirst("logo");

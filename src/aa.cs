@@ -316,7 +316,7 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 
 	public void openStorage()
 	{
-		storageArray = (Array)system.storageArray();
+		storageArray = (Array)system.storageArray;
 		storageHeight = 0;
 		getArrays();
 	}

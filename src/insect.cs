@@ -120,7 +120,7 @@ public class insect : MonoBehaviour{
 				places.RemoveAt(i);
 				i--;
 			}
-			else if (!fieldGUI.checkPlace(places[i].x,places[i].z,0)){
+			else if (!fieldGUI.checkPlace((int)places[i].x,(int)places[i].z,0)){
 				places.RemoveAt(i);
 				i--;
 			}

@@ -644,10 +644,10 @@ public class news : MonoBehaviour {
 		// The int Random.Range excludes its upper bound, so gateNumb runs from 0 to fieldWidth-2.
 		// With fieldWidth 5, only gates 0 to 3 can be picked.
 		int gateNumb = Random.Range(0, (int)(system.fieldWidth-1));
-		gateNam1 = gates.gates[gateNumb].GetComponent("gate").gameName ;
+		gateNam1 = gates.az[gateNumb].GetComponent("gate").gameName ;
 		
 		var itemsInGate = new Array() ; 
-		// The case number is the gate's index in gates.gates, and each case lists the items whose
+		// The case number is the gate's index in gates.az, and each case lists the items whose
 		// price may be raised there. A gate index with no case leaves itemsInGate empty.
 		switch (gateNumb){
 			case 0:
@@ -704,7 +704,7 @@ public class news : MonoBehaviour {
 		
 		modifyPric1 =100;
 		itemToSel1 = (string)itemsInGate[itemNumb] ; 
-		string gateNiceName = gates.gates [gateNumb].GetComponent("gate").niceName;
+		string gateNiceName = gates.az [gateNumb].GetComponent("gate").niceName;
 		des1 = "Price of " + system.getObject("item", itemToSel1, "niceName") +" is temporarily increased at "
 			+ gateNiceName +" Gate!"
 			+"\nIt is a chance for you to sell the item if you have them in stock!";

@@ -50,7 +50,7 @@ public class pushPad : UnityEngine.MonoBehaviour {
                 sayNnyu();
                 // Storage tutorial steps only run until the storage button has been shown; the 0.5
                 // s restart makes a burst of pushes count once.
-                if (!Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "showStorageButton"))) {
+                if (!Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "showStorageButton"))) {
                     CancelInvoke("flag");
                     Invoke("flag", 0.5f);
                 }

@@ -34,7 +34,7 @@ namespace Boo.Lang.Runtime
 			foreach (MethodInfo m in type.GetMethods(flags).Where(m => m.Name == name))
 			{
 				object[] converted = Bind(m.GetParameters(), args);
-				if (converted != null) return m.Invoke(m.IsStatic ? null : instance, converted);
+				if (converted != null) return m.Invoke(m.IsStatic ? null : instance, BindingFlags.DoNotWrapExceptions, null, converted, null);
 			}
 			object member = TryGet(type, instance, flags, name, out bool found);
 			if (found && member != null) return InvokeCallable(member, args);
@@ -246,7 +246,7 @@ namespace Boo.Lang.Runtime
 			foreach (MethodInfo m in candidates)
 			{
 				object[] converted = Bind(m.GetParameters(), new[] { a, b });
-				if (converted != null) return m.Invoke(null, converted);
+				if (converted != null) return m.Invoke(null, BindingFlags.DoNotWrapExceptions, null, converted, null);
 			}
 			throw new MissingMethodException($"No operator {op} for {a?.GetType().FullName ?? "null"} and {b?.GetType().FullName ?? "null"}.");
 		}
@@ -266,7 +266,7 @@ namespace Boo.Lang.Runtime
 			if (IsNum(a) && IsNum(b)) return Convert.ToDouble(a) == Convert.ToDouble(b);
 			if (a is Enum && IsNum(b) || IsNum(a) && b is Enum) return Convert.ToInt64(a) == Convert.ToInt64(b);
 			MethodInfo op = a.GetType().GetMethod("op_Equality", new[] { a.GetType(), b.GetType() });
-			if (op != null) return (bool)op.Invoke(null, new[] { a, b });
+			if (op != null) return (bool)op.Invoke(null, BindingFlags.DoNotWrapExceptions, null, new[] { a, b }, null);
 			return a.Equals(b);
 		}
 

@@ -13,13 +13,14 @@ namespace UnityEngine
 		public const float FrameLength = 1f / 60;
 		public static float timeScale = 1;
 		public static float time { get; private set; }
-		public static float deltaTime => FrameLength * timeScale;
+		/// <summary>This frame's step, fixed when the frame begins (a timeScale set during the frame counts from the next).</summary>
+		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime => deltaTime;
 		public static float fixedDeltaTime => 0.02f;
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-		internal static void Advance() { time += deltaTime; realtimeSinceStartup += FrameLength; frameCount++; }
-		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+		internal static void Advance() { deltaTime = FrameLength * timeScale; time += deltaTime; realtimeSinceStartup += FrameLength; frameCount++; }
+		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; deltaTime = 0; }
 	}
 
 	public static class Debug

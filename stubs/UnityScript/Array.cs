@@ -44,7 +44,10 @@ namespace UnityScript.Lang
 		public object Shift() { object o = InnerList[0]; InnerList.RemoveAt(0); return o; }
 		public int Unshift(params object[] items) { InnerList.InsertRange(0, items); return Count; }
 		public void Remove(object item) { InnerList.Remove(item); }
-		public void Sort() { InnerList.Sort(Comparer.Create((a, b) => RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", a, b)) ? -1 : RuntimeServices.EqualityOperator(a, b) ? 0 : 1)); }
+		/// <summary>Numbers by value, anything else by its text.</summary>
+		public void Sort() => InnerList.Sort(Comparer.Create((a, b) => a is IConvertible && b is IConvertible && !(a is string) && !(b is string)
+			? Convert.ToDouble(a).CompareTo(Convert.ToDouble(b))
+			: string.CompareOrdinal(RuntimeServices.op_Addition("", a), RuntimeServices.op_Addition("", b))));
 		public override string ToString() => Join(",");
 		public string Join(string separator)
 		{
