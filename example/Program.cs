@@ -43,8 +43,11 @@ public static class Host
 			case "click": return Click(F(a[0]), F(a[1]), KeyCode.Mouse0);
 			case "rclick": return Click(F(a[0]), F(a[1]), KeyCode.Mouse1);
 			case "press":
-				GUIElement? e = GUI.DrawList.Where(x => x.text == arg).Cast<GUIElement?>().LastOrDefault(x => x.Value.kind == "Button")
-					?? GUI.DrawList.Where(x => x.text == arg).Cast<GUIElement?>().LastOrDefault();
+				// A button with that text, else the text that lies on a button, else the last such text.
+				var named = GUI.DrawList.Where(x => x.text == arg).Cast<GUIElement?>().ToList();
+				GUIElement? e = named.LastOrDefault(x => x.Value.kind == "Button")
+					?? named.LastOrDefault(x => GUI.DrawList.Any(b => b.kind == "Button" && b.rect.Contains(x.Value.rect.center)))
+					?? named.LastOrDefault();
 				if (e == null) return $"nothing drawn reads '{arg}'";
 				return Click(e.Value.rect.center.x, e.Value.rect.center.y, KeyCode.Mouse0);
 			case "key":

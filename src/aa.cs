@@ -196,7 +196,7 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 			fieldGUI.buttonTip = ar[5];
 			// The tooltip counter is set to about 0.2 seconds' worth of frames, for example 12 at
 			// 60 fps, so the tip fades shortly after the mouse leaves.
-			fieldGUI.buttonTipCount = 0.2f/Time.deltaTime;
+			fieldGUI.buttonTipCount = (int)(0.2f/Time.deltaTime);
 		}
 		
 		GUI.BeginGroup(rec);
@@ -218,7 +218,7 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 			// Slot [6] is the description and [5] the icon that getArrays appends after the five
 			// recipe fields.
 			fieldGUI.buttonTip = ar[6];
-			fieldGUI.buttonTipCount = 0.2f/Time.deltaTime;
+			fieldGUI.buttonTipCount = (int)(0.2f/Time.deltaTime);
 		}
 	
 		GUI.BeginGroup(rec);
@@ -361,7 +361,7 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 				if(GUI.tooltip.Length > 0)
 				{
 					fieldGUI.buttonTip = GUI.tooltip;
-					fieldGUI.buttonTipCount = 0.2f/Time.deltaTime;
+					fieldGUI.buttonTipCount = (int)(0.2f/Time.deltaTime);
 				}
 				
 				cnt++;

@@ -462,7 +462,7 @@ public class ab : UnityEngine.MonoBehaviour
         // for it.
         this.howManyToBuy = (int) UnityEngine.GUI.HorizontalSlider(new UnityEngine.Rect((rec.width - 150), System.Convert.ToInt32(10), System.Convert.ToInt32(140), System.Convert.ToInt32(30)), this.howManyToBuy, System.Convert.ToInt32(0), System.Convert.ToInt32(howManyYouCanBuy));
         UnityEngine.GUI.Box(new UnityEngine.Rect((rec.width - 200), System.Convert.ToInt32(10), System.Convert.ToInt32(50), System.Convert.ToInt32(30)), "x" + this.howManyToBuy, UnityEngine.GUI.skin.FindStyle("storageBox"));
-        int price = RuntimeServices.UnboxInt32((RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) this.howManyToBuy, (object) UnityScript.Lang.UnityRuntimeServices.Invoke(this.selectedItem, "get_item", new object[] {System.Convert.ToInt32(6)}, typeof(UnityScript.Lang.Array)))));
+        int price = RuntimeServices.UnboxInt32((RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) this.howManyToBuy, (object) this.selectedItem[System.Convert.ToInt32(6)])));
         // The Buy button appears only for a positive quantity the player can still pay for. price
         // is quantity times slot 6.
         if ((this.howManyToBuy > 0) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", (object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "money"), (object) price)))
@@ -530,7 +530,7 @@ public class ab : UnityEngine.MonoBehaviour
 
                 // Money is taken and storage is added even when no inventory entry matched.
                 UnityScript.Lang.UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[] {System.Convert.ToInt32((price * (-1)))}, typeof(UnityEngine.MonoBehaviour));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] {UnityScript.Lang.UnityRuntimeServices.Invoke(this.selectedItem, "get_item", new object[] {System.Convert.ToInt32(0)}, typeof(UnityScript.Lang.Array)), UnityScript.Lang.UnityRuntimeServices.Invoke(this.selectedItem, "get_item", new object[] {System.Convert.ToInt32(1)}, typeof(UnityScript.Lang.Array)), this.howManyToBuy}, typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] {this.selectedItem[System.Convert.ToInt32(0)], this.selectedItem[System.Convert.ToInt32(1)], this.howManyToBuy}, typeof(UnityEngine.MonoBehaviour));
                 this.itemIsSelected = false;
                 // Clearing the selection and rebuilding the lists right away shows the new stock
                 // without waiting for the timer.

@@ -540,7 +540,7 @@ public class fieldGUI : MonoBehaviour
 					// settings.
 					if(placeMode==1 || Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)){
 						gameName=objToPlace.name;
-						if (gameName=="storage")store=(string)((dynamic)objToPlace.GetComponent("storage")).storage[0];
+						if (objToPlace.GetComponent("storage"))store=(string)((dynamic)objToPlace.GetComponent("storage")).ay[0];
 						angles=objToPlace.transform.rotation.eulerAngles;
 					}
 					objToPlace = null;
@@ -549,7 +549,7 @@ public class fieldGUI : MonoBehaviour
 					placingMachine=false;
 					objTakenRotation=Vector3.zero;
 					if(placeMode==1 || Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)){
-						if(gameName=="storage")takeOut("item",store,1);
+						if(store!=null)takeOut("item",store,1);
 						else {
 							// A copy of a machine is only taken out while storage still holds one.
 							if(system.getStorage(gameName,"count")>0){

@@ -360,13 +360,13 @@ public class storeData : UnityEngine.MonoBehaviour{
                                     if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityScript.Lang.UnityRuntimeServices.GetProperty((this.inventory)[3], "length"), (this.totalInventory)[3]))) {
                                         itemToAdd.Add(RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {0}), new object[] {RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {2}), RuntimeServices.Invoke(this.system, "getObject", new object[] {RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {0}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), "niceName"}), RuntimeServices.Invoke(this.system, "getObject", new object[] {RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {0}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), "icon"}), RuntimeServices.Invoke(this.system, "getObject", new object[] {RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {0}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), "description"})});
                                         UnityScript.Lang.UnityRuntimeServices.Invoke((this.inventory)[3], "Add", new object[] {itemToAdd}, typeof(UnityEngine.MonoBehaviour));
-                                        if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), "expandLand")) {
+                                        if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), "expandField")) {
                                             // This price grows faster than linearly with
                                             // fieldWidth. For example, a width of 5 gives 5 × 700
                                             // × 5^1.2 ≈ 3500 × 6.90 ≈ 24,150. The price is written
                                             // onto the shared "other" component before the markup
                                             // loop below reads it.
-                                            RuntimeServices.SetProperty(RuntimeServices.Invoke(RuntimeServices.Invoke(this.system, "getOther", new object[] {"expandLand"}), "GetComponent", new object[] {"other"}), "price", RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "fieldWidth"), 700), UnityEngine.Mathf.Pow(RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "fieldWidth")), 1.2f)));
+                                            RuntimeServices.SetProperty(RuntimeServices.Invoke(RuntimeServices.Invoke(this.system, "getOther", new object[] {"expandField"}), "GetComponent", new object[] {"other"}), "price", RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "fieldWidth"), 700), UnityEngine.Mathf.Pow(RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "fieldWidth")), 1.2f)));
                                         }
                                         if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}), "moreElectricity")) {
                                             // For example, an electricityMax of 300 gives a price
@@ -386,7 +386,7 @@ public class storeData : UnityEngine.MonoBehaviour{
             }
         }
         {
-            // Runs after all shelves are filled. The price set for expandLand or moreElectricity
+            // Runs after all shelves are filled. The price set for expandField or moreElectricity
             // above is therefore the base value multiplied here.
             for (int i = 0; i < (this.inventory).length; i++) {
                 for (int j = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", j, UnityScript.Lang.UnityRuntimeServices.GetProperty((this.inventory)[i], "length"))); j++) {

@@ -178,7 +178,7 @@ namespace UnityEngine
 			Rect s = Record("Slider", r, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			if (!Clicked(s)) return value;
 			clickUsed = true;
-			return left + (Click.Value.x - s.x) / s.width * (right - left);
+			return left + Along(Click.Value.x - s.x, s.width) * (right - left);
 		}
 		public static float VerticalSlider(Rect r, float value, float top, float bottom) => VerticalSlider(r, value, top, bottom, null, null);
 		public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb)
@@ -186,8 +186,11 @@ namespace UnityEngine
 			Rect s = Record("Slider", r, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			if (!Clicked(s)) return value;
 			clickUsed = true;
-			return top + (Click.Value.y - s.y) / s.height * (bottom - top);
+			return top + Along(Click.Value.y - s.y, s.height) * (bottom - top);
 		}
+		/// <summary>Where along the track the click falls, 0 to 1; the thumb (10 px) keeps the ends reachable.</summary>
+		static float Along(float offset, float length) => Mathf.Clamp01((offset - Thumb / 2) / Math.Max(1, length - Thumb));
+		const float Thumb = 10;
 
 		public static string TextField(Rect r, string text) => TextField(r, text, int.MaxValue, null);
 		public static string TextField(Rect r, string text, int maxLength) => TextField(r, text, maxLength, null);
