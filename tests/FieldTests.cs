@@ -5,7 +5,6 @@ using Array = UnityScript.Lang.Array;
 
 public class FieldTests : Play
 {
-	static fieldGUI Hud => Find<fieldGUI>("GUI");
 	static sunLight Sun => Find<sunLight>("sunBall");
 
 	[Fact]

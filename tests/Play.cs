@@ -22,6 +22,7 @@ public abstract class Play : IDisposable
 
 	protected void Start(string scene = "logo") { Engine.LoadFirst(scene); Engine.Frame(); }
 	protected string Do(params string[] commands) => string.Join("\n", commands.Select(Host.Run));
+	protected static fieldGUI Hud => Find<fieldGUI>("GUI");
 	protected static system System => (system)GameObject.Find("system").GetComponent("system");
 	protected static T Find<T>(string name) where T : Component => GameObject.Find(name)?.GetComponent<T>();
 	protected static bool Drawn(string text) => GUI.DrawList.Any(e => e.text == text);

@@ -40,7 +40,7 @@ public class StartTests : Play
 		Do("key A");
 		Assert.True(Drawn("NEW GAME"));
 		Assert.True(Drawn("Data 2: Day 3"));
-		Assert.False(GUI.DrawList.Any(e => e.text.StartsWith("Data 1") || e.text.StartsWith("Auto")));
+		Assert.DoesNotContain(GUI.DrawList, e => e.text.StartsWith("Data 1") || e.text.StartsWith("Auto"));
 		Do("press Credit");
 		Assert.True(Drawn("Close"));
 		Do("press Close");

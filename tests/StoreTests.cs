@@ -5,7 +5,6 @@ using Array = UnityScript.Lang.Array;
 
 public class StoreTests : Play
 {
-	static fieldGUI Hud => Find<fieldGUI>("GUI");
 	static storeData Stock => Find<storeData>("storeData");
 	static Array Shelf(int tab) => (Array)Stock.inventory[tab];
 
@@ -152,5 +151,24 @@ public class StoreTests : Play
 		Assert.Equal(2, System.searchStorage("water", "count"));
 		Vector3 box = GameObject.Find("machines").GetComponentInChildren(typeof(storage)).transform.position;
 		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && Mathf.Abs(t.position.x - box.x) < 1.5f && Mathf.Abs(t.position.z - box.z) < 1.5f) >= 2);
+	}
+
+	[Fact]
+	public void TheNamePadPushesOnlyItemsWhoseNameStartsWithItsLetters()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		Do("key D", "wait 0.5", "press machineTab", "press Name Pad", "mouse 500 400", "wait 0.3", "click 500 400", "key D");
+		CloseMessages();
+		Do("mouse 500 400", "rclick 500 400", "press Set Name");
+		GUIElement field = GUI.DrawList.Single(e => e.kind == "TextField");
+		Do($"click {field.rect.center.x} {field.rect.center.y}", "type WAt", "press Apply");
+		namePad pad = GameObject.Find("machines").GetComponentInChildren(typeof(namePad)) as namePad;
+		Assert.Equal("wat", pad.initial);
+		item water = ((GameObject)Object.Instantiate(System.getItem("water"), pad.transform.position + Vector3.up, Quaternion.identity)).GetComponent<item>();
+		item ice = ((GameObject)Object.Instantiate(System.getItem("iceCube"), pad.transform.position + Vector3.up, Quaternion.identity)).GetComponent<item>();
+		Do("wait 2");
+		Assert.NotEqual(Vector3.zero, water.mv);
+		Assert.Equal(Vector3.zero, ice.mv);
 	}
 }

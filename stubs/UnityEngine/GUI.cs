@@ -172,25 +172,20 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static float HorizontalSlider(Rect r, float value, float left, float right) => HorizontalSlider(r, value, left, right, null, null);
-		public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb)
+		public static float HorizontalSlider(Rect r, float value, float left, float right) => Slider(r, value, left, right, false);
+		public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb) => Slider(r, value, left, right, false);
+		public static float VerticalSlider(Rect r, float value, float top, float bottom) => Slider(r, value, top, bottom, true);
+		public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb) => Slider(r, value, top, bottom, true);
+
+		/// <summary>A click on the track sets the value under it; the thumb (10 px) keeps the ends reachable.</summary>
+		static float Slider(Rect r, float value, float from, float to, bool vertical)
 		{
 			Rect s = Record("Slider", r, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			if (!Clicked(s)) return value;
 			clickUsed = true;
-			return left + Along(Click.Value.x - s.x, s.width) * (right - left);
+			float offset = vertical ? Click.Value.y - s.y : Click.Value.x - s.x, length = vertical ? s.height : s.width;
+			return from + Mathf.Clamp01((offset - 5) / Math.Max(1, length - 10)) * (to - from);
 		}
-		public static float VerticalSlider(Rect r, float value, float top, float bottom) => VerticalSlider(r, value, top, bottom, null, null);
-		public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb)
-		{
-			Rect s = Record("Slider", r, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-			if (!Clicked(s)) return value;
-			clickUsed = true;
-			return top + Along(Click.Value.y - s.y, s.height) * (bottom - top);
-		}
-		/// <summary>Where along the track the click falls, 0 to 1; the thumb (10 px) keeps the ends reachable.</summary>
-		static float Along(float offset, float length) => Mathf.Clamp01((offset - Thumb / 2) / Math.Max(1, length - Thumb));
-		const float Thumb = 10;
 
 		public static string TextField(Rect r, string text) => TextField(r, text, int.MaxValue, null);
 		public static string TextField(Rect r, string text, int maxLength) => TextField(r, text, maxLength, null);
