@@ -83,9 +83,24 @@ namespace UnityEngine
 
 		static void AwakeAll(List<GameObject> created)
 		{
+			foreach (Component c in created.SelectMany(g => g.components)) Deserialised(c);
 			foreach (GameObject g in created)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToList()) Added(c);
+		}
+
+		/// <summary>What Unity's loading leaves in a script's serialised fields: a string is never null, nor an
+		/// array, list or [Serializable] class.</summary>
+		static void Deserialised(Component c)
+		{
+			if (c.GetType().Assembly == typeof(Engine).Assembly) return;
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
+				if (f.GetValue(c) != null || !Serialisable(f.FieldType) || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+				Type t = f.FieldType;
+				f.SetValue(c, t == typeof(string) ? "" : t.IsArray ? System.Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true));
+			}
 		}
 
 		internal static void Activated(GameObject g)
@@ -290,7 +305,7 @@ namespace UnityEngine
 			try { copy = CloneTree(source, null, map); }
 			finally { building--; MakingAssets = was; }
 			foreach (var pair in map.ToList())
-				if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
+				if (pair.Key is Component from) { CopyFields(from, (Component)pair.Value, map); Deserialised((Component)pair.Value); }
 			copy.name = source.name + "(Clone)";
 			if (position.HasValue) copy.transform.position = position.Value;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
