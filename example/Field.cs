@@ -82,6 +82,10 @@ public static partial class Scenes
 			b.spark = Particles("spark"); b.ring = Model(battery.transform); b.explosion = Explosion; b.model = Model(battery.transform);
 			b.extraBattries = Enumerable.Range(0, 4).Select(i => Obj("extraBattery" + i, battery.transform.position + Vector3.back * (i + 1), battery.transform)).ToArray();
 		});
+		GameObject sign = Obj("woodenSign", new Vector3(-8, 0, 4));
+		sign.Add<woodenSign>(w => { w.model = Model(sign.transform); w.message = new[] { "Welcome home.", "Push the goods to the gates to sell them." }; });
+		GameObject thanks = Obj("thankYouMessage", new Vector3(-10, 0, -4));
+		thanks.Add<thankYouMessage>(t => t.model = Model(thanks.transform));
 		// Foliage is laid out once, as the editor did when the scene was made.
 		Obj("foliage", Vector3.zero).Add<folidge>(f => { f.foliageObject = Enumerable.Range(0, 8).Select(i => Plain("foliage" + i)).ToArray(); f.maxPerField = 6; }).setUpFoliage();
 		Transform[] fences = { Obj("leftFence", new Vector3(-6.7f, 0, 0)).transform, Obj("rightFence", new Vector3(5.7f, 0, 0)).transform };
