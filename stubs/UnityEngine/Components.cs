@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public int width = 64, height = 64;
 		public Texture() { }
-		public Texture(string name) { this.name = name; }
 	}
 	public class Texture2D : Texture
 	{
@@ -79,50 +78,33 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool mute, loop, playOnAwake;
+		public bool mute;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = clip != null;
-		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 
 	/// <summary>Records the clip played last.</summary>
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public string lastPlayed;
 		public bool Play() { lastPlayed = clip?.name; return true; }
 		public bool Play(string animation) { lastPlayed = animation; return true; }
-		public void CrossFade(string animation) => lastPlayed = animation;
-		public void Stop() => lastPlayed = null;
-		public bool IsPlaying(string animation) => lastPlayed == animation;
-		public bool isPlaying => lastPlayed != null;
 	}
 
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour
 	{
-		public float intensity = 1, range = 10, spotAngle = 30;
+		public float intensity = 1;
 		public Color color = Color.white;
-		public LightType type = LightType.Point;
 	}
 
 	/// <summary>Counts the particles asked for.</summary>
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true, enabled = true;
-		public float minEmission = 10, maxEmission = 10, minEnergy = 1, maxEnergy = 1, minSize = 1, maxSize = 1;
-		public Vector3 localVelocity, worldVelocity;
-		public int particleCount;
-		public void Emit() => particleCount += (int)minEmission;
-		public void Emit(int count) => particleCount += count;
-		public void ClearParticles() => particleCount = 0;
+		public float minEmission = 10, maxEmission = 10, minSize = 1, maxSize = 1;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public class Font : Object
 	{
 		public Material material = new Material("Font Material");
@@ -131,30 +113,23 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public float characterSize = 1;
-		public int fontSize;
-		public TextAnchor anchor;
 		public Font font;
 	}
 
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force, relativeForce, torque;
+		public Vector3 force, torque;
 	}
 
 	public static class RenderSettings
 	{
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
-		public static bool fog;
-		public static Color fogColor = Color.white;
 	}
 
 	/// <summary>A perspective camera looking down its transform's forward axis.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
-		public Color backgroundColor = Color.black;
-		public float depth;
+		public float fieldOfView = 60;
 		public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 		float Focal => Screen.height / 2f / (float)Math.Tan(fieldOfView * Math.PI / 360);
 

@@ -127,10 +127,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Type FindType(string name) =>
-			AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t))
-			?? throw new ArgumentException($"No component class named {name}.");
-
 		internal static MethodInfo FindMethod(Type type, string name, int args)
 		{
 			if (methods.TryGetValue((type, name, args), out MethodInfo m)) return m;
@@ -197,16 +193,14 @@ namespace UnityEngine
 			if (!co.done) coroutines.Add(co);
 			return co;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner)) c.done = true; }
 
-		static bool Ready(Coroutine co, bool fixedStep)
+		static bool Ready(Coroutine co)
 		{
 			switch (co.waiting)
 			{
 				case float until: return Time.time >= until;
 				case Coroutine other: return other.done;
-				case WaitForFixedUpdate _: return fixedStep;
-				default: return !fixedStep;
+				default: return true;
 			}
 		}
 
@@ -231,12 +225,12 @@ namespace UnityEngine
 			co.done = true;
 		}
 
-		static void RunCoroutines(bool fixedStep)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToList())
 			{
 				if (co.done || co.owner == null || !co.owner.gameObject.activeInHierarchy) { if (co.owner == null) co.done = true; continue; }
-				if (Ready(co, fixedStep)) Step(co);
+				if (Ready(co)) Step(co);
 			}
 			coroutines.RemoveAll(c => c.done);
 		}
@@ -413,11 +407,10 @@ namespace UnityEngine
 				fixedTime += Time.fixedDeltaTime;
 				Each("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
-				RunCoroutines(true);
 			}
 			Each("Update");
 			RunInvokes();
-			RunCoroutines(false);
+			RunCoroutines();
 			Each("LateUpdate");
 			RunStarts();
 			GUI.BeginFrame();

@@ -73,9 +73,8 @@ namespace UnityEngine
 		public delegate void WindowFunction(int id);
 
 		public static GUISkin skin;
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static Color color = Color.white;
 		public static int depth;
-		public static bool enabled = true, changed;
 		public static string tooltip = "";
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 
@@ -135,7 +134,7 @@ namespace UnityEngine
 		/// <summary>The click falls inside the control, not on a window drawn over it, and nothing took it yet.</summary>
 		static bool Clicked(Rect s)
 		{
-			if (Click == null || clickUsed || !enabled || !s.Contains(Click.Value) || !clip.Contains(Click.Value)) return false;
+			if (Click == null || clickUsed || !s.Contains(Click.Value) || !clip.Contains(Click.Value)) return false;
 			if (!inWindow && windowsLast.Any(w => w.Contains(Click.Value))) return false;
 			return true;
 		}
@@ -199,14 +198,12 @@ namespace UnityEngine
 				foreach (char c in Typed)
 					text = c == '\b' ? (text.Length > 0 ? text.Substring(0, text.Length - 1) : text) : text + c;
 				if (text.Length > maxLength) text = text.Substring(0, maxLength);
-				changed = true;
 			}
 			Record("TextField", r, text);
 			return text;
 		}
 
 		public static void FocusWindow(int id) { }
-		public static void BringWindowToFront(int id) { }
 
 		public static Rect Window(int id, Rect r, WindowFunction func, string text) => Window(id, r, func, new GUIContent(text), null);
 		public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle style) => Window(id, r, func, new GUIContent(text), style);

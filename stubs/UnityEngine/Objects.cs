@@ -11,7 +11,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None }
 
 	public class Object
 	{
@@ -44,8 +43,6 @@ namespace UnityEngine
 		}
 		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static Object[] FindObjectsOfType(Type type) =>
 			Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => type == typeof(GameObject) ? new Object[] { g } : g.components.Where(type.IsInstanceOfType).Cast<Object>()).ToArray();
 	}
@@ -69,29 +66,27 @@ namespace UnityEngine
 			AddComponentInternal(typeof(Transform));
 			if (!isAsset) Engine.Register(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public GameObject gameObject => this;
 		public Transform transform => (Transform)components[0];
 		public bool activeSelf => activeSelf_;
 		public bool activeInHierarchy => !destroyed && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		/// <summary>Unity 4's active flag: this object's own state.</summary>
-		public bool active { get => activeSelf_; set => SetActive(value); }
-		public void SetActive(bool value)
+		public bool active
 		{
-			bool was = activeInHierarchy;
-			activeSelf_ = value;
-			if (!was && activeInHierarchy) Engine.Activated(this);
+			get => activeSelf_;
+			set
+			{
+				bool was = activeInHierarchy;
+				activeSelf_ = value;
+				if (!was && activeInHierarchy) Engine.Activated(this);
+			}
 		}
 		public void SetActiveRecursively(bool state)
 		{
 			foreach (Transform t in transform.Descendants().ToList()) t.gameObject.activeSelf_ = state;
-			SetActive(state);
+			active = state;
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		internal Component AddComponentInternal(Type type)
 		{
@@ -107,16 +102,12 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string className) => AddComponent(Engine.FindType(className));
 
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-		public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 		public Component GetComponentInChildren(Type type) =>
 			transform.SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent(type)).FirstOrDefault(c => c != null);
-		public Component[] GetComponentsInChildren(Type type) =>
-			transform.SelfAndDescendants().SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
 
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Collider collider => GetComponent<Collider>();
@@ -159,7 +150,6 @@ namespace UnityEngine
 			return Engine.Live.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
 		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
 
@@ -182,10 +172,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public T GetComponent<T>() where T : Component => owner.GetComponent<T>();
 		public Component GetComponent(string type) => owner.GetComponent(type);
-		public Component[] GetComponents(Type type) => owner.GetComponents(type);
 		public Component GetComponentInChildren(Type type) => owner.GetComponentInChildren(type);
-		public Component[] GetComponentsInChildren(Type type) => owner.GetComponentsInChildren(type);
-		public bool CompareTag(string t) => owner.CompareTag(t);
 		public void SendMessage(string methodName) => owner.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
@@ -216,8 +203,6 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -230,10 +215,6 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 		public bool IsInvoking() => Engine.IsInvoking(this, null);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName, 0).Invoke(this, null));
-		public Coroutine StartCoroutine(string methodName, object value) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName, 1).Invoke(this, new[] { value }));
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -247,7 +228,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => localPosition_; set => localPosition_ = value; }
 		public Quaternion localRotation { get => localRotation_; set => localRotation_ = value; }
 		public Vector3 localScale { get => localScale_; set => localScale_ = value; }
-		public Vector3 localEulerAngles { get => localRotation_.eulerAngles; set => localRotation_ = Quaternion.Euler(value); }
 
 		public Matrix4x4 localToWorldMatrix => parent_ == null ? Matrix4x4.TRS(localPosition_, localRotation_, localScale_) : parent_.localToWorldMatrix * Matrix4x4.TRS(localPosition_, localRotation_, localScale_);
 		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
@@ -285,7 +265,6 @@ namespace UnityEngine
 		}
 		public Transform root => parent_ == null ? this : parent_.root;
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -296,8 +275,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) => Find(name);
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 		public IEnumerator GetEnumerator() => children.Where(c => !c.destroyed).ToList().GetEnumerator();
 		internal IEnumerable<Transform> Descendants() => children.SelectMany(c => c.SelfAndDescendants());
 		internal IEnumerable<Transform> SelfAndDescendants() => new[] { this }.Concat(Descendants());
@@ -309,8 +286,6 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public void Translate(Vector3 t) => position += rotation * t;
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 		public void Translate(Vector3 t, Space relativeTo) { if (relativeTo == Space.World) position += t; else Translate(t); }

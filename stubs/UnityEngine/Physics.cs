@@ -7,29 +7,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public Vector3 velocity;
+		public float drag;
+		public bool isKinematic;
 		public bool active { get => gameObject.active; set => gameObject.active = value; }
-		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
-		}
+		/// <summary>A force on a body of mass 1 over one physics step.</summary>
+		public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-		public void AddTorque(Vector3 torque) { }
-		public void Sleep() => velocity = Vector3.zero;
-		public void WakeUp() { }
 	}
 
 	public class Collider : Component
@@ -39,7 +25,7 @@ namespace UnityEngine
 		/// <summary>The collider's box in its own space, before the transform.</summary>
 		internal virtual Vector3 LocalSize => Vector3.one;
 		internal virtual Vector3 LocalCenter => Vector3.zero;
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) { var r = t.gameObject.rigidbody; if (r != null) return r; } return null; }
 		}
@@ -81,14 +67,6 @@ namespace UnityEngine
 		internal override Vector3 LocalSize => Vector3.one * radius * 2;
 		internal override Vector3 LocalCenter => center;
 	}
-	public class CapsuleCollider : Collider
-	{
-		public float radius = 0.5f, height = 2;
-		public Vector3 center;
-		internal override Vector3 LocalSize => new Vector3(radius * 2, height, radius * 2);
-		internal override Vector3 LocalCenter => center;
-	}
-	public class MeshCollider : Collider { }
 
 	public struct RaycastHit
 	{
@@ -96,7 +74,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
 	public class Collision
@@ -105,7 +82,6 @@ namespace UnityEngine
 		public Vector3 relativeVelocity;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
 
 	public static class Physics
@@ -114,22 +90,11 @@ namespace UnityEngine
 		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-		public const int kDefaultRaycastLayers = ~4;
 
 		internal static void Reset() { ignoredLayers.Clear(); ignored.Clear(); touching.Clear(); }
 
-		public static void IgnoreLayerCollision(int a, int b) => IgnoreLayerCollision(a, b, true);
-		public static void IgnoreLayerCollision(int a, int b, bool ignore)
-		{
-			if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); }
-			else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); }
-		}
-		public static void IgnoreCollision(Collider a, Collider b) => IgnoreCollision(a, b, true);
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
-		{
-			if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
-			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
-		}
+		public static void IgnoreLayerCollision(int a, int b) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); }
+		public static void IgnoreCollision(Collider a, Collider b) { ignored.Add((a, b)); ignored.Add((b, a)); }
 
 		static List<Collider> Colliders() => Engine.Live.Where(g => g.activeInHierarchy)
 			.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
@@ -144,9 +109,9 @@ namespace UnityEngine
 			var ground = all.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
 			foreach (Rigidbody body in Engine.Live.Where(g => g.activeInHierarchy).Select(g => g.rigidbody).Where(r => r != null && !r.isKinematic).ToList())
 			{
-				if (body.useGravity) body.velocity += gravity * dt;
+				body.velocity += gravity * dt;
 				ConstantForce cf = body.constantForce;
-				if (cf != null && cf.enabled) body.velocity += (cf.force + body.transform.rotation * cf.relativeForce) / body.mass * dt;
+				if (cf != null && cf.enabled) body.velocity += cf.force * dt;
 				body.velocity *= Math.Max(0, 1 - body.drag * dt);
 				Vector3 next = body.transform.position + body.velocity * dt;
 				Collider own = body.gameObject.collider;
@@ -211,7 +176,7 @@ namespace UnityEngine
 
 		static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
+		static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			var hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders())
@@ -219,20 +184,15 @@ namespace UnityEngine
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) => RaycastAll(new Ray(origin, direction), distance, layerMask);
-		public static RaycastHit[] RaycastAll(Ray ray) => RaycastAll(ray, float.PositiveInfinity, kDefaultRaycastLayers);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
 			RaycastHit[] all = RaycastAll(ray, distance, layerMask);
 			hit = all.FirstOrDefault();
 			return all.Length > 0;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray, out hit, distance, kDefaultRaycastLayers);
-		public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) => Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) => Raycast(new Ray(origin, direction), out _, distance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => Raycast(origin, direction, distance, kDefaultRaycastLayers);
-		public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, ~0);
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
-			Colliders().Where(c => InMask(c, layerMask) && new Bounds(c.bounds.center, c.bounds.size + Vector3.one * radius * 2).Contains(position)).ToArray();
+		/// <summary>Every layer but Ignore Raycast (2).</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray, out hit, distance, ~4);
+		public static Collider[] OverlapSphere(Vector3 position, float radius) =>
+			Colliders().Where(c => new Bounds(c.bounds.center, c.bounds.size + Vector3.one * radius * 2).Contains(position)).ToArray();
 	}
 }

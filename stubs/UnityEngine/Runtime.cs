@@ -17,10 +17,8 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime => deltaTime;
 		public static float fixedDeltaTime => 0.02f;
-		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
-		internal static void Advance() { deltaTime = FrameLength * timeScale; time += deltaTime; realtimeSinceStartup += FrameLength; frameCount++; }
-		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; deltaTime = 0; }
+		internal static void Advance() { deltaTime = FrameLength * timeScale; time += deltaTime; }
+		internal static void Reset() { time = 0; timeScale = 1; deltaTime = 0; }
 	}
 
 	public static class Debug
@@ -123,13 +121,9 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKey(string name) => GetKey(Parse(name));
 		public static bool GetKeyDown(string name) => GetKeyDown(Parse(name));
 		static KeyCode Parse(string name) => Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None;
 		public static bool anyKeyDown => down.Count > 0;
-		public static bool anyKey => down.Count > 0 || held.Count > 0;
-		public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
-		public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
 		static KeyCode Button(string name) => name == "Fire1" ? KeyCode.Mouse0 : name == "Fire2" ? KeyCode.Mouse1 : name == "Fire3" ? KeyCode.Mouse2 : throw new ArgumentException($"Input Button {name} is not setup.");
 		public static bool GetButton(string name) => GetKey(Button(name));
 		public static bool GetButtonDown(string name) => GetKeyDown(Button(name));
