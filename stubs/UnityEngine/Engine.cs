@@ -96,8 +96,7 @@ namespace UnityEngine
 			if (c.GetType().Assembly == typeof(Engine).Assembly) return;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-				if (f.GetValue(c) != null || !Serialisable(f.FieldType) || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+				if (!Serialised(f) || typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) != null) continue;
 				Type t = f.FieldType;
 				f.SetValue(c, t == typeof(string) ? "" : t.IsArray ? System.Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true));
 			}
@@ -111,8 +110,6 @@ namespace UnityEngine
 					foreach (Component c in t.gameObject.components.ToList()) Added(c);
 		}
 
-		static readonly HashSet<Component> awoken = new HashSet<Component>();
-
 		/// <summary>A component comes alive: Awake at once, Start before its first Update.</summary>
 		internal static void Added(Component c)
 		{
@@ -120,7 +117,8 @@ namespace UnityEngine
 			if (building > 0 || g.isAsset || !g.activeInHierarchy || c.destroyed) return;
 			if (c is Behaviour b)
 			{
-				if (!awoken.Add(c)) return;
+				if (b.awoken) return;
+				b.awoken = true;
 				if (c is MonoBehaviour) Call(b, "Awake", null, false);
 				toStart.Add(b);
 				b.pendingStart = true;
@@ -229,8 +227,8 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in coroutines.ToList())
 			{
-				if (co.done || co.owner == null || !co.owner.gameObject.activeInHierarchy) { if (co.owner == null) co.done = true; continue; }
-				if (Ready(co)) Step(co);
+				if (co.owner == null) co.done = true;
+				else if (!co.done && co.owner.gameObject.activeInHierarchy && Ready(co)) Step(co);
 			}
 			coroutines.RemoveAll(c => c.done);
 		}
@@ -270,8 +268,8 @@ namespace UnityEngine
 
 		static void KillOne(GameObject g)
 		{
-			foreach (Component c in g.components) { if (c is MonoBehaviour b && awoken.Contains(b)) Call(b, "OnDestroy", null, false); }
-			foreach (Component c in g.components) { c.destroyed = true; awoken.Remove(c); }
+			foreach (Component c in g.components) { if (c is MonoBehaviour b && b.awoken) Call(b, "OnDestroy", null, false); }
+			foreach (Component c in g.components) c.destroyed = true;
 			g.destroyed = true;
 		}
 
@@ -334,14 +332,14 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly && !engine) continue;
-					if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-					if (!engine && (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
-					object v = f.GetValue(from);
-					if (engine ? f.IsInitOnly : !Serialisable(f.FieldType)) continue;
-					f.SetValue(to, CopyValue(v, map, engine));
+					if (engine ? f.IsInitOnly : !Serialised(f)) continue;
+					f.SetValue(to, CopyValue(f.GetValue(from), map, engine));
 				}
 		}
+
+		/// <summary>A field that Unity serialises: public or [SerializeField], not [NonSerialized] or readonly, of a serialisable type.</summary>
+		static bool Serialised(FieldInfo f) =>
+			(f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && Serialisable(f.FieldType);
 
 		static bool Serialisable(Type t)
 		{
@@ -377,7 +375,7 @@ namespace UnityEngine
 		// ---- The frame -------------------------------------------------------------------------
 
 		static IEnumerable<Behaviour> Behaviours() =>
-			Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>().Where(b => b.enabled_ && !b.destroyed && awoken.Contains(b) && !b.pendingStart)).ToList();
+			Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>().Where(b => b.enabled_ && !b.destroyed && b.awoken && !b.pendingStart)).ToList();
 
 		/// <summary>Start runs before a script's first Update, whenever in the frame it was made.</summary>
 		static void RunStarts()

@@ -185,7 +185,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool enabled_ = true, pendingStart;
+		internal bool enabled_ = true, awoken, pendingStart;
 		public bool enabled { get => enabled_; set => enabled_ = value; }
 	}
 
