@@ -35,7 +35,7 @@ public static partial class Catalogue
 	{
 		var g = new GameObject("SE");
 		g.Add<AudioSource>();
-		string[] names = "ahh coin exellent explosion great haai lightning move nice nnyu oee oh perfect steam thunderLight yummy".Split(' ');
+		string[] names = "activate ahh coin exellent explosion great haai lightning move nice nnyu oee oh perfect steam thunderLight yummy".Split(' ');
 		g.Add<SE>(s => { s.soundName = names; s.sound = names.Select(n => new AudioClip(n)).ToArray(); });
 		return g;
 	}).audio;
@@ -103,7 +103,7 @@ public static partial class Catalogue
 	/// <summary>The reach marker that pads instantiate: a box on layer 11 that other arrows find, and its squares.</summary>
 	public static GameObject Arrow => Hazards.Prefab<arrow>("arrow", (g, a) =>
 	{
-		g.Box(new Vector3(0.9f, 0.2f, 0.9f), true);
+		g.Box(new Vector3(0.8f, 0.1f, 0.8f), true);
 		a.square = Obj("square", g.transform.position, g.transform); a.square.Add<MeshRenderer>();
 		a.squareS = Obj("squareS", g.transform.position, g.transform); a.squareS.Add<MeshRenderer>();
 		a.arrowModel = Plain("arrowModel"); a.arrowTransModel = Plain("arrowTransModel");

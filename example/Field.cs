@@ -17,7 +17,9 @@ public static partial class Scenes
 		GameObject gui = Obj("GUI", Vector3.zero);
 		Obj("redirect", Vector3.zero).Add<systemRedirect>();
 		foreach (string n in new[] { "items", "machines", "others", "hazards", "newsInstances" }) Obj(n, Vector3.zero);
+		// The ground is on "others", so the HUD's hover ray (machines and others) finds it where no machine is.
 		GameObject ground = Obj("fieldCollider", new Vector3(42, -0.5f, 0));
+		ground.layer = LayerMask.NameToLayer("others");
 		ground.Box(new Vector3(97, 1, 11));
 		ground.Add<fieldCollider>();
 		Obj("storeData", Vector3.zero).Add<storeData>(d => d.unlockPercentage = new[] { 0f, 0.05f, 0.1f, 0.15f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f, 0.8f });

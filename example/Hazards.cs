@@ -29,6 +29,7 @@ public static class Hazards
 	public static GameObject RainCloud => Prefab<rainCloud>("rainCloud", (g, r) =>
 	{
 		Obstacle(g, "rainCloud");
+		g.GetComponent<machine>().heightLevel = 2;
 		r.model = g.GetComponent<machine>().model; r.textm = Obj("count", g.transform.position, g.transform).Add<TextMesh>(t => t.font = new Font());
 		r.textmd = Obj("countShade", g.transform.position, g.transform).Add<TextMesh>(t => t.font = new Font()); r.deathParticle = Particles("deathParticle");
 	});

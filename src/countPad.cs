@@ -33,7 +33,7 @@ public class countPad : MonoBehaviour {
 		((dynamic)GetComponent("machine")).buttons.Add(new Array(new object[]{"window","Set Count",new System.Action<Rect>(window)}));
 		GameObject att=(GameObject)Instantiate(arrow,transform.position,transform.rotation);
 		((dynamic)att.GetComponent("arrow")).blocking=true;
-		((dynamic)att.GetComponent("arrow")).maxLength=pushForce;
+		((dynamic)att.GetComponent("arrow")).maxLength=(int)pushForce;
 		att.transform.parent=transform;
 	}
 	

@@ -24,7 +24,7 @@ public class fastPad : MonoBehaviour {
 	public virtual void Start () {
 		GameObject att=(GameObject)Instantiate(arrow,transform.position,transform.rotation);
 		((dynamic)att.GetComponent("arrow")).blocking=true;
-		((dynamic)att.GetComponent("arrow")).maxLength=pushForce;
+		((dynamic)att.GetComponent("arrow")).maxLength=(int)pushForce;
 		att.transform.parent=transform;
 	}
 	
@@ -51,7 +51,7 @@ public class fastPad : MonoBehaviour {
 				sayNnyu();
 				// Restarting the 0.5 second timer runs the tutorial flag step once per burst of
 				// pushes.
-				if(!System.Convert.ToBoolean(((dynamic)system).showStorageButton)){CancelInvoke("flag");Invoke("flag",0.5f);}
+				if(!System.Convert.ToBoolean(((dynamic)fieldGUI).showStorageButton)){CancelInvoke("flag");Invoke("flag",0.5f);}
 			}
 		}
 	}
@@ -80,7 +80,7 @@ public class fastPad : MonoBehaviour {
 			)sys.flag.Add("showStorageC01");
 			else if(!System.Convert.ToBoolean(sys.checkFlag("showStorageC02")))sys.flag.Add("showStorageC02");
 			else if(!System.Convert.ToBoolean(sys.checkFlag("showStorageC04"))){
-				gui.reward();
+				gui.StartCoroutine(gui.reward());
 				sys.flag.Add("showStorageC04");
 				gui.showStorageButton=true;
 				gui.message.Add("Hmm...Rain water might be useful if I carry them to somewhere.",

@@ -67,7 +67,7 @@ public class makerEx : MonoBehaviour {
 	public virtual void Start () {
 		GameObject newArrow = (GameObject)Instantiate(arrow,transform.position,transform.rotation);
 		((dynamic)newArrow.GetComponent("arrow")).blocking = true;
-		((dynamic)newArrow.GetComponent("arrow")).maxLength = pushForce;
+		((dynamic)newArrow.GetComponent("arrow")).maxLength = (int)pushForce;
 		newArrow.transform.parent = transform;
 		windowRect = new Rect(0,0,160,200);
 		((dynamic)GetComponent("machine")).buttons.Add(new Array("window","Change Recipe",new System.Action<Rect>(window),new Rect(0,0,300,220)));
@@ -193,7 +193,7 @@ public class makerEx : MonoBehaviour {
 		
 		// A one-time tutorial reward, guarded by the "iceCubeIsSet" flag.
 		if (!((dynamic)system).checkFlag("iceCubeIsSet") && nm == "iceCube") {
-			((dynamic)fieldGUI).reward();
+			((dynamic)fieldGUI).StartCoroutine(((dynamic)fieldGUI).reward());
 			((dynamic)fieldGUI).realtimeMessage = "Direct water to the Maker";
 			((dynamic)system).flag.Add("iceCubeIsSet");
 		}
@@ -206,7 +206,7 @@ public class makerEx : MonoBehaviour {
 		// machine turns on still get taken in.
 		checkAround();
 		if (!((dynamic)system).checkFlag("makerIsPlaced")) {
-			((dynamic)fieldGUI).reward();
+			((dynamic)fieldGUI).StartCoroutine(((dynamic)fieldGUI).reward());
 			((dynamic)system).flag.Add("makerIsPlaced");
 			((dynamic)fieldGUI).message.Add(new Array(((dynamic)fieldGUI).messageTexture[1],"This is a Maker!"),
 								new Array(((dynamic)fieldGUI).messageTexture[1],"You can combine items to craft different item."));

@@ -193,7 +193,7 @@ public class storage : MonoBehaviour {
 		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", ay[1], 0)) && working) {
 			// The prefab is fetched again by name if it was lost.
 			if (!(outPut)) {
-				object found = UnityRuntimeServices.Invoke(system, "getItem", new object[] {
+				object found = UnityRuntimeServices.Invoke(system, "getObject", new object[] {
 					outPutKind,
 					outPutName,
 					"object"}, typeof(MonoBehaviour));

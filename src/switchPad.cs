@@ -199,6 +199,7 @@ public class switchPad : MonoBehaviour
             if (Input.GetButtonDown("Fire1") ||
                 Input.GetButtonDown("Fire2"))
             {
+                RuntimeServices.SetProperty(fieldGUI, "dontPlace", false);
                 addMachine = false;
                 RuntimeServices.SetProperty(fieldGUI, "realtimeMessage", null);
             }

@@ -44,6 +44,34 @@ public abstract class Play : IDisposable
 		for (int i = 0; i < 30 && (Drawn("Next") || Drawn("Close")); i++) Do(Drawn("Next") ? "press Next" : "press Close", "wait 1.2");
 	}
 
+	/// <summary>A typed command at the screen point (GUI coordinates) where the main camera shows a world point.</summary>
+	protected static string At(string command, Vector3 world)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(world);
+		return string.Format(CultureInfo.InvariantCulture, "{0} {1:0.#} {2:0.#}", command, s.x, Screen.height - s.y);
+	}
+
+	/// <summary>Takes a machine (or, from the item tab, a storage box of an item) out of the inventory and places
+	/// it on cell (x, z), turned a quarter right per turn; returns what was placed.</summary>
+	protected GameObject Place(string name, int x, int z, int turns = 0, string tab = "machineTab")
+	{
+		Do("key D", "wait 0.5", "press " + tab, "mouse 1000 150", "scroll 5");
+		for (int i = 0; i < 5 && !Drawn(name); i++) Do("scroll -1");
+		Do("press " + name, At("mouse", new Vector3(x, 0, z)), "wait 0.3");
+		GameObject placed = Hud.objToPlace;
+		for (int i = 0; i < turns; i++) Do("scroll 1");
+		Do(At("click", new Vector3(x, 0, z)), "key D");
+		CloseMessages();
+		return placed;
+	}
+
+	/// <summary>Right-clicks a machine and presses an entry of its option menu.</summary>
+	protected void Option(GameObject machine, string entry) => Do(At("mouse", machine.transform.position), At("rclick", machine.transform.position), "press " + entry);
+
+	/// <summary>An item made from the game's own prefab, dropped at a point.</summary>
+	protected static item Drop(string gameName, Vector3 at) =>
+		((GameObject)UnityEngine.Object.Instantiate(System.getItem(gameName), at, Quaternion.identity)).GetComponent<item>();
+
 	/// <summary>No script's message threw.</summary>
 	public virtual void Dispose()
 	{

@@ -137,20 +137,22 @@ public class StoreTests : Play
 		NewGame(guide: false);
 		CloseMessages();
 		System.addStorage("item", "water", 4);
-		Do("key D", "wait 0.5", "press itemTab", "press Water", "mouse 500 400", "wait 0.3");
-		Assert.NotNull(Hud.objToPlace.GetComponent<storage>());
+		Vector3 cell = new Vector3(-3, 0, -1);
+		Do("key D", "wait 0.5", "press itemTab", "press Water", At("mouse", cell), "wait 0.3");
+		GameObject box = Hud.objToPlace;
+		Assert.NotNull(box.GetComponent<storage>());
 		Input.Press(KeyCode.LeftShift, true);
-		Do("click 500 400");
+		Do(At("click", cell));
 		Input.Release(KeyCode.LeftShift);
 		Assert.True(Hud.placingItem);
-		Do("rclick 500 400", "key D", "wait 0.5");
+		Do(At("rclick", cell), "key D", "wait 0.5");
 		CloseMessages();
-		Do("mouse 500 400", "rclick 500 400", "press Set Count");
+		Option(box, "Set Count");
 		GUIElement field = GUI.DrawList.Single(e => e.kind == "TextField");
 		Do($"click {field.rect.center.x} {field.rect.center.y}", "type 2", "press Apply", "wait 6");
 		Assert.Equal(2, System.searchStorage("water", "count"));
-		Vector3 box = GameObject.Find("machines").GetComponentInChildren(typeof(storage)).transform.position;
-		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && Mathf.Abs(t.position.x - box.x) < 1.5f && Mathf.Abs(t.position.z - box.z) < 1.5f) >= 2);
+		Vector3 p = box.transform.position;
+		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && Mathf.Abs(t.position.x - p.x) < 1.5f && Mathf.Abs(t.position.z - p.z) < 1.5f && t.position.y > 0) >= 2);
 	}
 
 	[Fact]

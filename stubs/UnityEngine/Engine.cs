@@ -239,7 +239,6 @@ namespace UnityEngine
 			{
 				if (i.target == null) { invokes.Remove(i); continue; }
 				if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
-				if (!i.target.gameObject.activeInHierarchy) continue;
 				if (!Call(i.target, i.name, null, false)) Debug.LogError($"Trying to Invoke method: {i.target.GetType().Name}.{i.name} couldn't be called.");
 			}
 		}
