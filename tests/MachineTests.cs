@@ -79,4 +79,84 @@ public class MachineTests : Play
 		Do(At("mouse", toggle.transform.position), At("click", toggle.transform.position));
 		Assert.True(Hud.placingMachine);
 	}
+
+	[Fact]
+	public void TheAttractorPullsTheReturnerStoresAndTheStorageBoxDropsAll()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		GameObject attractor = Place("Attractor", -3, -3), returner = Place("Returner", 1, -4);
+		System.addStorage("item", "water", 3);
+		GameObject box = Place("Water", 3, -2, tab: "itemTab");
+		item pulled = Drop("water", new Vector3(-1, 1, -3)), carried = Drop("water", returner.transform.position + Vector3.up);
+		Do("wait 2");
+		Assert.InRange(pulled.transform.position.x, -4, -2);
+		Assert.True(carried == null);
+		Assert.Equal(4, System.searchStorage("water", "count"));
+		Option(box, "Set Count");
+		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		Do($"click {slider.rect.center.x} {slider.rect.yMax - 1}", "press Apply", "wait 9");
+		Assert.Equal(0, System.searchStorage("water", "count"));
+		Assert.Equal("x0\n(ALL)", box.GetComponent<storage>().textm);
+		Assert.Equal(4, GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && Mathf.Abs(t.position.x - 3) < 1.5f && t.position.y > 0));
+	}
+
+	[Fact]
+	public void MakersCraftTheirRecipeAndTurnWrongItemsIntoGarbage()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		GameObject maker = Place("Maker", -2, -3), ex = Place("Maker EX", 2, -3);
+		foreach (GameObject m in new[] { maker, ex }) Do(At("mouse", m.transform.position), At("rclick", m.transform.position), "press Change Recipe", "press Ice Cube");
+		Do(At("mouse", maker.transform.position));
+		Assert.True(Drawn("Ice Cube") && Drawn("0/3"));
+		for (int i = 0; i < 3; i++) { Drop("water", maker.transform.position + Vector3.up); Drop("water", ex.transform.position + Vector3.up); Do("wait 0.5"); }
+		Do("wait 1");
+		Transform[] ice = GameObject.Find("items").transform.Cast<Transform>().Where(t => t.name == "iceCube").ToArray();
+		Assert.Equal(2, ice.Length);
+		Assert.All(ice, t => Assert.True(t.position.y > 0 && t.position.z > -2));
+		Drop("earth", maker.transform.position + Vector3.up);
+		Do("wait 1");
+		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Any(t => t.name == "garbage" && t.position.y > 0));
+		Assert.True(maker.GetComponent<machine>().damage > 10);
+		Assert.True(Drawn("Oops, the Maker swarrowed something it doesn't need"));
+	}
+
+	[Fact]
+	public void TheRainCatcherGivesWaterTheFreezerFreezesItAndWatersPushApart()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		GameObject catcher = Place("Rain Catcher", 2, -3), freezer = Place("Freezer", -2, -3);
+		Assert.Equal(3, catcher.transform.position.y, 1);
+		Find<sunLight>("sunBall").causeRain();
+		item a = Drop("water", new Vector3(0, 1, 0)), b = Drop("water", new Vector3(0, 1, 0));
+		Do("wait 5");
+		Assert.True((a.transform.position - b.transform.position).magnitude > 0.3f);
+		Assert.Contains(GameObject.Find("items").transform.Cast<Transform>(), t => t.name == "water" && Mathf.Abs(t.position.x - 2) < 1 && t.position.y > 0);
+		Drop("water", new Vector3(-2, 1, 2));
+		Do("wait 13");
+		Assert.Contains(GameObject.Find("items").transform.Cast<Transform>(), t => t.name == "iceCube" && Mathf.Abs(t.position.x + 2) < 0.5f);
+	}
+
+	[Fact]
+	public void ItemsHopWhileRestingAndExpireTwentySecondsAfterTheirLastPush()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		GameObject pad = Place("Push Pad", 0, -3);
+		Option(pad, "OFF");
+		item resting = Drop("water", new Vector3(-2, 1, -3)), waiting = Drop("water", pad.transform.position + Vector3.up);
+		float highest = 0;
+		for (int i = 0; i < 60; i++) { Do("wait 0.05"); if (i > 20) highest = global::System.Math.Max(highest, resting.transform.position.y); }
+		Assert.True(highest > 0.3f);
+		Do("wait 7");
+		Assert.Equal(-3, waiting.transform.position.z, 0);
+		Option(pad, "ON");
+		Do("wait 11");
+		Assert.True(resting == null);
+		Assert.True(waiting != null && waiting.transform.position.z > -1);
+		Do("wait 10");
+		Assert.True(waiting == null);
+	}
 }
