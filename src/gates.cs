@@ -87,7 +87,7 @@ a.rates.Add(new UnityScript.Lang.Array("other", 1));
 break;
 case 7:
 a.niceName = "End Of the Planet";
-a.gameName = "endOfThePlanet";
+a.gameName = "endOfPlanet";
 a.rates.Add(new UnityScript.Lang.Array("food", 0.2f));
 a.rates.Add(new UnityScript.Lang.Array("everyday", 0.2f));
 a.rates.Add(new UnityScript.Lang.Array("entertainment", 0.3f));

@@ -445,11 +445,11 @@ public class newsInstance : MonoBehaviour
                         }
                         else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(kind, "money"))
                         {
-                            // The money branch adds the entry's prizeMoney field, while the
-                            // message text shows index 1 of the prize list.
+                            // The money branch pays index 1 of the prize list, the amount that
+                            // the message shows.
                             UnityScript.Lang.UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[] 
                                 {
-                                    this.prizeMoney
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 })
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
                             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] 
