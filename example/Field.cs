@@ -82,7 +82,7 @@ public static partial class Scenes
 		battery.Add<bigBattery>(b =>
 		{
 			b.spark = Particles("spark"); b.ring = Model(battery.transform); b.explosion = Explosion; b.model = Model(battery.transform);
-			b.extraBattries = Enumerable.Range(0, 4).Select(i => Obj("extraBattery" + i, battery.transform.position + Vector3.back * (i + 1), battery.transform)).ToArray();
+			b.extraBattries = Enumerable.Range(0, 3).Select(i => Obj("extraBattery" + i, battery.transform.position + Vector3.back * (i + 1), battery.transform)).ToArray();
 		});
 		GameObject sign = Obj("woodenSign", new Vector3(-8, 0, 4));
 		sign.Add<woodenSign>(w => { w.model = Model(sign.transform); w.message = new[] { "Welcome home.", "Push the goods to the gates to sell them." }; });

@@ -33,10 +33,13 @@ public static class Hazards
 		r.model = g.GetComponent<machine>().model; r.textm = Obj("count", g.transform.position, g.transform).Add<TextMesh>(t => t.font = new Font());
 		r.textmd = Obj("countShade", g.transform.position, g.transform).Add<TextMesh>(t => t.font = new Font()); r.deathParticle = Particles("deathParticle");
 	});
+	/// <summary>Falls by its own script through what it destroys; the child machine is the plot it claims once landed.</summary>
 	public static GameObject Meteorite => Prefab<meteorite>("meteorite", (g, m) =>
 	{
-		g.tag = "meteorite"; Body(g); g.Box(new Vector3(1, 1, 1));
+		g.tag = "meteorite"; g.Add<Rigidbody>(r => r.isKinematic = true); g.Box(new Vector3(1, 1, 1), true);
 		m.explosion = Explosion; m.smoke = Particles("smoke"); m.model = Model(g.transform); m.shadow = Model(g.transform);
+		GameObject plot = Obj("plot", g.transform.position, g.transform);
+		plot.Add<machine>(p => { p.gameName = "meteorite"; p.niceName = "Meteorite"; p.unmovable = true; p.fakeMachineMode = true; p.model = Model(plot.transform); p.audioToPlay = ""; });
 	});
 	public static GameObject Gale => Prefab<gale>("gale", (g, x) =>
 	{
@@ -60,9 +63,10 @@ public static class Hazards
 		Body(g).drag = 3; g.Box(new Vector3(0.5f, 0.1f, 0.5f), true);
 		l.force = 5; l.torque = 1; l.shadow = Model(g.transform).transform; l.deathParticle = Particles("deathParticle").gameObject;
 	});
-	public static GameObject Coconut => Prefab<coconut>("coconut", (g, c) => { Obstacle(g, "coconut"); c.deathParticle = Particles("deathParticle").gameObject; });
+	public static GameObject Coconut => Prefab<coconut>("coconut", (g, c) => { Obstacle(g, "coconut"); g.collider.isTrigger = false; c.deathParticle = Particles("deathParticle").gameObject; });
 	public static GameObject Bin => Prefab<bin>("bin", (g, b) => { Obstacle(g, "bin"); b.model = g.GetComponent<machine>().model; });
-	public static GameObject Nail => Prefab<nail>("nail", (g, n) => { Obstacle(g, "nail"); n.deathParticle = Particles("deathParticle").gameObject; });
+	/// <summary>A long nail: its box reaches the items above the ground until the third hit drives it in.</summary>
+	public static GameObject Nail => Prefab<nail>("nail", (g, n) => { Obstacle(g, "nail"); ((BoxCollider)g.collider).size = new Vector3(1, 3, 1); n.deathParticle = Particles("deathParticle").gameObject; });
 	public static GameObject Butterfly => Prefab<butterfly>("butterfly", (g, b) => b.model = Model(g.transform));
 	public static GameObject Insect => Prefab<insect>("insect", (g, i) =>
 	{

@@ -154,7 +154,7 @@ public virtual void comeOut (){
 	// The upper limit is exclusive, so the rightmost column and z = 5 are never chosen.
 	newPos.x = Mathf.Round(Random.Range(-6,(int)((system.fieldWidth*12)-6)));
 	newPos.z = Mathf.Round(Random.Range(-5,5));
-	if (fieldGUI.checkPlace(newPos.x,newPos.z,0)){
+	if (fieldGUI.checkPlace((int)newPos.x,(int)newPos.z,0)){
 		destination = new Vector3(newPos.x,0,newPos.z);
 		destinationMachine = (GameObject)Instantiate(fakeMachine,destination,Quaternion.identity);
 		destinationMachine.transform.parent = GameObject.Find("hazards").transform;

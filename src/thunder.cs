@@ -41,7 +41,7 @@ public class thunder : MonoBehaviour
          system.flag.Add("firstThunder");
          
           dynamic gui = GameObject.Find("GUI").GetComponent("fieldGUI");
-             gui.wasteTime(1);
+             gui.StartCoroutine(gui.wasteTime(1));
           gui.message.Add(new UnityScript.Lang.Array(new object[] { gui.messageTexture[22], "Wow, the lightning struck the machine!" }), new UnityScript.Lang.Array(new object[] { gui.messageTexture[22], "It seems the machine turned OFF...because of the strike." }));
        }
      }

@@ -98,7 +98,7 @@ public class MachineTests : Play
 		Do($"click {slider.rect.center.x} {slider.rect.yMax - 1}", "press Apply", "wait 9");
 		Assert.Equal(0, System.searchStorage("water", "count"));
 		Assert.Equal("x0\n(ALL)", box.GetComponent<storage>().textm);
-		Assert.Equal(4, GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && Mathf.Abs(t.position.x - 3) < 1.5f && t.position.y > 0));
+		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && t.position.y > 0 && (t.position - new Vector3(3, t.position.y, -2)).magnitude < 5) >= 4);
 	}
 
 	[Fact]

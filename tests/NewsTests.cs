@@ -9,7 +9,7 @@ public class NewsTests : Play
 	/// <summary>Runs the clock at x4 until the gates open at 7:00.</summary>
 	void UntilTheGatesOpen()
 	{
-		Do("press x4");
+		Do("press x2", "press x4");
 		while (!Find<gate>("grassLand").openGate) { Do("wait 1"); CloseMessages(); }
 		Do("press x1");
 	}

@@ -124,7 +124,7 @@ namespace UnityEngine
 						if (Ignored(own, g) || g.gameObject == body.gameObject) continue;
 						Bounds gb = g.bounds;
 						bool over = next.x + b.extents.x > gb.min.x && next.x - b.extents.x < gb.max.x && next.z + b.extents.z > gb.min.z && next.z - b.extents.z < gb.max.z;
-						if (over && b.min.y >= gb.max.y - 0.05f && next.y + bottom < gb.max.y && body.velocity.y <= 0)
+						if (over && b.center.y >= gb.max.y && next.y + bottom < gb.max.y && body.velocity.y <= 0)
 						{
 							next.y = gb.max.y - bottom;
 							body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
