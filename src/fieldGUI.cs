@@ -892,8 +892,8 @@ public class fieldGUI : MonoBehaviour
 		}
 		showStorage=false;
 		showObjMenu=false;
-		((dynamic)GetComponent("endOfDay")).activateEndOfDay();
 		((dynamic)GetComponent("graph")).activateEndOfDay();
+		((dynamic)GetComponent("endOfDay")).activateEndOfDay();
 	}
 	public Texture getIcon(string kind)
 	{

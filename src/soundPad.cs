@@ -48,8 +48,8 @@ public class soundPad : MonoBehaviour {
 		RuntimeServices.SetProperty(vec.GetComponent("arrow"), "blocking", (true as object));
 		RuntimeServices.SetProperty(vec.GetComponent("arrow"), "maxLength", (pushForce as object));
 		vec.transform.parent = transform;
-		// Shows "C" on both labels until load or Apply sets another pitch.
-		setCount(0);
+		// Shows the pitch on both labels: "C" for a new pad, the restored one after load.
+		setCount(pitch);
 		windowRect = new Rect(0, 0, 160, 200);
 		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(GetComponent("machine"), "buttons"), "Add", new object[] {
 			new Array(new object[] {

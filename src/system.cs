@@ -639,15 +639,30 @@ public class system : MonoBehaviour
 	{
 		Component component = GameObject.Find("GUI").GetComponent("fieldGUI");
 		int i = 0;
-		// Deletes every key written by this slot's last save, so entries that have since left
-		// storage, flags or news do not linger and get read back.
+		// A slot not saved or loaded in this run takes the list of keys its last save wrote, as
+		// load2 does.
+		if (!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.keyList[this.currentSave], "length")))
+		{
+			while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, this.loadData("keyLength", "int"))))
+			{
+				UnityRuntimeServices.Invoke(this.keyList[this.currentSave], "Add", new object[] { PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("key", this.currentSave), i)) }, typeof(MonoBehaviour));
+				i = checked(i + 1);
+			}
+		}
+		i = 0;
+		// Deletes every key written by this slot's last save, under each type suffix saveData
+		// gives it, so entries that have since left storage, flags or news do not linger and get
+		// read back.
 		while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, UnityRuntimeServices.GetProperty(this.keyList[this.currentSave], "length"))))
 		{
 			object key = RuntimeServices.GetSlice(this.keyList[this.currentSave], string.Empty, new object[] { i });
 			string keyName = key is string ? (string)key : (string)RuntimeServices.Coerce(key, typeof(string));
-			if (PlayerPrefs.HasKey(keyName))
+			foreach (string suffix in new string[] { "int", "float", "String", "boolean", "Vector3x", "Vector3y", "Vector3z" })
 			{
-				PlayerPrefs.DeleteKey(keyName);
+				if (PlayerPrefs.HasKey(keyName + suffix))
+				{
+					PlayerPrefs.DeleteKey(keyName + suffix);
+				}
 			}
 			i = checked(i + 1);
 		}
@@ -659,6 +674,7 @@ public class system : MonoBehaviour
 		this.saveData("electricityMax", this.electricityMax);
 		this.saveData("money", this.money);
 		this.saveData("day", this.day);
+		this.saveData("houseLevel", this.houseLevel);
 		this.saveData("fieldWidth", this.fieldWidth);
 		this.saveData("expandable", this.expandable);
 		// machinesToSave is cleared and then refilled by the broadcast "save" messages. This must
@@ -810,6 +826,7 @@ public class system : MonoBehaviour
 		}
 		this.money = RuntimeServices.UnboxInt32(this.loadData("money", "int"));
 		this.day = RuntimeServices.UnboxInt32(this.loadData("day", "int"));
+		this.houseLevel = RuntimeServices.UnboxInt32(this.loadData("houseLevel", "int"));
 		this.fieldWidth = RuntimeServices.UnboxSingle(this.loadData("fieldWidth", "float"));
 		this.expandable = RuntimeServices.UnboxSingle(this.loadData("expandable", "float"));
 		this.electricityMax = RuntimeServices.UnboxInt32(this.loadData("electricityMax", "int"));
@@ -839,11 +856,11 @@ public class system : MonoBehaviour
 			i = checked(i + 1);
 		}
 		i = 0;
-		// Items are read until the first missing "item{i}" string key, with a hard stop at 3000
+		// Items are read until the first missing "item{i}" int key, with a hard stop at 3000
 		// entries. Indices must therefore be contiguous from 0; a gap ends the loop early.
 		while (i < 3000)
 		{
-			if (!this.checkSave(RuntimeServices.op_Addition("item", i), "String"))
+			if (!this.checkSave(RuntimeServices.op_Addition("item", i), "int"))
 			{
 				break;
 			}
@@ -1082,9 +1099,9 @@ public class system : MonoBehaviour
 		{
 			Debug.LogWarning(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.op_Addition(RuntimeServices.op_Addition("saving error: ", n), " value: "), v));
 		}
-		// Records the key without its type suffix so that the next save to this slot can delete it
-		// first. The record goes into this slot's entry in keyList, which must exist: Start fills
-		// keyList with four empty arrays.
+		// Records the key without its type suffix; the next save to this slot deletes it under every
+		// suffix first. The record goes into this slot's entry in keyList, which must exist: Start
+		// fills keyList with four empty arrays.
 		UnityRuntimeServices.Invoke(this.keyList[this.currentSave], "Add", new object[] { key }, typeof(MonoBehaviour));
 	}
 

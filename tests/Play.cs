@@ -21,6 +21,16 @@ public abstract class Play : IDisposable
 	}
 
 	protected void Start(string scene = "logo") { Engine.LoadFirst(scene); Engine.Frame(); }
+
+	/// <summary>Quits and starts the game again on the same prefs, as a new run does.</summary>
+	protected void Restart()
+	{
+		Engine.Reset();
+		Catalogue.Reset();
+		PlayerPrefs.Path_ = prefs;
+		Scenes.RegisterAll();
+		Start();
+	}
 	protected string Do(params string[] commands) => string.Join("\n", commands.Select(Host.Run));
 	protected static fieldGUI Hud => Find<fieldGUI>("GUI");
 	protected static system System => (system)GameObject.Find("system").GetComponent("system");
