@@ -44,9 +44,12 @@ public static partial class Catalogue
 	{
 		f.tm = Obj("text", g.transform.position, g.transform).Add<TextMesh>(); f.tms = Obj("shade", g.transform.position, g.transform).Add<TextMesh>();
 	});
-	public static GameObject GUIParticles(string name) => Hazards.Prefab<GUIParticle>(name, (g, p) =>
+	/// <summary>A burst of sprites on the screen; speeds are in thousandths of a pixel a second (up to 300 px/s). A centred
+	/// one starts in the middle of the screen, the others where their caller puts them.</summary>
+	public static GameObject GUIParticles(string name, bool center = false) => Hazards.Prefab<GUIParticle>(name, (g, p) =>
 	{
-		p.tex = Tex(name); p.particleNum = 5; p.initialMin = new[] { -5, -5 }; p.initialMax = new[] { 5, 5 }; p.initialPos = new int[2]; p.life = 1; p.texSize = new Vector2(16, 16);
+		p.tex = Tex(name); p.particleNum = 5; p.initialMin = new[] { -300000, -300000 }; p.initialMax = new[] { 300000, 300000 }; p.initialPos = new int[2];
+		p.life = 1; p.texSize = new Vector2(16, 16); p.center = center;
 	});
 	public static GameObject Explosion => Hazards.Prefab<fadeLight>("explosion", (g, f) => { g.Add<Light>(); f.fadeSeconds = 1; });
 

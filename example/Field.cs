@@ -63,19 +63,20 @@ public static partial class Scenes
 		});
 		Obj("clouds", new Vector3(0, 12, 15)).Add<clouds>(c => { c.cloud = Hazards.Cloud; c.spawnRate = 5; c.cloudSpeed = 0.5f; });
 
-		GameObject character = Obj("character", new Vector3(-9, 0, 2));
+		// The character stands near the home camera, so its full-text box (400 px, 100 px above the bubble) stays on screen.
+		GameObject character = Obj("character", new Vector3(-11, 0, 0));
 		character.Add<character>(c => { c.model = Model(character.transform); c.msgSkin = Skin("msgSkin"); c.faces = Texs("face", 6); c.faceModel = Model(character.transform);
 			c.faceModel.renderer.sharedMaterials = new[] { new Material("body"), new Material("face") };
 		});
 		character.Box(new Vector3(1, 2, 1));
-		character.Add<magnify>();
+		character.Add<magnify>(m => { m.radius = 60; m.shrinkTo = 0.8f; m.adjustment = Vector3.up; });
 		GameObject piggy = Obj("piggyBank", new Vector3(-9, 0, -2));
 		piggy.Box(new Vector3(1, 1, 1));
 		piggy.Add<piggyBank>(b =>
 		{
 			b.model = Model(piggy.transform); b.menuSkin = Skin("menuSkin"); b.piggyPoint = Obj("piggyPoint", piggy.transform.position, piggy.transform).transform;
 			b.houseObject = Enumerable.Range(0, 6).Select(i => Obj("house" + i, new Vector3(-10, 0, 4), piggy.transform)).ToArray();
-			b.explosion = Explosion; b.finalMeteo = Plain("finalMeteo"); b.windowRect = new Rect(0, 0, 300, 200);
+			b.explosion = Explosion; b.finalMeteo = FinalMeteo(); b.windowRect = new Rect(0, 0, 300, 200);
 		});
 		GameObject battery = Obj("bigBattery", new Vector3(-9, 0, 0));
 		battery.Box(new Vector3(1, 2, 1));
@@ -96,7 +97,7 @@ public static partial class Scenes
 		{
 			f.menuSkin = Skin("menuSkin"); f.machineIcon = Tex("machineIcon"); f.itemIcon = Tex("itemIcon"); f.recipeIcon = Tex("recipeIcon");
 			f.blackOut = Tex("blackOut"); f.lightBulbTex = Texs("lightBulb", 3); f.stuckedShade = Tex("stuckedShade");
-			f.attentionParticle = GUIParticles("attentionParticle"); f.chargeParticle = GUIParticles("chargeParticle"); f.GUIParticle = GUIParticles("GUIParticle");
+			f.attentionParticle = GUIParticles("attentionParticle"); f.chargeParticle = GUIParticles("chargeParticle"); f.GUIParticle = GUIParticles("GUIParticle", true);
 			f.damageSmoke = Particles("damageSmoke"); f.explosion = Explosion; f.fireFly = Particles("fireFly");
 			f.pc = Plain("placeCursor"); f.sun = sunBall; f.gates = gates; f.fieldCollider = ground.collider;
 			f.whiteTex = Tex("white"); f.timeTex = Tex("time"); f.mouseTex = Texs("mouse", 4); f.messageTexture = Texs("message", 30);
@@ -126,7 +127,16 @@ public static partial class Scenes
 		gui.Add<endOfDay>();
 		gui.Add<graph>(g => { g.lineTex = Tex("line"); g.lineSpace = 20; g.lineNum = 10; g.bonusTex = Tex("bonus"); g.graphRatio = 1; });
 		gui.Add<help>(h => h.helpTex = Texs("help", 20));
-		gui.Add<mouseCursor>();
+		gui.Add<mouseCursor>(m => m.cursorTex = (Texture2D)Tex("cursor"));
+	}
+
+	/// <summary>The meteor that lands at the End of the Planet once the house is the biggest: hidden until then.</summary>
+	static GameObject FinalMeteo()
+	{
+		GameObject g = Obj("finalMeteo", new Vector3(84, 0, 0));
+		Model(g.transform);
+		g.active = false;
+		return g;
 	}
 
 	static void Music(string name)

@@ -7,7 +7,7 @@ public class expandField : MonoBehaviour {
 		dynamic system = GameObject.Find("system").GetComponent("system");
 		system.fieldWidth += 1;
 		dynamic fieldGUI = GameObject.Find("GUI").GetComponent("fieldGUI");
-		fieldGUI.reward();
+		fieldGUI.StartCoroutine(fieldGUI.reward());
 		fieldGUI.message.Add("You bought more land!");
 		
 		Vector3 leftPos = fieldGUI.fences[0].position;

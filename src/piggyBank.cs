@@ -134,7 +134,7 @@ public class piggyBank : MonoBehaviour
 	{
 		finalMeteo.active=true;
 		system.playSE("explosion",transform.position);
-		fieldGUI.wasteTime(1);
+		fieldGUI.StartCoroutine(fieldGUI.wasteTime(1));
 		fieldGUI.message.Add("Wow what was that!? The sound came from the End of Planet...");
 
 	}
