@@ -881,7 +881,7 @@ public class fieldGUI : MonoBehaviour
 		payCheck.Clear();
 		payCheck.Add(new Array(new object[]{"Money Earned",system.moneyEarned}));
 		payCheck.Add(new Array(new object[]{"Money Spent",(system.moneySpent*(-1))}));
-		payCheck.Add(new Array(new object[]{"Electricity Fee",Mathf.Round((float)(system.electricityFee*(-1)))}));
+		payCheck.Add(new Array(new object[]{"Electricity Fee",Mathf.RoundToInt((float)(system.electricityFee*(-1)))}));
 		payCheck.Add(new Array(new object[]{"Other",(system.otherFee*(-1))}));
 		// Anything held mid-placement goes back to storage so it is not lost at day end.
 		if(placingMachine||placingItem){

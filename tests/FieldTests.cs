@@ -64,8 +64,11 @@ public class FieldTests : Play
 		CloseMessages();
 		for (int evening = 1; evening <= 2; evening++)
 		{
-			Do("key LeftShift+T", "wait 0.5");
+			if (evening == 1) Do("key LeftShift+P");
+			Do("key LeftShift+T", "wait 0.5", "press x2", "press x4");
 			CloseMessages();
+			while (Sun.time < 23.8f) Do("wait 0.1");
+			Do("press x1");
 			while (!Hud.itsEndOfDay) Do("wait 0.1");
 			Do("wait 0.5");
 			Assert.True(Drawn("Starting Money:"));
@@ -75,6 +78,14 @@ public class FieldTests : Play
 			Assert.False(Drawn("Current Money:"));
 			Do("key A");
 			Assert.True(Drawn("Current Money:") && Drawn("NEXT DAY") && Drawn("Earned") && Drawn("Net Gain"));
+			GUIElement fee = GUI.DrawList.Single(e => e.text == "Electricity Fee:");
+			Assert.Equal("+ $0", GUI.DrawList.Single(e => e.rect.y == fee.rect.y && e.rect.x > fee.rect.x).text);
+			if (evening == 1)
+			{
+				// A day's profit of about $970 earns ten copper per $100, with copper's own icon.
+				Assert.True(Drawn("Bonus x90") && Drawn("copperIcon"));
+				Assert.Equal(90, System.searchStorage("copper", "count"));
+			}
 			Assert.Equal(3, System.currentSave);
 			Assert.StartsWith("Auto Save : " + evening + "Days $", GUI.DrawList.First(e => e.text.StartsWith("Auto Save")).text);
 			Do("press Data 1: EMPTY");

@@ -27,11 +27,16 @@ namespace Boo.Lang.Runtime
 			instance = target; flags = Instance | BindingFlags.Static; return target.GetType();
 		}
 
+		static readonly System.Collections.Generic.Dictionary<(Type, BindingFlags, string), MethodInfo[]> methods = new System.Collections.Generic.Dictionary<(Type, BindingFlags, string), MethodInfo[]>();
+		static readonly System.Collections.Generic.Dictionary<(Type, Type), MethodInfo> implicits = new System.Collections.Generic.Dictionary<(Type, Type), MethodInfo>();
+
 		public static object Invoke(object target, string name, object[] args)
 		{
 			Type type = TypeOf(target, out object instance, out BindingFlags flags);
 			args = args ?? new object[0];
-			foreach (MethodInfo m in type.GetMethods(flags).Where(m => m.Name == name))
+			if (!methods.TryGetValue((type, flags, name), out MethodInfo[] named))
+				methods[(type, flags, name)] = named = type.GetMethods(flags).Where(m => m.Name == name).ToArray();
+			foreach (MethodInfo m in named)
 			{
 				object[] converted = Bind(m.GetParameters(), args);
 				if (converted != null) return m.Invoke(m.IsStatic ? null : instance, BindingFlags.DoNotWrapExceptions, null, converted, null);
@@ -94,8 +99,9 @@ namespace Boo.Lang.Runtime
 				result = type.IsEnum ? Enum.ToObject(type, Convert.ToInt64(v)) : Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
 				return true;
 			}
-			MethodInfo op = type.GetMethods(BindingFlags.Public | BindingFlags.Static).Concat(value.GetType().GetMethods(BindingFlags.Public | BindingFlags.Static))
-				.FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType.IsInstanceOfType(value));
+			if (!implicits.TryGetValue((type, value.GetType()), out MethodInfo op))
+				implicits[(type, value.GetType())] = op = type.GetMethods(BindingFlags.Public | BindingFlags.Static).Concat(value.GetType().GetMethods(BindingFlags.Public | BindingFlags.Static))
+					.FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType.IsInstanceOfType(value));
 			if (op != null) { result = op.Invoke(null, new[] { value }); return true; }
 			return false;
 		}

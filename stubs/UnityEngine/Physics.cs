@@ -140,12 +140,13 @@ namespace UnityEngine
 		{
 			var now = new HashSet<(Collider, Collider)>();
 			var boxes = all.ToDictionary(c => c, c => c.bounds);
+			var bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
+					if (bodies[a] == null && bodies[b] == null) continue;
+					if (bodies[a] != null && bodies[a] == bodies[b]) continue;
 					if (Ignored(a, b) || !boxes[a].Intersects(boxes[b])) continue;
 					now.Add((a, b));
 				}
