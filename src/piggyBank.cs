@@ -158,9 +158,8 @@ public void load()
 	system=GameObject.Find("system").GetComponent("system");
 	Debug.Log(system.checkSave("piggyInside","int"));
 	moneyInside=system.loadData("piggyInside","int");
-	// The price, the house and the bank's size follow the level and money just loaded.
-	housePrice=system.housePrice[system.houseLevel];
-	changeHouse();
-	piggyScale=0.6f+(moneyInside*1.0f)/housePrice;
+	// Awake's setup again, so the price, the house and the bank's size follow the level and money
+	// just loaded.
+	Awake();
 }
 }

@@ -643,13 +643,8 @@ public class system : MonoBehaviour
 		// load2 does.
 		if (!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.keyList[this.currentSave], "length")))
 		{
-			while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, this.loadData("keyLength", "int"))))
-			{
-				UnityRuntimeServices.Invoke(this.keyList[this.currentSave], "Add", new object[] { PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("key", this.currentSave), i)) }, typeof(MonoBehaviour));
-				i = checked(i + 1);
-			}
+			this.readKeyList();
 		}
-		i = 0;
 		// Deletes every key written by this slot's last save, under each type suffix saveData
 		// gives it, so entries that have since left storage, flags or news do not linger and get
 		// read back.
@@ -810,6 +805,20 @@ public class system : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Adds to this slot's keyList the keys its last save wrote, from the keyLength and
+	/// key{slot}{i} entries that save writes.
+	/// </summary>
+	public virtual void readKeyList()
+	{
+		int i = 0;
+		while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, this.loadData("keyLength", "int"))))
+		{
+			UnityRuntimeServices.Invoke(this.keyList[this.currentSave], "Add", new object[] { PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("key", this.currentSave), i)) }, typeof(MonoBehaviour));
+			i = checked(i + 1);
+		}
+	}
+
+	/// <summary>
 	/// Runs after the "testScene" level has loaded, from OnLevelWasLoaded. The GUI, "machines" and
 	/// "piggyBank" objects it looks up must exist in that scene. The order below matters: machines
 	/// and items are instantiated before storage is rebuilt, and the final broadcast "load" reaches
@@ -819,11 +828,7 @@ public class system : MonoBehaviour
 	{
 		Component component = GameObject.Find("GUI").GetComponent("fieldGUI");
 		int i = 0;
-		while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, this.loadData("keyLength", "int"))))
-		{
-			UnityRuntimeServices.Invoke(this.keyList[this.currentSave], "Add", new object[] { PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("key", this.currentSave), i)) }, typeof(MonoBehaviour));
-			i = checked(i + 1);
-		}
+		this.readKeyList();
 		this.money = RuntimeServices.UnboxInt32(this.loadData("money", "int"));
 		this.day = RuntimeServices.UnboxInt32(this.loadData("day", "int"));
 		this.houseLevel = RuntimeServices.UnboxInt32(this.loadData("houseLevel", "int"));

@@ -5,7 +5,6 @@ using Xunit;
 public class HazardTests : Play
 {
 	static sunLight Sun => Find<sunLight>("sunBall");
-	static Transform[] Items(string name) => GameObject.Find("items").transform.Cast<Transform>().Where(t => t.name == name).ToArray();
 	static GameObject Spawn(GameObject prefab, Vector3 at)
 	{
 		var g = (GameObject)Object.Instantiate(prefab, at, Quaternion.identity);

@@ -12,7 +12,7 @@ public class MachineTests : Play
 		GameObject push = Place("Push Pad", -3, -3), fast = Place("Fast Pad", 3, -3), count = Place("Count Pad", 0, -3, turns: 1);
 		Assert.Equal(0.2f, push.transform.position.y, 3);
 		Option(count, "Set Count");
-		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement slider = Slider;
 		Do($"click {slider.rect.center.x} {slider.rect.yMax - slider.rect.height * 0.1f}", "press Apply");
 		Assert.Equal("1/1", count.GetComponent<countPad>().textm.text);
 		item onPush = Drop("water", push.transform.position + Vector3.up), onFast = Drop("water", fast.transform.position + Vector3.up);
@@ -35,7 +35,7 @@ public class MachineTests : Play
 		CloseMessages();
 		GameObject sound = Place("Sound Pad", -2, -3), led = Place("LED Pad", 2, -3);
 		Option(sound, "Set Pitch");
-		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement slider = Slider;
 		Do($"click {slider.rect.center.x} {slider.rect.y + 1}", "press Apply");
 		Assert.Equal("F#+", sound.GetComponent<soundPad>().textm.text);
 		Option(led, "Set Colour");
@@ -94,11 +94,11 @@ public class MachineTests : Play
 		Assert.True(carried == null);
 		Assert.Equal(4, System.searchStorage("water", "count"));
 		Option(box, "Set Count");
-		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement slider = Slider;
 		Do($"click {slider.rect.center.x} {slider.rect.yMax - 1}", "press Apply", "wait 9");
 		Assert.Equal(0, System.searchStorage("water", "count"));
 		Assert.Equal("x0\n(ALL)", box.GetComponent<storage>().textm);
-		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && t.position.y > 0 && (t.position - new Vector3(3, t.position.y, -2)).magnitude < 5) >= 4);
+		Assert.True(Items("water").Count(t => t.position.y > 0 && (t.position - new Vector3(3, t.position.y, -2)).magnitude < 5) >= 4);
 	}
 
 	[Fact]
@@ -112,12 +112,12 @@ public class MachineTests : Play
 		Assert.True(Drawn("Ice Cube") && Drawn("0/3"));
 		for (int i = 0; i < 3; i++) { Drop("water", maker.transform.position + Vector3.up); Drop("water", ex.transform.position + Vector3.up); Do("wait 0.5"); }
 		Do("wait 1");
-		Transform[] ice = GameObject.Find("items").transform.Cast<Transform>().Where(t => t.name == "iceCube").ToArray();
+		Transform[] ice = Items("iceCube");
 		Assert.Equal(2, ice.Length);
 		Assert.All(ice, t => Assert.True(t.position.y > 0 && t.position.z > -2));
 		Drop("earth", maker.transform.position + Vector3.up);
 		Do("wait 1");
-		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Any(t => t.name == "garbage" && t.position.y > 0));
+		Assert.Contains(Items("garbage"), t => t.position.y > 0);
 		Assert.True(maker.GetComponent<machine>().damage > 10);
 		Assert.True(Drawn("Oops, the Maker swarrowed something it doesn't need"));
 	}
@@ -133,10 +133,10 @@ public class MachineTests : Play
 		item a = Drop("water", new Vector3(0, 1, 0)), b = Drop("water", new Vector3(0, 1, 0));
 		Do("wait 5");
 		Assert.True((a.transform.position - b.transform.position).magnitude > 0.3f);
-		Assert.Contains(GameObject.Find("items").transform.Cast<Transform>(), t => t.name == "water" && Mathf.Abs(t.position.x - 2) < 1 && t.position.y > 0);
+		Assert.Contains(Items("water"), t => Mathf.Abs(t.position.x - 2) < 1 && t.position.y > 0);
 		Drop("water", new Vector3(-2, 1, 2));
 		Do("wait 13");
-		Assert.Contains(GameObject.Find("items").transform.Cast<Transform>(), t => t.name == "iceCube" && Mathf.Abs(t.position.x + 2) < 0.5f);
+		Assert.Contains(Items("iceCube"), t => Mathf.Abs(t.position.x + 2) < 0.5f);
 	}
 
 	[Fact]

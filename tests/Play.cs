@@ -36,6 +36,10 @@ public abstract class Play : IDisposable
 	protected static system System => (system)GameObject.Find("system").GetComponent("system");
 	protected static T Find<T>(string name) where T : Component => GameObject.Find(name)?.GetComponent<T>();
 	protected static bool Drawn(string text) => GUI.DrawList.Any(e => e.text == text);
+	/// <summary>The one slider drawn in the last frame.</summary>
+	protected static GUIElement Slider => GUI.DrawList.Single(e => e.kind == "Slider");
+	/// <summary>The items of that name on the field.</summary>
+	protected static Transform[] Items(string name) => GameObject.Find("items").transform.Cast<Transform>().Where(t => t.name == name).ToArray();
 
 	/// <summary>From the title through the intro to the field, with or without the guide (Shift+C first for cheat mode).</summary>
 	protected void NewGame(bool guide, bool cheat = false)
@@ -52,6 +56,14 @@ public abstract class Play : IDisposable
 	{
 		Do("wait 1.2");
 		for (int i = 0; i < 30 && (Drawn("Next") || Drawn("Close")); i++) Do(Drawn("Next") ? "press Next" : "press Close", "wait 1.2");
+	}
+
+	/// <summary>Runs the clock to the end of the day at x4 (cheat mode's Shift+T) and shows the whole pay check with its save buttons.</summary>
+	protected void EndTheDay()
+	{
+		Do("key LeftShift+T", "wait 0.5", "press x2", "press x4");
+		while (!Hud.itsEndOfDay) { Do("wait 0.5"); CloseMessages(); }
+		Do("key A");
 	}
 
 	/// <summary>A typed command at the screen point (GUI coordinates) where the main camera shows a world point.</summary>

@@ -29,7 +29,7 @@ public class SaveTests : Play
 	}
 
 	static Transform[] Children(string parent) => GameObject.Find(parent).transform.Cast<Transform>().ToArray();
-	static string Items => string.Join(",", Children("items").Select(t => $"{t.name} {Mathf.Round(t.position.x)} {Mathf.Round(t.position.z)}").OrderBy(n => n));
+	static string FieldItems => string.Join(",", Children("items").Select(t => $"{t.name} {Mathf.Round(t.position.x)} {Mathf.Round(t.position.z)}").OrderBy(n => n));
 
 	static string Sales => string.Join(",", System.saleRecord.Cast<Array>().Select(r => r[0] + "/" + r[1]));
 
@@ -40,18 +40,10 @@ public class SaveTests : Play
 		Do("frames 1");
 	}
 
-	/// <summary>Runs the clock to the end of the day and shows the whole pay check with its save buttons.</summary>
-	void EndTheDay()
-	{
-		Do("key LeftShift+T", "wait 0.5", "press x2", "press x4");
-		while (!Hud.itsEndOfDay) { Do("wait 0.5"); CloseMessages(); }
-		Do("key A");
-	}
-
 	void SetBySlider(GameObject machine, string entry)
 	{
 		Option(machine, entry);
-		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement slider = Slider;
 		Do($"click {slider.rect.center.x} {slider.rect.y + 1}", "press Apply");
 	}
 
@@ -70,14 +62,14 @@ public class SaveTests : Play
 		Do("press fieldIcon0", "wait 3");
 		piggyBank piggy = Find<piggyBank>("piggyBank");
 		Do(At("mouse", piggy.transform.position), At("click", piggy.transform.position));
-		GUIElement invest = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement invest = Slider;
 		Do($"click {invest.rect.xMax - 1} {invest.rect.center.y}", "press Invest!");
 		CloseMessages();
 		Assert.Equal(1, System.houseLevel);
 		EndTheDay();
 		for (int x = -1; x <= 1; x++) Drop("water", new Vector3(x, 0.2f, 0));
 		Do("frames 2", "press Data 2: EMPTY");
-		string saved = Items;
+		string saved = FieldItems;
 
 		Restart();
 		Do("wait 4", "key LeftShift+C", "key A");
@@ -87,7 +79,7 @@ public class SaveTests : Play
 		Do("press " + label);
 		UntilTheFieldIsLoaded();
 		Assert.Equal("testScene", Application.loadedLevelName);
-		Assert.Equal(saved, Items);
+		Assert.Equal(saved, FieldItems);
 		Assert.Equal(new[] { "countPad", "namePad", "pushPad", "soundPad" }, Children("machines").Select(t => t.name).OrderBy(n => n));
 		Do("frames 2");
 		Assert.Equal("10/10", Find<countPad>("countPad").textm.text);
@@ -103,10 +95,10 @@ public class SaveTests : Play
 		Do("wait 1");
 		foreach (Transform t in Children("items")) Object.Destroy(t.gameObject);
 		EndTheDay();
-		string autoSaved = Items, sales = Sales;
+		string autoSaved = FieldItems, sales = Sales;
 		Drop("water", new Vector3(0, 0.2f, 0));
 		Do("frames 2", "press " + GUI.DrawList.Single(e => e.text.StartsWith("Data 2: ")).text);
-		saved = Items;
+		saved = FieldItems;
 		Do("press NEXT DAY", "wait 1");
 		foreach (string slot in new[] { "Data 2: ", "Auto Save :" })
 		{
@@ -114,7 +106,7 @@ public class SaveTests : Play
 			Do("press " + GUI.DrawList.Single(e => e.text.StartsWith(slot)).text);
 			Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Load Data ")).text);
 			UntilTheFieldIsLoaded();
-			Assert.Equal(slot == "Data 2: " ? saved : autoSaved, Items);
+			Assert.Equal(slot == "Data 2: " ? saved : autoSaved, FieldItems);
 			Assert.Null(GameObject.Find("namePad"));
 			Assert.Equal(sales, Sales);
 			CloseMessages();

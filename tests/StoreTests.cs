@@ -11,7 +11,7 @@ public class StoreTests : Play
 	/// <summary>Clicks the right end of the quantity slider (the most that can be bought) and returns the Buy button's text.</summary>
 	string MostOnSlider()
 	{
-		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement slider = Slider;
 		Do($"click {slider.rect.xMax - 1} {slider.rect.center.y}");
 		return GUI.DrawList.Single(e => e.text.StartsWith("Buy ")).text;
 	}
@@ -152,7 +152,7 @@ public class StoreTests : Play
 		Do($"click {field.rect.center.x} {field.rect.center.y}", "type 2", "press Apply", "wait 6");
 		Assert.Equal(2, System.searchStorage("water", "count"));
 		Vector3 p = box.transform.position;
-		Assert.True(GameObject.Find("items").transform.Cast<Transform>().Count(t => t.name == "water" && Mathf.Abs(t.position.x - p.x) < 1.5f && Mathf.Abs(t.position.z - p.z) < 1.5f && t.position.y > 0) >= 2);
+		Assert.True(Items("water").Count(t => Mathf.Abs(t.position.x - p.x) < 1.5f && Mathf.Abs(t.position.z - p.z) < 1.5f && t.position.y > 0) >= 2);
 	}
 
 	[Fact]

@@ -10,7 +10,7 @@ public class StoryTests : Play
 	void InvestAll()
 	{
 		Do(At("mouse", Piggy.transform.position), At("click", Piggy.transform.position));
-		GUIElement slider = GUI.DrawList.Single(e => e.kind == "Slider");
+		GUIElement slider = Slider;
 		Do($"click {slider.rect.xMax - 1} {slider.rect.center.y}", "press Invest!");
 	}
 
@@ -51,9 +51,9 @@ public class StoryTests : Play
 		Do("wait 1");
 		Assert.True(Drawn("Check the store tomorrow!\nYou will be able to buy more land from 'Other' tab!"));
 		CloseMessages();
-		Do("key LeftShift+C", "key LeftShift+T", "wait 0.5", "press x2", "press x4");
-		while (!Hud.itsEndOfDay) { Do("wait 0.5"); CloseMessages(); }
-		Do("key A", "press NEXT DAY", "wait 1");
+		Do("key LeftShift+C");
+		EndTheDay();
+		Do("press NEXT DAY", "wait 1");
 		CloseMessages();
 		Assert.False(Drawn("fieldIcon2"));
 		Do("key LeftShift+P", "key LeftShift+P", "key S", "press otherTab", "press Expand Field");
