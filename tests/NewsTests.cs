@@ -6,14 +6,6 @@ public class NewsTests : Play
 {
 	static readonly Vector3 grassLandGate = new Vector3(0, 1, 6.5f);
 
-	/// <summary>Runs the clock at x4 until the gates open at 7:00.</summary>
-	void UntilTheGatesOpen()
-	{
-		Do("press x2", "press x4");
-		while (!Find<gate>("grassLand").openGate) { Do("wait 1"); CloseMessages(); }
-		Do("press x1");
-	}
-
 	[Fact]
 	public void AClosedGateReturnsItemsAndAnOpenGateSellsThemAtItsPrice()
 	{

@@ -66,6 +66,14 @@ public abstract class Play : IDisposable
 		Do("key A");
 	}
 
+	/// <summary>Runs the clock at x4 until the gates open at 7:00.</summary>
+	protected void UntilTheGatesOpen()
+	{
+		Do("press x2", "press x4");
+		while (!Find<gate>("grassLand").openGate) { Do("wait 1"); CloseMessages(); }
+		Do("press x1");
+	}
+
 	/// <summary>A typed command at the screen point (GUI coordinates) where the main camera shows a world point.</summary>
 	protected static string At(string command, Vector3 world)
 	{

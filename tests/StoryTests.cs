@@ -15,7 +15,7 @@ public class StoryTests : Play
 	}
 
 	[Fact]
-	public void ThePiggyBankBuildsTheHouseUpToTheBiggestAndTheFinalMeteorFalls()
+	public void ThePiggyBankBuildsTheHouseUpToTheBiggestTheFinalMeteorFallsAndTheStoreStocksTier6()
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
@@ -40,6 +40,31 @@ public class StoryTests : Play
 		Assert.True(Hud.rewarding);
 		Do("wait 1.2");
 		Assert.True(Drawn("Wow what was that!? The sound came from the End of Planet..."));
+		CloseMessages();
+
+		// The biggest house puts progress past 0.4: the next day's store has tier 6, whose 3D TV a maker makes and a gate buys.
+		EndTheDay();
+		Do("press NEXT DAY", "wait 1");
+		Assert.True(System.progress > 0.4f);
+		CloseMessages();
+		Do("key S", "press recipeTab");
+		Assert.True(Drawn("Siamese Banana (Recipe)") && Drawn("Painting of Dora Lina (Recipe)"));
+		Assert.Contains(Find<storeData>("storeData").inStock.Cast<UnityScript.Lang.Array>(), e => e[1] == "3DTV");
+		Do("rclick 500 300");
+		System.addStorage("recipe", "3DTV", 1);
+		CloseMessages();
+		Do("press fieldIcon1", "mouse 512 400", "wait 2");
+		GameObject maker = Place("Maker", 2, -3);
+		Option(maker, "Change Recipe");
+		Do("press 3D TV");
+		foreach (string part in new[] { "computer", "radio", "casetteTape" }) { Drop(part, maker.transform.position + Vector3.up); Do("wait 0.5"); }
+		Do("wait 1");
+		Transform tv = Items("3DTV").Single();
+		UntilTheGatesOpen();
+		money = System.money;
+		tv.position = new Vector3(0, 1, 6.5f);
+		Do("wait 0.5");
+		Assert.Equal(money + 600 + 120, System.money); // $500 x 1.2, fresh from the maker +20%
 	}
 
 	[Fact]
