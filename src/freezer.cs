@@ -37,7 +37,7 @@ public class freezer : MonoBehaviour
 			if (!(((Component) this).transform.position.z < 6))
 			{
 				move = false;
-				((Component) this).rigidbody.active = false;
+				((Component) this).collider.enabled = false;
 				air.emit = false;
 				Invoke("go", 10);
 			}
@@ -53,7 +53,7 @@ public class freezer : MonoBehaviour
 		((Component) this).transform.position = position;
 		move = true;
 		air.emit = true;
-		((Component) this).rigidbody.active = true;
+		((Component) this).collider.enabled = true;
 	}
 
 	public virtual void OnTriggerEnter(Collider other)

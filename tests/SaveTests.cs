@@ -54,6 +54,7 @@ public class SaveTests : Play
 		CloseMessages();
 		Do("key LeftShift+M");
 		GameObject count = Place("Count Pad", -2, -3), sound = Place("Sound Pad", 0, -3), name = Place("Name Pad", 2, -3);
+		freezer freezer = Place("Freezer", -3, -3).GetComponent<freezer>();
 		SetBySlider(count, "Set Count");
 		SetBySlider(sound, "Set Pitch");
 		Option(name, "Set Name");
@@ -68,6 +69,7 @@ public class SaveTests : Play
 		Assert.Equal(1, System.houseLevel);
 		EndTheDay();
 		for (int x = -1; x <= 1; x++) Drop("water", new Vector3(x, 0.2f, 0));
+		while (freezer.move) Do("frames 10");
 		Do("frames 2", "press Data 2: EMPTY");
 		string saved = FieldItems;
 
@@ -80,7 +82,7 @@ public class SaveTests : Play
 		UntilTheFieldIsLoaded();
 		Assert.Equal("testScene", Application.loadedLevelName);
 		Assert.Equal(saved, FieldItems);
-		Assert.Equal(new[] { "countPad", "namePad", "pushPad", "soundPad" }, Children("machines").Select(t => t.name).OrderBy(n => n));
+		Assert.Equal(new[] { "countPad", "freezer", "namePad", "pushPad", "soundPad" }, Children("machines").Select(t => t.name).OrderBy(n => n));
 		Do("frames 2");
 		Assert.Equal("10/10", Find<countPad>("countPad").textm.text);
 		Assert.Equal("F#+", Find<soundPad>("soundPad").textm.text);
