@@ -43,7 +43,7 @@ public static class Hazards
 	});
 	public static GameObject Gale => Prefab<gale>("gale", (g, x) =>
 	{
-		g.Box(new Vector3(2, 6, 2), true);
+		g.Box(new Vector3(2, 6, 2), true); g.Add<Rigidbody>(r => r.isKinematic = true);
 		x.deathParticle = Particles("deathParticle").gameObject; x.birthParticle = Particles("birthParticle").gameObject; x.model = Model(g.transform).transform;
 		x.deathDistance = 100; x.windParticle = Model(g.transform).transform; x.shadow = Model(g.transform).transform;
 	});

@@ -56,7 +56,7 @@ public static partial class Catalogue
 		(Obj("text", g.transform.position, g.transform).Add<TextMesh>(t => t.font = new Font()), Obj("textShade", g.transform.position, g.transform).Add<TextMesh>(t => t.font = new Font()));
 	static void Switch(GameObject g, switchPad p, int mode)
 	{
-		p.switchMode = mode; p.model = ModelOf(g); p.beam = Plain("beam");
+		p.switchMode = mode; p.model = ModelOf(g); p.beam = Once("beam", () => { var b = new GameObject("beam"); Model(b.transform); return b; });
 		p.watcher = Hazards.Prefab<watcher>("watcher");
 	}
 	static GameObject ReturnerPoint => Hazards.Prefab<returnerPoint>("returnerPoint", (g, r) =>

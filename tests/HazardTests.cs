@@ -69,7 +69,7 @@ public class HazardTests : Play
 	}
 
 	[Fact]
-	public void CoconutsTakeWaterNailsSinkVorticesMakeEarthAndAWalledInInsectDigsOut()
+	public void CoconutsTakeWaterNailsSinkVorticesMakeEarthAWalledInInsectDigsOutAndGalesDieOnMachines()
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
@@ -88,6 +88,17 @@ public class HazardTests : Play
 		Assert.Equal(8, Items("metal").Length);
 		Assert.Contains(Items("earth"), t => (t.position - vortex.transform.position).magnitude < 1);
 		Assert.NotEqual(new Vector3(0, 0, -3), bug.transform.position);
+
+		// A gale drifting toward -x pushes the items it meets and dies on the first machine in its path.
+		GameObject gale = Spawn(Sun.gale, new Vector3(13, 3, 3));
+		Spawn(Sun.coconut, new Vector3(9, 0, 3));
+		item water = Drop("water", new Vector3(11, 0.2f, 3));
+		Do("wait 3");
+		Assert.True((water.transform.position - new Vector3(11, 0.2f, 3)).magnitude > 0.3f);
+		float last = 0;
+		for (int i = 0; i < 120 && gale != null; i++) { last = gale.transform.position.x; Do("frames 1"); }
+		Assert.True(gale == null);
+		Assert.InRange(last, 10, 11.5f); // its turned box reaches the coconut at x 9.5, not the end of its drift at 6
 	}
 
 	[Fact]

@@ -54,7 +54,7 @@ public class MachineTests : Play
 	}
 
 	[Fact]
-	public void SwitchPadsLinkMachinesAndSwitchThemWhenAnItemArrives()
+	public void SwitchPadsLinkMachinesWithOneBeamEachAndSwitchThemWhenAnItemArrives()
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
@@ -76,7 +76,12 @@ public class MachineTests : Play
 		Drop("water", off.transform.position + Vector3.up);
 		Do("wait 1");
 		Assert.False(pad.GetComponent<machine>().working);
-		Do(At("mouse", toggle.transform.position), At("click", toggle.transform.position));
+		Option(toggle, "OFF");
+		Option(toggle, "ON");
+		Do("wait 10", At("mouse", toggle.transform.position));
+		Transform beam = toggle.transform.Cast<Transform>().Single(t => t.name == "beam");
+		Assert.Equal(1, beam.Cast<Transform>().Single().renderer.material.GetColor("_TintColor").a);
+		Do(At("click", toggle.transform.position));
 		Assert.True(Hud.placingMachine);
 	}
 

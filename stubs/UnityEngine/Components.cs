@@ -33,13 +33,14 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
 		public Material(string name) { this.name = name; colors["_Color"] = Color.white; }
 		public Material(Material source) : this(source.name)
 		{
 			foreach (var p in source.colors) colors[p.Key] = p.Value;
 			foreach (var p in source.textures) textures[p.Key] = p.Value;
 			foreach (var p in source.offsets) offsets[p.Key] = p.Value;
+			foreach (var p in source.scales) scales[p.Key] = p.Value;
 		}
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
@@ -50,6 +51,7 @@ namespace UnityEngine
 		public void SetTexture(string property, Texture value) => textures[property] = value;
 		public Vector2 GetTextureOffset(string property) => offsets.TryGetValue(property, out Vector2 v) ? v : Vector2.zero;
 		public void SetTextureOffset(string property, Vector2 value) => offsets[property] = value;
+		public void SetTextureScale(string property, Vector2 value) => scales[property] = value;
 	}
 
 	public class Renderer : Component
