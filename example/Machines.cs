@@ -22,7 +22,8 @@ public static partial class Catalogue
 		Machine<switchPad>("switchPad", "Switch Pad", 50, "Toggles the machines it watches.", (g, p) => Switch(g, p, 0)),
 		Machine<switchPad>("onPad", "ON Pad", 50, "Turns on the machines it watches.", (g, p) => Switch(g, p, 1)),
 		Machine<switchPad>("offPad", "OFF Pad", 50, "Turns off the machines it watches.", (g, p) => Switch(g, p, 2)),
-		Machine<attractor>("attractor", "Attractor", 60, "Pulls items in.", (g, a) => { a.model = ModelOf(g); a.attractorField = Model(g.transform); g.Add<SphereCollider>(c => { c.radius = 3; c.isTrigger = true; }); }),
+		Machine<attractor>("attractor", "Attractor", 60, "Pulls items in.", (g, a) => { a.model = ModelOf(g); a.attractorField = Model(g.transform);
+			g.Add<Rigidbody>(r => r.isKinematic = true); Obj("field", g.transform.position, g.transform).Add<SphereCollider>(c => { c.radius = 3; c.isTrigger = true; c.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast"); }); }),
 		Machine<returner>("returner", "Returner", 80, "Carries items back.", (g, r) => { r.model = ModelOf(g); r.returnerPoint = ReturnerPoint; }),
 		Machine<storage>("storage", "Storage", 0, "Drops stored items.", (g, s) => { s.model = ModelOf(g); s.itemTex = Tex("storageItem"); }, 2, 3),
 		Machine<maker>("maker", "Maker", 100, "Makes items from recipes.", (g, m) =>

@@ -86,7 +86,7 @@ public class MachineTests : Play
 	}
 
 	[Fact]
-	public void TheAttractorPullsTheReturnerStoresAndTheStorageBoxDropsAll()
+	public void TheAttractorPullsWithoutTakingClicksTheReturnerStoresAndTheStorageBoxDropsAll()
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
@@ -104,6 +104,14 @@ public class MachineTests : Play
 		Assert.Equal(0, System.searchStorage("water", "count"));
 		Assert.Equal("x0\n(ALL)", box.GetComponent<storage>().textm);
 		Assert.True(Items("water").Count(t => t.position.y > 0 && (t.position - new Vector3(3, t.position.y, -2)).magnitude < 5) >= 4);
+		// The attractor's pull reaches three cells, yet a click there picks the machine under the mouse.
+		GameObject pad = Place("Push Pad", -2, -4);
+		Do(At("mouse", pad.transform.position));
+		Assert.True(Drawn("Push Pad") && !Drawn("Attractor"));
+		Do(At("click", pad.transform.position));
+		Assert.Equal(pad, Hud.objToPlace);
+		Do(At("click", pad.transform.position), At("mouse", attractor.transform.position));
+		Assert.True(Drawn("Attractor"));
 	}
 
 	[Fact]

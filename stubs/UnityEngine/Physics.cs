@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine (UnityEngine), which is not rebuilt: plain physics. Rigidbodies take
 // gravity and forces, with drag, and rest on colliders below them that have no rigidbody; colliders
-// are world boxes; overlapping pairs get trigger and collision messages; rays test the boxes.
+// are world boxes; overlapping pairs get trigger and collision messages (a trigger message also reaches
+// the object of the body that the collider belongs to); rays test the boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -157,8 +158,8 @@ namespace UnityEngine
 				if (trigger)
 				{
 					string m = entered ? "OnTriggerEnter" : "OnTriggerStay";
-					if (!a.destroyed) Engine.Send(a.gameObject, m, b, true);
-					if (!b.destroyed) Engine.Send(b.gameObject, m, a, true);
+					if (!a.destroyed) Trigger(a, bodies[a], m, b);
+					if (!b.destroyed) Trigger(b, bodies[b], m, a);
 				}
 				else if (entered)
 				{
@@ -169,10 +170,17 @@ namespace UnityEngine
 			foreach (var (a, b) in touching.Where(p => !now.Contains(p)))
 				if ((a.isTrigger || b.isTrigger) && !a.destroyed && !b.destroyed)
 				{
-					Engine.Send(a.gameObject, "OnTriggerExit", b, true);
-					Engine.Send(b.gameObject, "OnTriggerExit", a, true);
+					Trigger(a, a.attachedRigidbody, "OnTriggerExit", b);
+					Trigger(b, b.attachedRigidbody, "OnTriggerExit", a);
 				}
 			touching = now;
+		}
+
+		/// <summary>A trigger message goes to the collider's object and to that of the body it belongs to.</summary>
+		static void Trigger(Collider c, Rigidbody body, string message, Collider other)
+		{
+			Engine.Send(c.gameObject, message, other, true);
+			if (body != null && body.gameObject != c.gameObject) Engine.Send(body.gameObject, message, other, true);
 		}
 
 		static bool InMask(Collider c, int mask) => (mask & (1 << c.gameObject.layer)) != 0;
