@@ -58,6 +58,8 @@ public static class Host
 				foreach (string k in keys.Take(keys.Length - 1)) Input.Release(Key(k));
 				Engine.Frame();
 				return "";
+			case "hold": Input.Press(Key(arg), true); Frames(); return "";
+			case "release": Input.Release(Key(arg)); Frames(); return "";
 			case "type": GUI.Typed = arg; Input.inputString = arg; Frames(); return "";
 			case "scroll": Input.Scroll(F(a[0])); Frames(); return "";
 			case "gui": return string.Join("\n", GUI.DrawList.Select(x => x.ToString()));

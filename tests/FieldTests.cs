@@ -124,7 +124,7 @@ public class FieldTests : Play
 	}
 
 	[Fact]
-	public void TheCameraPansPitchesZoomsGlidesAndJumpsToAreas()
+	public void TheCameraPansAndPitchesWhileAButtonIsHeldGlidesZoomsAndJumpsToAreas()
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
@@ -141,19 +141,14 @@ public class FieldTests : Play
 		Assert.False(cam.moving);
 		Assert.Equal(-10, t.position.x, 2);
 		float x = t.position.x;
-		Do("mouse 500 400");
-		Input.Press(KeyCode.LeftControl, true);
-		Do("frames 1", "mouse 700 500", "wait 1");
-		Input.Release(KeyCode.LeftControl);
+		Do("mouse 500 400", "hold Mouse2", "mouse 700 500", "wait 1", "release Mouse2");
 		Assert.True(t.position.x > x + 0.5f);
 		Assert.True(cam.pivot.rotation.eulerAngles.x > 1);
 		Do("wait 2");
 		Assert.Equal(20, cam.pivot.rotation.eulerAngles.x, 1);
 		Do("key X");
 		Assert.Equal(1, cam.navigationMode);
-		Input.Press(KeyCode.LeftControl, true);
-		Do("frames 1", "mouse 300 300", "mouse 200 300");
-		Input.Release(KeyCode.LeftControl);
+		Do("hold LeftControl", "mouse 300 300", "mouse 200 300", "release LeftControl");
 		Assert.NotEqual(0, cam.momentum);
 		x = t.position.x;
 		Do("wait 0.5");
