@@ -4,21 +4,19 @@ using Xunit;
 
 public class NewsTests : Play
 {
-	static readonly Vector3 grassLandGate = new Vector3(0, 1, 6.5f);
-
 	[Fact]
 	public void AClosedGateReturnsItemsAndAnOpenGateSellsThemAtItsPrice()
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
-		Drop("water", grassLandGate);
+		Drop("water", GrassLandGate);
 		Do("wait 0.5");
 		Assert.Equal(1, System.searchStorage("water", "count"));
 		Assert.True(Drawn("Water was returned to the Inventory"));
 		UntilTheGatesOpen();
 		int money = System.money;
-		Drop("water", grassLandGate);
-		item fresh = Drop("water", grassLandGate);
+		Drop("water", GrassLandGate);
+		item fresh = Drop("water", GrassLandGate);
 		fresh.fresh = true;
 		Do("wait 0.5");
 		Assert.Equal(money + 6 + 8, System.money);

@@ -66,6 +66,19 @@ public abstract class Play : IDisposable
 		Do("key A");
 	}
 
+	protected static piggyBank Piggy => Find<piggyBank>("piggyBank");
+
+	/// <summary>Clicks the piggy bank, drags the investment to the most it takes and invests.</summary>
+	protected void InvestAll()
+	{
+		Do(At("mouse", Piggy.transform.position), At("click", Piggy.transform.position));
+		GUIElement slider = Slider;
+		Do($"click {slider.rect.xMax - 1} {slider.rect.center.y}", "press Invest!");
+	}
+
+	/// <summary>Where an item dropped is sold at the first gate.</summary>
+	protected static readonly Vector3 GrassLandGate = new Vector3(0, 1, 6.5f);
+
 	/// <summary>Runs the clock at x4 until the gates open at 7:00.</summary>
 	protected void UntilTheGatesOpen()
 	{

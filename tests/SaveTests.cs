@@ -61,10 +61,7 @@ public class SaveTests : Play
 		GUIElement field = GUI.DrawList.Single(e => e.kind == "TextField");
 		Do($"click {field.rect.center.x} {field.rect.center.y}", "type a\\n", "press Apply");
 		Do("press fieldIcon0", "wait 3");
-		piggyBank piggy = Find<piggyBank>("piggyBank");
-		Do(At("mouse", piggy.transform.position), At("click", piggy.transform.position));
-		GUIElement invest = Slider;
-		Do($"click {invest.rect.xMax - 1} {invest.rect.center.y}", "press Invest!");
+		InvestAll();
 		CloseMessages();
 		Assert.Equal(1, System.houseLevel);
 		EndTheDay();
@@ -88,7 +85,7 @@ public class SaveTests : Play
 		Assert.Equal("F#+", Find<soundPad>("soundPad").textm.text);
 		Assert.Equal("a\\n", Find<namePad>("namePad").initial);
 		Assert.Equal(1, System.houseLevel);
-		Assert.Equal(System.housePrice[1], Find<piggyBank>("piggyBank").housePrice);
+		Assert.Equal(System.housePrice[1], Piggy.housePrice);
 		Assert.True(GameObject.Find("house1").activeSelf);
 
 		CloseMessages();

@@ -4,16 +4,6 @@ using Xunit;
 
 public class StoryTests : Play
 {
-	piggyBank Piggy => Find<piggyBank>("piggyBank");
-
-	/// <summary>Clicks the piggy bank, drags the investment to the most it takes and invests.</summary>
-	void InvestAll()
-	{
-		Do(At("mouse", Piggy.transform.position), At("click", Piggy.transform.position));
-		GUIElement slider = Slider;
-		Do($"click {slider.rect.xMax - 1} {slider.rect.center.y}", "press Invest!");
-	}
-
 	[Fact]
 	public void ThePiggyBankBuildsTheHouseUpToTheBiggestTheFinalMeteorFallsAndTheStoreStocksTier6()
 	{
@@ -62,7 +52,7 @@ public class StoryTests : Play
 		Transform tv = Items("3DTV").Single();
 		UntilTheGatesOpen();
 		money = System.money;
-		tv.position = new Vector3(0, 1, 6.5f);
+		tv.position = GrassLandGate;
 		Do("wait 0.5");
 		Assert.Equal(money + 600 + 120, System.money); // $500 x 1.2, fresh from the maker +20%
 	}
