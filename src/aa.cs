@@ -215,7 +215,7 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 
 		if(rec.Contains(Event.current.mousePosition))
 		{
-			// Slot [6] is the description and [5] the icon that getArrays appends after the five
+			// Slot [6] is the description and [5] the icon that getArrays sets after the five
 			// recipe fields.
 			fieldGUI.buttonTip = ar[6];
 			fieldGUI.buttonTipCount = (int)(0.2f/Time.deltaTime);
@@ -302,13 +302,12 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 			}
 		}
 
-		// These are added to the recipe arrays taken from system.recipes, so every refresh appends
-		// another icon and description to the same arrays, and slots [5] and [6] keep the first
-		// ones added.
+		// These are set into slots [5] and [6] of the recipe arrays taken from system.recipes, so
+		// every refresh rewrites the same two slots.
 		foreach(dynamic c in recipeArray)
 		{
-			c.Add(system.getObject("recipe", c[0], "icon")); //icon
-			c.Add(system.getObject("recipe", c[0], "description")); //recipe description
+			c[5] = system.getObject("recipe", c[0], "icon"); //icon
+			c[6] = system.getObject("recipe", c[0], "description"); //recipe description
 		}
 		
 		Invoke("getArrays", 1);

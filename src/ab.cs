@@ -252,19 +252,18 @@ public class ab : UnityEngine.MonoBehaviour
         {
             UnityEngine.GUI.Box(new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32(0), rec.width, rec.height), string.Empty, UnityEngine.GUI.skin.FindStyle("tabBox"));
             UnityEngine.Rect storeRect = new UnityEngine.Rect(System.Convert.ToInt32(5), System.Convert.ToInt32(0), rec.width, rec.height);
-            // The division is integer division before CeilToInt, so 10 goods over 4 columns gives
-            // 2 rows, not 3.
-            this.storeButtonRow = System.Convert.ToInt32(UnityEngine.Mathf.CeilToInt(totalInventory / this.storeButtonColumn));
+            // The division is in floats before CeilToInt, so 10 goods over 4 columns gives 3 rows.
+            this.storeButtonRow = System.Convert.ToInt32(UnityEngine.Mathf.CeilToInt((float) totalInventory / this.storeButtonColumn));
             UnityEngine.Rect storeHoldRec = new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32(0), (rec.width - 50), System.Convert.ToInt32((this.storeButtonRow * this.storeButtonHeight)));
             this.tabVectors[id] = UnityEngine.GUI.BeginScrollView(storeRect, this.tabVectors[id], storeHoldRec);
             int index = System.Convert.ToInt32(0);
             int k = System.Convert.ToInt32(0);
-            // The row loop is bounded by the column count, so at most storeButtonColumn rows are
-            // drawn. Each row group sits at k * storeButtonHeight + 5.
-            for (; k < this.storeButtonColumn; k = System.Convert.ToInt32((k + 1)))
+            bool breakNow = false;
+            // Rows are drawn until the slot past the last good ends them. Each row group sits at
+            // k * storeButtonHeight + 5.
+            for (; !breakNow; k = System.Convert.ToInt32((k + 1)))
             {
                 UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32((k * this.storeButtonHeight + 5)), (this.storeRect.width - 25), System.Convert.ToInt32((this.storeButtonHeight + 5))));
-                bool breakNow = false;
                 int i = System.Convert.ToInt32(0);
                 for (; i < this.storeButtonColumn && (!breakNow && i < 100); i = System.Convert.ToInt32((i + 1)))
                 {
@@ -674,9 +673,8 @@ public class ab : UnityEngine.MonoBehaviour
     {
         if (RuntimeServices.EqualityOperator((object) this.selectedItem[System.Convert.ToInt32(0)], (object) "recipe"))
         {
-            // The flag name is built from inventory[selectedStore][aboutToBuyNum] slot 0 plus
-            // "-recipe", not from selectedItem.
-            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(((object) (RuntimeServices.GetSlice(((object) (RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {this.selectedStore}))), string.Empty, new object[] {(System.Object) (this.aboutToBuyNum)}))), string.Empty, new object[] {(System.Object) (0)}), (object) "-recipe")}, typeof(UnityEngine.MonoBehaviour));
+            // The flag name is the bought recipe's name (selectedItem slot 1) plus "-recipe".
+            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {RuntimeServices.InvokeBinaryOperator("op_Addition", (object) this.selectedItem[System.Convert.ToInt32(1)], (object) "-recipe")}, typeof(UnityEngine.MonoBehaviour));
             // The iceCubeIsReady flag makes the reward and the recipe hint fire only on the first
             // recipe purchase.
             if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"iceCubeIsReady"})))

@@ -315,11 +315,11 @@ public class storeData : UnityEngine.MonoBehaviour{
                             UnityScript.Lang.UnityRuntimeServices.Update(groupEnumerator, group);
                             while (entryEnumerator.MoveNext()) {
                                 object entry = entryEnumerator.Current;
-                                // If an entry of the same name is already shelved, its count is
-                                // added to the existing entry. The roll is then forced to 15,
-                                // which is above every weight used, so no second shelf slot is
+                                // If an entry of the same type and name is already shelved, its
+                                // count is added to the existing entry. The roll is then forced to
+                                // 15, which is above every weight used, so no second shelf slot is
                                 // created.
-                                if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {1}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1}))) {
+                                if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {1}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1})) && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {0}), RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {0}))) {
                                     dice = 15;
                                     // Counts add even when negative. For example, 3 + 2 gives 5,
                                     // and -1 + -1 gives -2.

@@ -24,6 +24,33 @@ public class StoreTests : Play
 	}
 
 	[Fact]
+	public void ANarrowStoreHasRowsForEveryGood()
+	{
+		Screen.SetResolution(640, 480, false);
+		NewGame(guide: false);
+		CloseMessages();
+		ab store = Find<ab>("GUI");
+		Do("key S", "press recipeTab", "frames 2");
+		Assert.Equal(3, store.storeButtonColumn);
+		Assert.True(store.storeButtonRow * store.storeButtonColumn >= Shelf(1).length);
+		Screen.SetResolution(480, 640, false);
+		Do("press itemTab", "frames 2");
+		Assert.Equal(2, store.storeButtonColumn);
+		Assert.True(Shelf(0).Cast<Array>().All(e => Drawn((string)e[3])));
+	}
+
+	[Fact]
+	public void AnItemIsShelvedBesideTheRecipeOfTheSameName()
+	{
+		NewGame(guide: false);
+		CloseMessages();
+		Stock.unlockPercentage[0] = Stock.unlockPercentage[7] = -1; // tier 0 shelves the Crocs recipe, tier 7 the Crocs
+		Stock.refreshInventory();
+		Assert.Equal(1, (int)Shelf(1).Cast<Array>().Single(e => e[1] == "crocsShoes")[2]);
+		Assert.Contains(Shelf(0).Cast<Array>(), e => e[1] == "crocsShoes");
+	}
+
+	[Fact]
 	public void BuyingTakesMoneyAddsToStorageAndLowersTheStock()
 	{
 		NewGame(guide: false);
@@ -36,6 +63,7 @@ public class StoreTests : Play
 		CloseMessages();
 		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Buy ")).text);
 		Assert.True((bool)System.getRecipe((string)recipe[1])[4]);
+		Assert.True(System.checkFlag((string)recipe[1] + "-recipe"));
 		CloseMessages();
 		Assert.DoesNotContain(recipe, Shelf(1).Cast<Array>());
 		Do("press itemTab");
@@ -66,8 +94,9 @@ public class StoreTests : Play
 		System.addStorage("item", "water", 4);
 		Do("key D", "wait 0.5", "press itemTab");
 		Assert.True(Drawn("Water"));
-		Do("press recipeTab");
+		Do("press recipeTab", "wait 2.5");
 		Assert.True(Drawn("Ice Cube"));
+		Assert.Equal(7, System.getRecipe("iceCube").length); // name, price, ingredients, nice name, known, icon, description
 		Do("press machineTab");
 		Assert.True(Drawn("Push Pad") && Drawn("6"));
 		GUIElement pad = GUI.DrawList.Last(e => e.text == "Push Pad");
