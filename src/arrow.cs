@@ -55,8 +55,9 @@ public class arrow : MonoBehaviour {
 		hit = Physics.RaycastAll(transform.position, fwd, maxLength + 0.49f, (int)layerMask);
 		
 		var connectTo = new UnityScript.Lang.Array();
-		// RaycastAll gives no order, so a blocker only shortens the length when it is nearer than
-		// the current shortest.
+		// RaycastAll gives no order, so the hits are taken nearest first: a blocker shortens the
+		// length, and targets behind it are not connected.
+		System.Array.Sort(hit, (a, b) => a.distance.CompareTo(b.distance));
 		for(var i=0; i<hit.Length; i++) {
 			if(hit[i].collider.gameObject.GetComponent<arrow>().blocking) {
 				if(hit[i].distance < shortest) {

@@ -130,14 +130,14 @@ public class countPad : MonoBehaviour {
 	}
 	
 	public virtual void  save (){
-		// Key is the sum of the coordinates, so pads whose x+y+z match share save keys.
-		string id=(this.transform.position.x+this.transform.position.y+this.transform.position.z)+"countPad";
+		// Key is the three coordinates joined with "_", so each place has its own save keys.
+		string id=(this.transform.position.x+"_"+this.transform.position.y+"_"+this.transform.position.z)+"countPad";
 		((dynamic)system).saveData(id+"count",count);((dynamic)system).saveData(id+"currentCount",currentCount);
 		((dynamic)system).saveData(id+"working",working);
 	}
 	
 	public virtual void  load (){
-		string id=(this.transform.position.x+this.transform.position.y+this.transform.position.z)+"countPad";
+		string id=(this.transform.position.x+"_"+this.transform.position.y+"_"+this.transform.position.z)+"countPad";
 		working=System.Convert.ToBoolean(((dynamic)system).loadData(id+"working","boolean"));
 		// setCount resets currentCount, so the saved remaining count is read after it.
 		setCount(System.Convert.ToInt32(((dynamic)system).loadData(id+"count","int")));

@@ -36,10 +36,10 @@ public class item : MonoBehaviour {
 	}
 	public void  Start () {
 		// Overrides any inspector values: 20s idle life, 120s hard cap that resetLife never
-		// extends.
+		// extends. An item that load has already given its remaining life keeps it.
 		lifeTime=20;
 		absoluteLife=120;
-		life=lifeTime;
+		if(life<=0) life=lifeTime;
 		rigidbody.drag=5;
 		Invoke("jump",2+Random.value);
 		transform.parent=GameObject.Find("items").transform;

@@ -108,15 +108,16 @@ public class ledPad : MonoBehaviour {
 	}
 	
 	public virtual void  save (){
-		// Key uses rounded coordinates joined as text, e.g. (1.2, 0, -3.6) gives "10-4".
-		string id=""+Mathf.Round(transform.position.x)+Mathf.Round(transform.position.y)+Mathf.Round(transform.position.z);
+		// Key uses rounded coordinates joined with "_", e.g. (1.2, 0, -3.6) gives "1_0_-4".
+		string id=""+Mathf.Round(transform.position.x)+"_"+Mathf.Round(transform.position.y)+"_"+Mathf.Round(transform.position.z);
 		((dynamic)system).saveData(id+"selectedColor",selectedColor);
 		((dynamic)system).saveData(id+"working",working);
 	}
 	
 	public virtual void load (){
-		string id=""+Mathf.Round(transform.position.x)+Mathf.Round(transform.position.y)+Mathf.Round(transform.position.z);
+		string id=""+Mathf.Round(transform.position.x)+"_"+Mathf.Round(transform.position.y)+"_"+Mathf.Round(transform.position.z);
 		working=System.Convert.ToBoolean(((dynamic)system).loadData(id+"working","boolean"));
+		on=working;
 		selectedColor=System.Convert.ToInt32(((dynamic)system).loadData(id+"selectedColor","int"));
 		currentColor=colors[selectedColor];
 		// An off pad loads its chosen colour but shows the dim off colour.

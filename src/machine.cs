@@ -48,9 +48,9 @@ public class machine : MonoBehaviour {
 	}
 	
 	public virtual void Start() {
-		// Also skipped while the game is slowed or paused, so the smoke emitter is not cloned and
-		// checkConnection is never scheduled in that case.
-		if (Time.timeScale < 1 || fakeMachineMode) return;
+		// A machine made while the game is paused still gets its own smoke emitter and connection
+		// checks; only fake machines skip them.
+		if (fakeMachineMode) return;
 		
 		// Replaces the shared template from fieldGUI with this machine's own emitter, parented so
 		// it moves and is destroyed with the machine.
@@ -192,12 +192,11 @@ public class machine : MonoBehaviour {
 	}
 	
 	public virtual void save() {		
-		// The key is the three rounded coordinates joined with no separator, e.g. (1,0,12) gives
-		// "1012", as does (10,1,2); two machines whose keys match overwrite each other's saved
-		// entries.
+		// The key is the three rounded coordinates joined with "_", e.g. (1,0,12) gives "1_0_12",
+		// so two machines in different cells never share saved entries.
 		string saveKey = string.Empty
-			+Mathf.Round(transform.position.x)
-			+Mathf.Round(transform.position.y)
+			+Mathf.Round(transform.position.x)+"_"
+			+Mathf.Round(transform.position.y)+"_"
 			+Mathf.Round(transform.position.z);
 		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(system, "machinesToSave"), "Add", new object[] {saveKey}, typeof(MonoBehaviour));
 		UnityRuntimeServices.Invoke(system, "saveData", new object[] {"machineGameName"+saveKey, gameName}, typeof(MonoBehaviour));

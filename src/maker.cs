@@ -269,7 +269,8 @@ public class maker : MonoBehaviour
 			}
 			self.recipe = (Array)result;
 			((System.Collections.CollectionBase)storage).Clear();
-			for (int i = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, UnityRuntimeServices.GetProperty(recipe[2], "length"))); i = checked(i + 1))
+			// A name without a recipe (a maker that never had one) gets an empty recipe and no slots.
+			for (int i = 0; recipe.length > 2 && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", i, UnityRuntimeServices.GetProperty(recipe[2], "length"))); i = checked(i + 1))
 			{
 				Array entry = new Array();
 				entry.Add(RuntimeServices.GetSlice(RuntimeServices.GetSlice(recipe[2], string.Empty, new object[] { i }), string.Empty, new object[] { 0 }));
@@ -614,10 +615,9 @@ public class maker : MonoBehaviour
 
 	public virtual void save()
 	{
-		// The save key is the sum of the coordinates, not the coordinates themselves. Two makers
-		// whose coordinates add up to the same value, such as (1,2,0) and (0,2,1), both get the
-		// key "3maker" and share saved data.
-		string value = (((Component)this).transform.position.x + ((Component)this).transform.position.y + ((Component)this).transform.position.z) + "maker";
+		// The save key is the three coordinates joined with "_", so (1,2,0) gives "1_2_0maker" and
+		// makers in different places never share saved data.
+		string value = (((Component)this).transform.position.x + "_" + ((Component)this).transform.position.y + "_" + ((Component)this).transform.position.z) + "maker";
 		UnityRuntimeServices.Invoke(system, "saveData", new object[2] { value + "recipeName", recipeName }, typeof(MonoBehaviour));
 		for (int i = 0; i < storage.length; i = checked(i + 1))
 		{
@@ -636,7 +636,7 @@ public class maker : MonoBehaviour
 
 	public virtual void load()
 	{
-		string value = (((Component)this).transform.position.x + ((Component)this).transform.position.y + ((Component)this).transform.position.z) + "maker";
+		string value = (((Component)this).transform.position.x + "_" + ((Component)this).transform.position.y + "_" + ((Component)this).transform.position.z) + "maker";
 		maker self = this;
 		object loaded = UnityRuntimeServices.Invoke(system, "loadData", new object[2] { value + "recipeName", "String" }, typeof(MonoBehaviour));
 		if (!(loaded is string))

@@ -177,7 +177,8 @@ public class makerEx : MonoBehaviour {
 			// Rebuilding storage here also zeroes all counts, which is how produce resets the
 			// machine after making an item.
 			storage.Clear();
-			for (var i = 0;i < ((dynamic)recipe[2]).length;i++) {
+			// A name without a recipe (a maker that never had one) gets an empty recipe and no slots.
+			for (var i = 0;recipe.length > 2 && i < ((dynamic)recipe[2]).length;i++) {
 				var cache = new Array ();
 				// name
 				cache.Add(((dynamic)recipe[2])[i][0]);
@@ -369,9 +370,9 @@ public class makerEx : MonoBehaviour {
 		working = false;
 	}
 	public virtual void save() {
-		// The key is built from the sum of the position coordinates; two makers whose coordinates
-		// add up to the same sum share their save keys.
-		var name = (transform.position.x + transform.position.y + transform.position.z)+"makerEX";
+		// The key is built from the three position coordinates joined with "_", so each place has
+		// its own save keys.
+		var name = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z)+"makerEX";
 		((dynamic)system).saveData(name+"recipeName",recipeName);
 		for (var i = 0;i < storage.length;i++) {
 			((dynamic)system).saveData(name+"storageName"+i,((dynamic)storage[i])[0]);
@@ -379,7 +380,7 @@ public class makerEx : MonoBehaviour {
 		}
 	}
 	public virtual void load() {
-		var name = (transform.position.x + transform.position.y + transform.position.z)+"makerEX";
+		var name = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z)+"makerEX";
 		recipeName = (string)((dynamic)system).loadData(name+"recipeName","String");
 		// Rebuilds storage from the recipe before the counts are loaded. Saved names are not read
 		// back, so the counts rely on the recipe keeping its material order.

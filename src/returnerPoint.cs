@@ -22,7 +22,7 @@ public class returnerPoint : UnityEngine.MonoBehaviour {
             pickedObj.rigidbody.active = true;
             pickedObj.transform.parent = null;
             pickedObj.transform.localScale = UnityEngine.Vector3.one;
-            pickedObj.rigidbody.AddForce(UnityEngine.Random.rotation.eulerAngles.normalized * 500f);
+            pickedObj.rigidbody.AddForce(UnityEngine.Random.rotation * UnityEngine.Vector3.forward * 500f);
         }
         // The point is destroyed either way; a stored item is destroyed with it as its child.
         UnityEngine.Object.Destroy(gameObject);

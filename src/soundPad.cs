@@ -356,9 +356,9 @@ public class soundPad : MonoBehaviour {
 	}
 	
 	public virtual void  save() {
-		// The key comes from the sum x+y+z, not the three values in turn, so pads whose
-		// coordinates add up to the same number share saved data.
-		string s = RuntimeServices.op_Addition(transform.position.x + transform.position.y + transform.position.z, "soundPad");
+		// The key comes from x, y and z joined with "_", so pads in different places keep their
+		// own saved data.
+		string s = RuntimeServices.op_Addition(transform.position.x + "_" + transform.position.y + "_" + transform.position.z, "soundPad");
 		UnityRuntimeServices.Invoke(system, "saveData", new object[] {
 			RuntimeServices.op_Addition(s, "pitch"),
 			pitch}, typeof(MonoBehaviour));
@@ -368,7 +368,7 @@ public class soundPad : MonoBehaviour {
 	}
 	
 	public virtual void  load() {
-		string s = RuntimeServices.op_Addition(transform.position.x + transform.position.y + transform.position.z, "soundPad");
+		string s = RuntimeServices.op_Addition(transform.position.x + "_" + transform.position.y + "_" + transform.position.z, "soundPad");
 		working = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(system, "loadData", new object[] {
 			RuntimeServices.op_Addition(s, "working"),
 			"boolean"}, typeof(MonoBehaviour)));

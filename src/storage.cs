@@ -309,9 +309,8 @@ public class storage : MonoBehaviour {
 	}
 	
 	public virtual void  save() {
-		// Position parts are rounded and joined one after another, e.g. (1.2, 0, -3.6) gives
-		// "10-4".
-		string prefs = (((string.Empty + Mathf.Round(transform.position.x)) + Mathf.Round(transform.position.y)) + Mathf.Round(transform.position.z));
+		// Position parts are rounded and joined with "_", e.g. (1.2, 0, -3.6) gives "1_0_-4".
+		string prefs = (((string.Empty + Mathf.Round(transform.position.x)) + "_" + Mathf.Round(transform.position.y)) + "_" + Mathf.Round(transform.position.z));
 		UnityRuntimeServices.Invoke(system, "saveData", new object[] {
 			RuntimeServices.op_Addition(prefs, "storage0"),
 			ay[0]}, typeof(MonoBehaviour));
@@ -330,7 +329,7 @@ public class storage : MonoBehaviour {
 	}
 	
 	public virtual void  load() {
-		string prefs = (((string.Empty + Mathf.Round(transform.position.x)) + Mathf.Round(transform.position.y)) + Mathf.Round(transform.position.z));
+		string prefs = (((string.Empty + Mathf.Round(transform.position.x)) + "_" + Mathf.Round(transform.position.y)) + "_" + Mathf.Round(transform.position.z));
 		object kindData = RuntimeServices.Invoke(system, "loadData", new object[] {
 			RuntimeServices.op_Addition(prefs, "storage2"),
 			"String"});

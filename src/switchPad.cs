@@ -781,13 +781,13 @@ public class switchPad : MonoBehaviour
         model.animation.Play("idle");
     }
     /// <summary>
-    /// The save key is the rounded x, y and z run together with no separator. Example: (1, 23, 4)
-    /// and (12, 3, 4) both give "1234", so two such pads overwrite each other's data.
+    /// The save key is the rounded x, y and z joined with "_". Example: (1, 23, 4) gives "1_23_4"
+    /// and (12, 3, 4) gives "12_3_4", so each pad keeps its own data.
     /// </summary>
     public virtual void save()
     {
         string str = string.Empty
-                     + Mathf.Round(transform.position.x) + Mathf.Round(transform.position.y) +
+                     + Mathf.Round(transform.position.x) + "_" + Mathf.Round(transform.position.y) + "_" +
                      Mathf.Round(transform.position.z);
         int i;
         for (i = 0; i < connected.length; ++i)
@@ -836,8 +836,8 @@ public class switchPad : MonoBehaviour
     /// </summary>
     public virtual void load()
     {
-        string str = string.Empty + Mathf.Round(transform.position.x)
-                     + Mathf.Round(transform.position.y) + Mathf.Round(transform.position.z);
+        string str = string.Empty + Mathf.Round(transform.position.x) + "_"
+                     + Mathf.Round(transform.position.y) + "_" + Mathf.Round(transform.position.z);
         bool temp;
         UnityScript.Lang.Array machArr = new UnityScript.Lang.Array();
         IEnumerator machineEnumerator = GameObject.Find("machines").transform.GetEnumerator();

@@ -58,8 +58,8 @@ public class system : MonoBehaviour
 			i = checked(i + 1);
 		}
 		this.loadRecipe();
-		// One key list per save slot, indexed by currentSave. Slot 4 has no list.
-		this.keyList.Add(new Array(), new Array(), new Array(), new Array());
+		// One key list per save slot, indexed by currentSave, slots 0 to 4.
+		this.keyList.Add(new Array(), new Array(), new Array(), new Array(), new Array());
 		// Requests the scene change; Update performs it after the fade-out.
 		this.loadLevel("opening");
 	}
@@ -1002,12 +1002,12 @@ public class system : MonoBehaviour
 			this.expandable = this.fieldWidth;
 		}
 		// The starting kit and money of 150 are given only when "firstDay" is already set, which
-		// on this path happens through cheat mode.
+		// on this path happens through cheat mode; cheat mode keeps its own money.
 		if (this.checkFlag("firstDay"))
 		{
 			this.addStorage("machine", "maker", 1);
 			this.addStorage("machine", "pushPad", 6);
-			this.money = 150;
+			if (!this.cheatMode) this.money = 150;
 		}
 		else
 		{

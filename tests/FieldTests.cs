@@ -60,8 +60,9 @@ public class FieldTests : Play
 	[Fact]
 	public void EndOfDayRevealsThePayCheckSavesAndBeginsTheNextDay()
 	{
-		NewGame(guide: false, cheat: true);
+		NewGame(guide: false);
 		CloseMessages();
+		Do("key LeftShift+C"); // cheat keys on the starting money of $150
 		for (int evening = 1; evening <= 2; evening++)
 		{
 			if (evening == 1) Do("key LeftShift+P");

@@ -29,6 +29,18 @@ public class MachineTests : Play
 	}
 
 	[Fact]
+	public void AnArrowStopsAtTheNearestMachineAndMarksNoneBehindIt()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		GameObject far = Place("Push Pad", 0, -1, turns: 3), near = Place("Push Pad", 0, -2, turns: 3);
+		Place("Push Pad", 0, -3);
+		Do("wait 1");
+		Assert.True(((arrow)near.GetComponentInChildren(typeof(arrow))).square.renderer.enabled);
+		Assert.False(((arrow)far.GetComponentInChildren(typeof(arrow))).square.renderer.enabled);
+	}
+
+	[Fact]
 	public void TheSoundPadPlaysItsPitchAndTheLedPadLightsInItsColour()
 	{
 		NewGame(guide: false, cheat: true);

@@ -111,4 +111,30 @@ public class SaveTests : Play
 			CloseMessages();
 		}
 	}
+
+	[Fact]
+	public void MachinesInPlacesWhoseCoordinatesAddUpAlikeLoadTheirOwnState()
+	{
+		NewGame(guide: false, cheat: true);
+		CloseMessages();
+		GameObject count = Place("Count Pad", -2, -3), maker = Place("Maker", 1, -3);
+		Place("Count Pad", -3, -2);
+		Place("Maker", -3, 1);
+		SetBySlider(count, "Set Count");
+		Option(maker, "Change Recipe");
+		Do("press Ice Cube");
+		EndTheDay();
+		Do("frames 2", "press Data 2: EMPTY", "press NEXT DAY", "wait 1");
+		CloseMessages();
+		Do("key Escape", "press Load Saved Data");
+		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Data 2: ")).text);
+		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Load Data ")).text);
+		UntilTheFieldIsLoaded();
+		Do("frames 2");
+		T At<T>(int x, int z) where T : Component => Children("machines").Select(t => t.GetComponent<T>()).Single(c => c != null && Mathf.Round(c.transform.position.x) == x && Mathf.Round(c.transform.position.z) == z);
+		Assert.Equal("10/10", At<countPad>(-2, -3).textm.text);
+		Assert.NotEqual("10/10", At<countPad>(-3, -2).textm.text);
+		Assert.Equal("iceCube", At<maker>(1, -3).recipeName);
+		Assert.Equal("", At<maker>(-3, 1).recipeName);
+	}
 }

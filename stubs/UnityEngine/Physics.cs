@@ -50,7 +50,8 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = default;
-			if (!bounds.IntersectRay(ray, out float d) || d > distance) return false;
+			// As in Unity, a ray that starts inside the collider does not hit it.
+			if (bounds.Contains(ray.origin) || !bounds.IntersectRay(ray, out float d) || d > distance) return false;
 			hit = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = this, normal = Vector3.up };
 			return true;
 		}
@@ -190,12 +191,12 @@ namespace UnityEngine
 			var hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders())
 				if (InMask(c, layerMask) && c.Raycast(ray, out RaycastHit hit, distance)) hits.Add(hit);
-			return hits.OrderBy(h => h.distance).ToArray();
+			return hits.ToArray(); // in no order, as Unity's
 		}
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) => RaycastAll(new Ray(origin, direction), distance, layerMask);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
 		{
-			RaycastHit[] all = RaycastAll(ray, distance, layerMask);
+			RaycastHit[] all = RaycastAll(ray, distance, layerMask).OrderBy(h => h.distance).ToArray();
 			hit = all.FirstOrDefault();
 			return all.Length > 0;
 		}
