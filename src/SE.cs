@@ -12,8 +12,8 @@ public class SE : MonoBehaviour {
 	}
 	
 	public void playSE(String str) {
-		// When muted the object is never destroyed, since the timed Destroy below is skipped.
-		if(system.mute) return;
+		// When muted nothing plays and the object goes at once.
+		if(system.mute) { Destroy(this.gameObject); return; }
 		// An unknown name leaves the previous clip in place; soundName must line up index for
 		// index with sound.
 		for(var i=0; i<sound.Length; i++)

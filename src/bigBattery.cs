@@ -43,7 +43,7 @@ public class bigBattery : MonoBehaviour {
 		op = Camera.main.WorldToScreenPoint(transform.position);
 		
 		// Screen distance from the mouse to the battery; under radius counts as hovering.
-		mag = (op-sp).magnitude;
+		mag = ((Vector2)(op-sp)).magnitude;
 		
 		if(focused) {
 			if (Input.GetButtonDown ("Fire1")) {

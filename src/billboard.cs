@@ -6,9 +6,9 @@ public class billboard : MonoBehaviour {
 	public void Update () {
 		transform.LookAt(Camera.main.transform);
 		if(reverse) {
-			// Adds 180 to a quaternion component directly, not to an angle in degrees.
-			var angleY = transform.localRotation.y + 180;
-			var rotat = transform.localRotation; rotat.y = angleY; transform.localRotation = rotat;
+			// Turns the board half round its y axis, in degrees.
+			var angleY = transform.localRotation.eulerAngles.y + 180;
+			var rotat = transform.localRotation.eulerAngles; rotat.y = angleY; transform.localRotation = Quaternion.Euler(rotat);
 		}
 	}
 }

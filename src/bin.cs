@@ -17,8 +17,8 @@ public class bin : MonoBehaviour {
 	public void itemOut() {
 		CancelInvoke("itemOut");
 		String str = null;
-		// The int Range gives 0 to 4, so garbage comes out three times in five.
-		int n = Mathf.RoundToInt(UnityEngine.Random.Range(0,5));
+		// The int Range gives 0 to 5, so garbage comes out three times in six.
+		int n = Mathf.RoundToInt(UnityEngine.Random.Range(0,6));
 		if(n==0) str = "garbage";
 		else if(n==1) str = "garbage";
 		else if(n==2) str = "garbage";

@@ -139,7 +139,7 @@ public class cameraController : MonoBehaviour
         Vector2 mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
         // The press point becomes the anchor for mode 0 dragging, and any leftover glide is
         // cancelled.
-        if (this.movable && Input.GetButtonDown("Fire3") || Input.GetKeyDown(KeyCode.LeftControl))
+        if (this.movable && (Input.GetButtonDown("Fire3") || Input.GetKeyDown(KeyCode.LeftControl)))
         {
             this.moving = false;
             this.initialPos = mouse;
@@ -248,13 +248,13 @@ public class cameraController : MonoBehaviour
         // shaking holds seconds of remaining shake and counts down to 0.
         if (this.shaking > 0)
         {
-            float ap = this.transform.localRotation.eulerAngles.x + Random.Range(-1, 1);
+            float ap = this.transform.localRotation.eulerAngles.x + Random.Range(-1f, 1f);
             Quaternion aq = this.transform.localRotation;
             Vector3 ar = aq.eulerAngles;
             ar.x = ap;
             aq.eulerAngles = ar;
             this.transform.localRotation = aq;
-            float aw = this.transform.localRotation.eulerAngles.y + Random.Range(-1, 1);
+            float aw = this.transform.localRotation.eulerAngles.y + Random.Range(-1f, 1f);
             Quaternion ax = this.transform.localRotation;
             Vector3 ay = ax.eulerAngles;
             ay.y = aw;

@@ -49,7 +49,7 @@ public class character : MonoBehaviour
     public virtual void beginDay()
     {
         this.system = GameObject.Find("system").GetComponent("system");
-        this.fieldGUI = GetComponent("fieldGUI");
+        this.fieldGUI = GameObject.Find("GUI").GetComponent("fieldGUI");
         this.selectAnimation();
     }
 

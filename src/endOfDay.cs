@@ -32,7 +32,7 @@ public class endOfDay : MonoBehaviour
 		showMaxF = -1;
 		tempDelta = Time.deltaTime;
 		RuntimeServices.SetProperty(system, "currentSave", 3);
-		savedData = 1;
+		savedData = 4;
 		UnityRuntimeServices.Invoke(system, "save", new object[] {}, typeof(MonoBehaviour));
 	}
 	
@@ -124,7 +124,7 @@ public class endOfDay : MonoBehaviour
 		}
 		if (savedData != -1)
 		{
-			GUI.Label(new Rect(Screen.width - 240, Screen.height - 40, 300, 30), "Saved in Data " + savedData);
+			GUI.Label(new Rect(Screen.width - 240, Screen.height - 40, 300, 30), savedData == 4 ? "Saved in Auto Save" : "Saved in Data " + savedData);
 		}
 	}
 }

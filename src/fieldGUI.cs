@@ -917,9 +917,9 @@ public class fieldGUI : MonoBehaviour
 		lightBulb=(float)(lightBulb+f*system.chargeCoefficient);
 		if(lightBulb>=system.electricityMax){
 			var m=GameObject.Find("machines").transform;
-			// The integer Random.Range excludes its upper bound, so with childCount-1 as the bound
-			// the last child is never chosen; with one or zero children the pick is 0.
-			var rand=Random.Range(0,m.childCount-1);
+			// The integer Random.Range excludes its upper bound, so childCount as the bound picks
+			// any child.
+			var rand=Random.Range(0,m.childCount);
 			var i=0;
 			foreach(Transform l in m){
 				if(i == rand){
@@ -942,8 +942,8 @@ public class fieldGUI : MonoBehaviour
 	public IEnumerator reward()
 	{	rewarding=true;
 		Instantiate(GUIParticle);
-		// Random.Range(0,3) on ints gives 0 to 2.
-		var randa=Mathf.RoundToInt(Random.Range(0,3));
+		// Random.Range(0,4) on ints gives 0 to 3.
+		var randa=Mathf.RoundToInt(Random.Range(0,4));
 		if(randa==0) system.playSE("nice",Vector3.zero);
 		else if(randa==1) system.playSE("exellent",Vector3.zero);
 		else if(randa==2) system.playSE("perfect",Vector3.zero);

@@ -74,9 +74,8 @@ public class gale : MonoBehaviour
 	{
 		if (LayerMask.LayerToName(((Component) other).gameObject.layer) == "items")
 		{
-			// Integer Random.Range(-1, 1) yields only -1 or 0. The push direction is therefore one
-			// of three, or zero if both are 0.
-			Vector3 normalized = new Vector3(Random.Range(-1, 1), 0, Random.Range(-1, 1)).normalized;
+			// Float Random.Range(-1f, 1f) pushes the item in any direction on the ground.
+			Vector3 normalized = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)).normalized;
 			((Component) other).rigidbody.AddForce(normalized * 600);
 		}
 		else if (LayerMask.LayerToName(((Component) other).gameObject.layer) == "machine")

@@ -126,9 +126,9 @@ public class insect : MonoBehaviour{
 			}
 		}
 		if (places.Count >= 1){
-			// Random.Range with ints excludes its upper bound, so the last remaining candidate is
-			// never picked. With one candidate, index 0 is used.
-			destination = places[Mathf.RoundToInt(Random.Range(0,places.Count-1))];
+			// Random.Range with ints excludes its upper bound, so Count as the bound picks any
+			// candidate.
+			destination = places[Mathf.RoundToInt(Random.Range(0,places.Count))];
 	destinationMachine = (GameObject)Instantiate(fakeMachine,destination,Quaternion.identity);
 	destinationMachine.transform.parent = GameObject.Find("hazards").transform;
 	transform.LookAt(destination);

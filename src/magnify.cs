@@ -22,7 +22,7 @@ public class magnify : MonoBehaviour {
 		Vector3 mousePos = Input.mousePosition;
 		Vector3 scrPos = Camera.main.WorldToScreenPoint(transform.position + adjustment);
 					
-		float dist = (scrPos - mousePos).magnitude;
+		float dist = ((Vector2)(scrPos - mousePos)).magnitude;
 		// radius is compared in screen pixels, so the zone does not shrink with camera distance.
 		if(dist < radius) ax = true; else ax = false;
 			

@@ -641,9 +641,9 @@ public class news : MonoBehaviour {
 		string completeText1 = ""; 
 		totalNum = 0 ;
 	
-		// The int Random.Range excludes its upper bound, so gateNumb runs from 0 to fieldWidth-2.
-		// With fieldWidth 5, only gates 0 to 3 can be picked.
-		int gateNumb = Random.Range(0, (int)(system.fieldWidth-1));
+		// The int Random.Range excludes its upper bound, so gateNumb runs from 0 to fieldWidth-1.
+		// With fieldWidth 5, gates 0 to 4 can be picked.
+		int gateNumb = Random.Range(0, (int)(system.fieldWidth));
 		gateNam1 = gates.az[gateNumb].GetComponent("gate").gameName ;
 		
 		var itemsInGate = new Array() ; 

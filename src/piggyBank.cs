@@ -36,7 +36,7 @@ public class piggyBank : MonoBehaviour
 		// On the very first day the bank is shrunk to nothing and ignores input until the firstDay
 		// flag exists.
 		piggyPoint.localScale=Vector3.zero;
-		}
+		} else firstDay=false;
 		if(system.houseLevel>=4)finalMeteo.active=true;
 		else finalMeteo.active=false;
 	}
@@ -46,7 +46,7 @@ public class piggyBank : MonoBehaviour
 		
 		Vector3 p = Input.mousePosition;
 		Vector3 a = Camera.main.WorldToScreenPoint(transform.position);
-		float magStart = (a-p).magnitude;
+		float magStart = ((Vector2)(a-p)).magnitude;
 		// The hover radius is in screen pixels and grows with the bank's size.
 		if(magStart<100*piggyScale){
 			model.renderer.material.SetColor("_DiffuseColor",new Color(0.9f,0.6f,0.6f));

@@ -108,6 +108,7 @@ public class sunLight : MonoBehaviour {
 		// Wraps to 0 (midnight), not 6; beginDay is what resets the clock to 6.
 		if(time > oneday){time = 0;
 			GameObject.Find("GUI").SendMessage("endOfDay");
+			return;
 		}
 		
 		// eulerAngles.z is always below 360, so this zeroes z every frame before the day or night
@@ -234,6 +235,7 @@ public class sunLight : MonoBehaviour {
 		CancelInvoke("placeRainCloud");
 		CancelInvoke("placeThunder");
 		CancelInvoke("placeSandVortex");
+		CancelInvoke("placeThunderLight");
 		
 		// Each day starts at 6, the first hour of the lit branch in Update.
 		time = 6;
@@ -368,9 +370,9 @@ public class sunLight : MonoBehaviour {
 		
 		
  		if(time < 10)
-		minutes = "0"+ Mathf.FloorToInt(time) + ":" + Mathf.FloorToInt((Mathf.FloorToInt(time*100) - Mathf.FloorToInt(time)*100) * 0.6F);
+		minutes = "0"+ Mathf.FloorToInt(time) + ":" + Mathf.FloorToInt((Mathf.FloorToInt(time*100) - Mathf.FloorToInt(time)*100) * 0.6F).ToString("00");
 		else
-		minutes = Mathf.FloorToInt(time) + ":" + Mathf.FloorToInt((Mathf.FloorToInt(time*100) - Mathf.FloorToInt(time)*100) * 0.6F);
+		minutes = Mathf.FloorToInt(time) + ":" + Mathf.FloorToInt((Mathf.FloorToInt(time*100) - Mathf.FloorToInt(time)*100) * 0.6F).ToString("00");
 		
 		niceTime = minutes;
 		

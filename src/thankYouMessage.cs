@@ -24,8 +24,8 @@ public class thankYouMessage : MonoBehaviour
         // The hover test is in screen pixels, so radius 50 means 50 pixels around the object's
         // projected centre.
         Vector3 oPos = Camera.main.WorldToScreenPoint(transform.position);
-        float distance = (oPos-mPos).magnitude;
-        if((oPos-mPos).magnitude < radius){
+        float distance = ((Vector2)(oPos-mPos)).magnitude;
+        if(((Vector2)(oPos-mPos)).magnitude < radius){
             model.renderer.material.SetColor("_DiffuseColor", new Color(0.9f, 0.6f, 0.6f));
         if(Input.GetButtonDown("Fire1")){
                   // Each click queues all three lines again, so repeated clicks repeat the

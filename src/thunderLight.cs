@@ -16,9 +16,8 @@ public class thunderLight : MonoBehaviour
             light.intensity = Random.Range(-2f, 1.5f);
             life -= Time.deltaTime;
         }else{
-            // This repeats every frame once life runs out, so several die calls can be queued
-            // before the object is destroyed.
-            Invoke("die", Random.Range(0.2f, 2f));
+            // Once life runs out, one die call is queued.
+            if(!IsInvoking("die")) Invoke("die", Random.Range(0.2f, 2f));
         }
     }
     

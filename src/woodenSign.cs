@@ -26,7 +26,7 @@ public class woodenSign : MonoBehaviour
         
         Vector3 mPos = Input.mousePosition;
         op = Camera.main.WorldToScreenPoint(transform.position);
-        mag = (op-mPos).magnitude;
+        mag = ((Vector2)(op-mPos)).magnitude;
         
         // After a first click the sign stays focused for 0.5 seconds, and a second click in range
         // shows the messages.

@@ -103,6 +103,9 @@ public class StoryTests : Play
 		Do(At("mouse", ch.transform.position + Vector3.up), "wait 0.5");
 		GUIElement full = GUI.DrawList.Single(e => e.text == (string)ch.msg[ch.currentMsg]);
 		Assert.True(full.rect.width > 399 && full.rect.y >= 0 && ch.transform.localScale.x > 0.99f);
+		Vector3 head = Camera.main.WorldToScreenPoint(ch.transform.position + Vector3.up);
+		Do($"mouse {head.x + 59.5f} {Screen.height - head.y}");
+		Assert.True(ch.GetComponent<magnify>().ax); // within the 60 px radius on screen, however far the camera
 		var says = new[]
 		{
 			("woodenSign", "Welcome home."),
@@ -186,5 +189,20 @@ public class StoryTests : Play
 		Assert.True(se.isPlaying && se.clip.name == "coin");
 		Do("wait 1.2");
 		Assert.True(se == null);
+		Do("key V");
+		System.playSE("coin", Vector3.zero);
+		Do("frames 2");
+		Assert.Empty(Object.FindObjectsOfType(typeof(SE)));
+	}
+
+	[Fact]
+	public void AfterTheGuidedFirstDayThePiggyBankWakes()
+	{
+		NewGame(guide: true);
+		Assert.True(Piggy.firstDay);
+		GameObject.Find("GUI").SendMessage("endOfDay"); // as the clock does at midnight; the guided first day's clock stands still
+		Do("wait 3", "key A", "press NEXT DAY", "wait 1");
+		CloseMessages();
+		Assert.False(Piggy.firstDay);
 	}
 }
