@@ -127,14 +127,14 @@ public partial class namePad : UnityEngine.MonoBehaviour {
         return result;
     }
     public void save() {
-        // The save key is the three coordinates joined with "_", so pads at (1,0,2) and (2,0,1)
-        // keep their own keys.
-        string key = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z) + "namePad";
+        // The save key is the three coordinates joined with "_" and the save slot, so pads at
+        // (1,0,2) and (2,0,1) keep their own keys, in each slot.
+        string key = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z) + "namePad" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "currentSave");
         UnityEngine.PlayerPrefs.SetString(key + "initial", initial);
         UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "SetBoolean", new object[]{key + "working", working}, typeof(UnityEngine.MonoBehaviour));
     }
     public void load() {
-        string key = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z) + "namePad";
+        string key = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z) + "namePad" + UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "currentSave");
         // Only restores the field; the labels on screen are updated by applyInitial or Start.
         initial = UnityEngine.PlayerPrefs.GetString(key + "initial");
         working = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "GetBoolean", new object[]{key + "working"}, typeof(UnityEngine.MonoBehaviour)));

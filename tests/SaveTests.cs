@@ -117,12 +117,20 @@ public class SaveTests : Play
 	{
 		NewGame(guide: false, cheat: true);
 		CloseMessages();
-		GameObject count = Place("Count Pad", -2, -3), maker = Place("Maker", 1, -3);
+		// Each pair's second sits where x + y + z comes to the same as the first's.
+		GameObject count = Place("Count Pad", -2, -3), maker = Place("Maker", 1, -3), ex = Place("Maker EX", 0, -2);
+		GameObject sound = Place("Sound Pad", 2, -3), name = Place("Name Pad", 3, -2);
 		Place("Count Pad", -3, -2);
 		Place("Maker", -3, 1);
+		Place("Maker EX", -2, 0);
+		Place("Sound Pad", -3, 2);
+		Place("Name Pad", -2, 3);
 		SetBySlider(count, "Set Count");
-		Option(maker, "Change Recipe");
-		Do("press Ice Cube");
+		SetBySlider(sound, "Set Pitch");
+		foreach (GameObject m in new[] { maker, ex }) { Option(m, "Change Recipe"); Do("press Ice Cube"); }
+		Option(name, "Set Name");
+		GUIElement field = GUI.DrawList.Single(e => e.kind == "TextField");
+		Do($"click {field.rect.center.x} {field.rect.center.y}", "type abc", "press Apply");
 		EndTheDay();
 		Do("frames 2", "press Data 2: EMPTY", "press NEXT DAY", "wait 1");
 		CloseMessages();
@@ -136,5 +144,11 @@ public class SaveTests : Play
 		Assert.NotEqual("10/10", At<countPad>(-3, -2).textm.text);
 		Assert.Equal("iceCube", At<maker>(1, -3).recipeName);
 		Assert.Equal("", At<maker>(-3, 1).recipeName);
+		Assert.Equal("iceCube", At<makerEx>(0, -2).recipeName);
+		Assert.Equal("", At<makerEx>(-2, 0).recipeName);
+		Assert.Equal("F#+", At<soundPad>(2, -3).textm.text);
+		Assert.NotEqual("F#+", At<soundPad>(-3, 2).textm.text);
+		Assert.Equal("abc", At<namePad>(3, -2).initial);
+		Assert.NotEqual("abc", At<namePad>(-2, 3).initial);
 	}
 }
