@@ -162,8 +162,8 @@ public class sunLight : MonoBehaviour {
 			var nightRot = transform.localRotation;
 			// Night swing is inversely proportional to time: at 21 the angle is -(6*2) = -12
 			// degrees, at 42 it is -6. 42/time is integer-by-float division, so it stays
-			// fractional. Time is near 0 just after the midnight wrap, which makes this very
-			// large.
+			// fractional. The frame of the midnight wrap returns before this, so time is never 0
+			// here.
 			nightRot.eulerAngles = Vector3.forward * -(6 * (42/time));
 			transform.localRotation = nightRot;
 			RuntimeServices.SetProperty(BGM, "fadeOut", true);
