@@ -33,6 +33,15 @@ public class SaveTests : Play
 
 	static string Sales => string.Join(",", System.saleRecord.Cast<Array>().Select(r => r[0] + "/" + r[1]));
 
+	/// <summary>Loads the slot whose button starts with that text from the pause menu and waits for the field.</summary>
+	void LoadFromThePauseMenu(string slot)
+	{
+		Do("key Escape", "press Load Saved Data");
+		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith(slot)).text);
+		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Load Data ")).text);
+		UntilTheFieldIsLoaded();
+	}
+
 	void UntilTheFieldIsLoaded()
 	{
 		Do("frames 1");
@@ -101,10 +110,7 @@ public class SaveTests : Play
 		Do("press NEXT DAY", "wait 1");
 		foreach (string slot in new[] { "Data 2: ", "Auto Save :" })
 		{
-			Do("key Escape", "press Load Saved Data");
-			Do("press " + GUI.DrawList.Single(e => e.text.StartsWith(slot)).text);
-			Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Load Data ")).text);
-			UntilTheFieldIsLoaded();
+			LoadFromThePauseMenu(slot);
 			Assert.Equal(slot == "Data 2: " ? saved : autoSaved, FieldItems);
 			Assert.Null(GameObject.Find("namePad"));
 			Assert.Equal(sales, Sales);
@@ -134,10 +140,7 @@ public class SaveTests : Play
 		EndTheDay();
 		Do("frames 2", "press Data 2: EMPTY", "press NEXT DAY", "wait 1");
 		CloseMessages();
-		Do("key Escape", "press Load Saved Data");
-		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Data 2: ")).text);
-		Do("press " + GUI.DrawList.Single(e => e.text.StartsWith("Load Data ")).text);
-		UntilTheFieldIsLoaded();
+		LoadFromThePauseMenu("Data 2: ");
 		Do("frames 2");
 		T At<T>(int x, int z) where T : Component => Children("machines").Select(t => t.GetComponent<T>()).Single(c => c != null && Mathf.Round(c.transform.position.x) == x && Mathf.Round(c.transform.position.z) == z);
 		Assert.Equal("10/10", At<countPad>(-2, -3).textm.text);

@@ -40,7 +40,7 @@ namespace UnityEngine
 			objects.Clear(); toStart.Clear(); toDestroy.Clear(); invokes.Clear(); coroutines.Clear(); scenes.Clear();
 			Errors.Clear(); levelToLoad = null; building = 0; fixedTime = 0; MakingAssets = false;
 			Application.loadedLevelName = ""; Time.Reset(); Input.Clear(); GUI.Reset(); Physics.Reset();
-			Screen.showCursor = true; Screen.fullScreen = false; Screen.SetResolution(1024, 768, false);
+			Screen.showCursor = true; Screen.SetResolution(1024, 768, false);
 		}
 
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;

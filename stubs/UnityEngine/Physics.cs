@@ -51,7 +51,8 @@ namespace UnityEngine
 		{
 			hit = default;
 			// As in Unity, a ray that starts inside the collider does not hit it.
-			if (bounds.Contains(ray.origin) || !bounds.IntersectRay(ray, out float d) || d > distance) return false;
+			Bounds box = bounds;
+			if (box.Contains(ray.origin) || !box.IntersectRay(ray, out float d) || d > distance) return false;
 			hit = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = this, normal = Vector3.up };
 			return true;
 		}
