@@ -110,14 +110,14 @@ public static partial class Scenes
 			p.sunnyTex = Tex("sunny"); p.rainyTex = Tex("rainy"); p.thunderTex = Tex("thunder"); p.fieldIcons = Texs("fieldIcon", 9); p.attentionIcon = Tex("attention");
 			p.veryFastTex = Tex("x4"); p.fastTex = Tex("x2"); p.normalTex = Tex("x1"); p.middleArcTex = Tex("middleArc"); p.barTex = Tex("bar"); p.sunRadius = 40;
 		});
-		gui.Add<ab>(a =>
+		gui.Add<storeGUI>(a =>
 		{
 			a.storeButtonColumn = 3; a.storeButtonRow = 4; a.storeRowHeight = 60; a.storeButtonWidth = 150; a.storeButtonHeight = 55; a.storeButtonGroupWidth = 480;
 			a.storeTabBack = Tex("storeTabBack"); a.storeTabOn = Tex("storeTabOn"); a.recipeTex = Tex("recipeTab"); a.itemTex = Tex("itemTab");
 			a.machineTex = Tex("machineTab"); a.otherTex = Tex("otherTab"); a.storeTitle = Tex("storeTitle");
 		});
-		gui.Add<aa>(a => { a.tabOff = Tex("tabOff"); a.recipeTex = Tex("recipeTab"); a.itemTex = Tex("itemTab"); a.machineTex = Tex("machineTab"); a.storageTitle = Tex("storageTitle"); });
-		gui.Add<w>(p => { p.blackOut = Tex("blackOut"); p.emptyBox = Tex("emptyBox"); p.checkedBox = Tex("checkedBox"); p.itemIndexRect = new Rect(0, 0, 300, 300); });
+		gui.Add<storageGUI>(a => { a.tabOff = Tex("tabOff"); a.recipeTex = Tex("recipeTab"); a.itemTex = Tex("itemTab"); a.machineTex = Tex("machineTab"); a.storageTitle = Tex("storageTitle"); });
+		gui.Add<pauseGUI>(p => { p.blackOut = Tex("blackOut"); p.emptyBox = Tex("emptyBox"); p.checkedBox = Tex("checkedBox"); p.itemIndexRect = new Rect(0, 0, 300, 300); });
 		gui.Add<fullNews>(n =>
 		{
 			n.newsPaper = Tex("newsPaper"); n.newsPaperC = Tex("newsPaperC"); n.upShadow = Tex("upShadow"); n.skyBlueFill = Tex("skyBlue"); n.moneyTex = Tex("money");

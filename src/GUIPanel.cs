@@ -56,10 +56,10 @@ public class GUIPanel : MonoBehaviour
 	{
 		system = GameObject.Find("system").GetComponent("system");
 		cameraController = Camera.main.gameObject.GetComponent("cameraController");
-		storeWindow = GetComponent("ab");
+		storeWindow = GetComponent("storeGUI");
 		newsWindow = GetComponent("fullNews");
-		storageWindow = GetComponent("aa");
-		pauseWindow = GetComponent("w");
+		storageWindow = GetComponent("storageGUI");
+		pauseWindow = GetComponent("pauseGUI");
 		fieldGUI = GetComponent("fieldGUI");
 		news = system.news;
 		sun = fieldGUI.sun.GetComponent("sunLight");
@@ -87,11 +87,11 @@ public class GUIPanel : MonoBehaviour
 		// Maps sun.time from 6 up to sun.oneday onto a dial angle from -55 to +55 degrees; at the
 		// midpoint the hand is upright.
 		var clockPosZ = (sun.time-6)/(sun.oneday-6)*110 - 55;
-		var cq = clockPivot.rotation;
-		var eulerAngles = cq.eulerAngles;
+		var clockRotation = clockPivot.rotation;
+		var eulerAngles = clockRotation.eulerAngles;
 		eulerAngles.z = clockPosZ;
-		cq.eulerAngles = eulerAngles;
-		clockPivot.rotation = cq;
+		clockRotation.eulerAngles = eulerAngles;
+		clockPivot.rotation = clockRotation;
 		
 		var ray = new Ray(clockPivot.position , clockPivot.up);
 		// The sun or moon icon sits sunRadius along the rotated pivot's up axis, so it travels the
@@ -123,10 +123,10 @@ public class GUIPanel : MonoBehaviour
 	{
 		// The rotation applies to the GUI matrix, so it must be restored before anything else is
 		// drawn.
-		Matrix4x4 rod = GUI.matrix;
+		Matrix4x4 savedMatrix = GUI.matrix;
 		GUIUtility.RotateAroundPivot(electricityAngle, electricityPivot);
 		GUI.DrawTexture(new Rect(middleRect.x+middleRect.width*0.5f-10,middleRect.y-50,20,100), electricityTex);
-		GUI.matrix = rod;
+		GUI.matrix = savedMatrix;
 		
 		GUI.BeginGroup(middleRect);
 			GUI.DrawTexture(new Rect(0,0,200,100), middleArcTex);

@@ -19,7 +19,7 @@ public class SE : MonoBehaviour {
 		for(var i=0; i<sound.Length; i++)
 			if(str==soundName[i]) audio.clip = sound[i];
 		audio.pitch = 1 + UnityEngine.Random.Range(-0.1f,0.1f);
-		audio.volume = 1 - UnityEngine.Random.Range((float) 0,0.1f);
+		audio.volume = 1 - UnityEngine.Random.Range(0f,0.1f);
 		audio.Play();
 		// Each effect object plays one sound and then removes itself a little after the clip ends.
 		Destroy(this.gameObject, audio.clip.length + 0.1f);

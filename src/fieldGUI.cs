@@ -71,7 +71,7 @@ public class fieldGUI : MonoBehaviour
 	public Vector3 placement;
 
 	public Vector3 selectedObjPos;
-	public Vector3 mp;
+	public Vector3 mousePos;
 	public Vector3 mouseOverPlace;
 	public Vector3 objTakenRotation=Vector3.zero;
 
@@ -143,10 +143,10 @@ public class fieldGUI : MonoBehaviour
 			system=GameObject.Find("system").GetComponent("system");
 			recipeData=GameObject.Find("recipeData").GetComponent("recipeData");
 			cameraController=Camera.main.gameObject.GetComponent("cameraController");
-			storeWindow=GetComponent("ab");
+			storeWindow=GetComponent("storeGUI");
 			newsWindow=GetComponent("fullNews");
-			storageWindow=GetComponent("aa");
-			pauseWindow=GetComponent("w");
+			storageWindow=GetComponent("storageGUI");
+			pauseWindow=GetComponent("pauseGUI");
 			bottomBar=GetComponent("GUIPanel");
 			storeData=GameObject.Find("storeData").GetComponent("storeData");
 		} else {
@@ -256,19 +256,19 @@ public class fieldGUI : MonoBehaviour
 			}
 		if(timeChange>0){
 			var tcAlpha=Mathf.Clamp01(timeChange);
-				var gc3=GUI.color;
-				gc3.a=tcAlpha;
-				GUI.color=gc3;
+				var gc=GUI.color;
+				gc.a=tcAlpha;
+				GUI.color=gc;
 				GUI.DrawTexture(new Rect(0,Screen.height*0.5f-20,Screen.width,40),timeChangeBar);
 				GUI.Label(new Rect(Screen.width*0.5f-100,Screen.height*0.5f-12,200,30),timeChangeName);
 			var alpha=1;
-			gc3=GUI.color;
-			gc3.a=alpha;
-			GUI.color=gc3;
+			gc=GUI.color;
+			gc.a=alpha;
+			GUI.color=gc;
 
 		}
 		if(hoveringMachineName!=null && Time.timeScale!=0){
-			GUI.BeginGroup(new Rect(mp.x+30,mp.y+10,250,250));
+			GUI.BeginGroup(new Rect(mousePos.x+30,mousePos.y+10,250,250));
 			if (showHelpMessage){
 				GUI.Box(new Rect(0,0,180,120),"",GUI.skin.FindStyle("smshade"));
 				GUI.Label(new Rect(11,11,200,30),hoveringMachineName,GUI.skin.FindStyle("sms"));
@@ -335,7 +335,7 @@ public class fieldGUI : MonoBehaviour
 			// 20-300 = -280.
 			var rRect=new Rect(20-(realtimeMessageRect.width-(realtimeMessageRect.width*Mathf.Clamp01(realtimeMessageHide))),realtimeMessageRect.y,realtimeMessageRect.width,realtimeMessageRect.height);
 			// Hovering the box or showing a button tip restarts the 5 second visible time.
-			if(rRect.Contains(mp)) realtimeMessageHide=5;
+			if(rRect.Contains(mousePos)) realtimeMessageHide=5;
 			if(buttonTip!=null){
 				GUI.Box(rRect,buttonTip);
 				realtimeMessageHide=5;
@@ -403,13 +403,13 @@ public class fieldGUI : MonoBehaviour
 		// 10*1+10 = 20 per second, at 200 it loses 50 per second.
 		lightBulb-=Time.deltaTime*(10*Mathf.Pow(lightBulb*0.01f,2)+10);
 		lightBulb=Mathf.Clamp(lightBulb,0,(float)system.electricityMax);
-		mp=new Vector3(Input.mousePosition.x,Screen.height-Input.mousePosition.y,0);
+		mousePos=new Vector3(Input.mousePosition.x,Screen.height-Input.mousePosition.y,0);
 		mr=new Rect(menuPos.x-50,Screen.height-menuPos.y-50,100,100);
 		if(showWindow){
 			var window=new Rect(currentWindowRect.x-30,currentWindowRect.y-30,currentWindowRect.width+60,currentWindowRect.height+60);
 			// Closes the option window when the mouse leaves both the 100 px square around the
 			// machine and the window grown by 30 px on each side, or on right-click.
-			if(!mr.Contains(mp) && !window.Contains(mp) || Input.GetButtonDown("Fire2")){
+			if(!mr.Contains(mousePos) && !window.Contains(mousePos) || Input.GetButtonDown("Fire2")){
 				showWindow=false;
 				if(applyOnClose) selectedObj.SendMessage("closeWindow",SendMessageOptions.DontRequireReceiver);
 				currentWindow=-2;
@@ -468,13 +468,13 @@ public class fieldGUI : MonoBehaviour
 	if(Time.timeScale==0) return;
 		// Within 200 px of a screen side the camera pans toward it, up to 5 units per second at
 		// the very edge.
-		if(mp.x > Screen.width-200){
-			var tm=Camera.main.transform.position.x+Time.deltaTime*((mp.x-(Screen.width-200))/200)*5;
+		if(mousePos.x > Screen.width-200){
+			var tm=Camera.main.transform.position.x+Time.deltaTime*((mousePos.x-(Screen.width-200))/200)*5;
 			var pos=Camera.main.transform.position;
 			pos.x=tm;
 			Camera.main.transform.position=pos;
-		} else if(mp.x < 200){
-			var tm=Camera.main.transform.position.x-Time.deltaTime*((200-mp.x)/200)*5;
+		} else if(mousePos.x < 200){
+			var tm=Camera.main.transform.position.x-Time.deltaTime*((200-mousePos.x)/200)*5;
 			var pos=Camera.main.transform.position;
 			pos.x=tm;
 			Camera.main.transform.position=pos;
@@ -528,7 +528,7 @@ public class fieldGUI : MonoBehaviour
 				objToPlace.transform.Rotate(Vector3.up*-90);
 			}
 			if(Input.GetButtonDown("Fire1") && !stop){
-				if(!showStorage || !storageWindow.storageRect.Contains(mp)){
+				if(!showStorage || !storageWindow.storageRect.Contains(mousePos)){
 					objToPlace.BroadcastMessage("activate",SendMessageOptions.DontRequireReceiver);
 					objToPlace.name=(string)objTakenArray[1];
 					objToPlace.transform.parent=GameObject.Find("machines").transform;
@@ -687,13 +687,13 @@ public class fieldGUI : MonoBehaviour
 			showNewsButton=true;
 			showPauseButton=true;
 		}
-		var cantes=0;
+		var foundCount=0;
 		if(!system.checkFlag("allFound")){
-			foreach(object pr in system.itemsFound){
-				if(RuntimeServices.ToBool(pr)) cantes++;
+			foreach(object found in system.itemsFound){
+				if(RuntimeServices.ToBool(found)) foundCount++;
 			}
 			// The trophy is given once all but at most one entry of itemsFound are true.
-			if(((ICollection)system.itemsFound).Count-1<=cantes){
+			if(((ICollection)system.itemsFound).Count-1<=foundCount){
 				system.addStorage("item","trophyOfEpicProportions",1);
 				message.Add("Congratulations! You have sold every kind of items!");
 				message.Add("You are given a gift in your storage!");
@@ -943,11 +943,11 @@ public class fieldGUI : MonoBehaviour
 	{	rewarding=true;
 		Instantiate(GUIParticle);
 		// Random.Range(0,4) on ints gives 0 to 3.
-		var randa=Mathf.RoundToInt(Random.Range(0,4));
-		if(randa==0) system.playSE("nice",Vector3.zero);
-		else if(randa==1) system.playSE("exellent",Vector3.zero);
-		else if(randa==2) system.playSE("perfect",Vector3.zero);
-		else if(randa==3) system.playSE("great",Vector3.zero);
+		var cheer=Random.Range(0,4);
+		if(cheer==0) system.playSE("nice",Vector3.zero);
+		else if(cheer==1) system.playSE("exellent",Vector3.zero);
+		else if(cheer==2) system.playSE("perfect",Vector3.zero);
+		else if(cheer==3) system.playSE("great",Vector3.zero);
 
 		yield return new WaitForSeconds(1);
 		rewarding=false;

@@ -19,14 +19,14 @@ public class floatText : MonoBehaviour
 	public virtual void Start()
 	{
 		// The text destroys itself after 1 second, so it rises only about 0.5 units in total.
-		Destroy(((Component) this).gameObject, 1);
+		Destroy(gameObject, 1);
 	}
 
 	public virtual void Update()
 	{
-		Vector3 position = ((Component) this).transform.position;
-		position.y = ((Component) this).transform.position.y + Time.deltaTime * 0.5f;
-		((Component) this).transform.position = position;
+		Vector3 position = transform.position;
+		position.y = transform.position.y + Time.deltaTime * 0.5f;
+		transform.position = position;
 	}
 
 	/// <summary>

@@ -100,10 +100,10 @@ public class graph : MonoBehaviour
 		// a maximum of 950 gives an average of 237 and a spacing of 250.
 		while(!levelFound)
 		{
-			var tempTempLevel=Mathf.Pow(10,searchLevel);
-			if((average>=0.75*searchLevel)&&(average<1.125*tempTempLevel)) {lineSpace=(int)(1*tempTempLevel);levelFound=true;break;}
-			if((average>=1.125*searchLevel)&&(average<3.75*tempTempLevel)) {lineSpace=(int)(2.5*tempTempLevel);levelFound=true;break;}
-			if((average>=3.75*searchLevel)&&(average<7.5*tempTempLevel)) {lineSpace=(int)(5*tempTempLevel);levelFound=true;break;}
+			var power=Mathf.Pow(10,searchLevel);
+			if((average>=0.75*searchLevel)&&(average<1.125*power)) {lineSpace=(int)(1*power);levelFound=true;break;}
+			if((average>=1.125*searchLevel)&&(average<3.75*power)) {lineSpace=(int)(2.5*power);levelFound=true;break;}
+			if((average>=3.75*searchLevel)&&(average<7.5*power)) {lineSpace=(int)(5*power);levelFound=true;break;}
 			searchLevel++;
 		}
 		lineNum=4;
@@ -150,8 +150,8 @@ public class graph : MonoBehaviour
 		{
 			for(var i=0;i<7;i++)
 			{
-				((dynamic)currentLength[i])[0]=Mathf.MoveTowards(((dynamic)currentLength[i])[0],system.saleRecord[i][0]*graphRatio,tempDelta*50);
-				((dynamic)currentLength[i])[1]=Mathf.MoveTowards(((dynamic)currentLength[i])[1],system.saleRecord[i][1]*graphRatio,tempDelta*50);
+				currentLength[i][0]=Mathf.MoveTowards(currentLength[i][0],system.saleRecord[i][0]*graphRatio,tempDelta*50);
+				currentLength[i][1]=Mathf.MoveTowards(currentLength[i][1],system.saleRecord[i][1]*graphRatio,tempDelta*50);
 			}
 		}
 	}
@@ -171,16 +171,16 @@ public class graph : MonoBehaviour
 		for(var i=0;i<7;i++)
 		{
 			// The net bar height is the animated earned length minus the loss length, in pixels.
-			var temp=(int)(((dynamic)currentLength[i])[0]-((dynamic)currentLength[i])[1]);
+			var temp=(int)(currentLength[i][0]-currentLength[i][1]);
 			// Bars under 15 pixels, including a negative net, are drawn as a 15-pixel stub so
 			// every day still shows a visible box.
 			if(temp>=15)GUI.Box(new Rect (80*i,graphRect.height-temp, 60, temp), "", GUI.skin.FindStyle("netgain"));
 			else GUI.Box(new Rect(80*i,graphRect.height-15,60,15),"",GUI.skin.FindStyle("netgain"));
 
-			if(((dynamic)currentLength[i])[0]>=15)GUI.Box(new Rect(80*i+5, graphRect.height-((dynamic)currentLength[i])[0],20,((dynamic)currentLength[i])[0]),"",GUI.skin.FindStyle("earnt"));
+			if(currentLength[i][0]>=15)GUI.Box(new Rect(80*i+5, graphRect.height-currentLength[i][0],20,currentLength[i][0]),"",GUI.skin.FindStyle("earnt"));
 			else GUI.Box(new Rect(80*i+5,graphRect.height-15,20,15),"",GUI.skin.FindStyle("earnt"));
 
-			if(((dynamic)currentLength[i])[1]>=15)GUI.Box(new Rect(80*i+25, graphRect.height-((dynamic)currentLength[i])[1],20,((dynamic)currentLength[i])[1]),"",GUI.skin.FindStyle("loss"));
+			if(currentLength[i][1]>=15)GUI.Box(new Rect(80*i+25, graphRect.height-currentLength[i][1],20,currentLength[i][1]),"",GUI.skin.FindStyle("loss"));
 			else GUI.Box(new Rect(80*i+25,graphRect.height-15,20,15),"",GUI.skin.FindStyle("loss"));
 
 			GUI.Label(new Rect(80*i+2,graphRect.height+5,50,25),days[i]);
@@ -200,11 +200,11 @@ public class graph : MonoBehaviour
 		}
 	}
 
-	public string getDow(int td)
+	public string getDow(int dayNumber)
 	{
 		// Reduces the day number to a weekday, 0 for SUN, relative to the current week; a
 		// previous-week value is negative, and adding 7 once brings it back into 0 to 6.
-		var _day=td-7*Mathf.FloorToInt(day/7);//int
+		var _day=dayNumber-7*Mathf.FloorToInt(day/7);//int
 		string _text;//string
 		if(_day<0)_day+=7;
 		switch (_day) {

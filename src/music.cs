@@ -27,25 +27,25 @@ public class music : UnityEngine.MonoBehaviour
         // matches, the previous clip plays again.
         for (int i = 0; i < this.AS.Length; i++)
             if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(st, this.ASName[i]))
-                ((UnityEngine.Component)this).audio.clip = this.AS[i];
-        ((UnityEngine.Component)this).audio.Play();
+                this.audio.clip = this.AS[i];
+        this.audio.Play();
     }
     public virtual void Update()
     {
         if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(this.system, "mute")))
-            ((UnityEngine.Component)this).audio.mute = true;
+            this.audio.mute = true;
         else
-            ((UnityEngine.Component)this).audio.mute = false;
+            this.audio.mute = false;
         // The volume moves 0.1 per second, so a fade from 0.4 to silence takes 4 seconds. Clearing
         // fadeOut brings it back up to 0.4 at the same rate.
         if (this.fadeOut)
-            ((UnityEngine.Component)this).audio.volume = UnityEngine.Mathf.MoveTowards(((UnityEngine.Component)this).audio.volume, 0, UnityEngine.Time.deltaTime * 0.1f);
+            this.audio.volume = UnityEngine.Mathf.MoveTowards(this.audio.volume, 0, UnityEngine.Time.deltaTime * 0.1f);
         else
-            ((UnityEngine.Component)this).audio.volume = UnityEngine.Mathf.MoveTowards(((UnityEngine.Component)this).audio.volume, 0.4f, UnityEngine.Time.deltaTime * 0.1f);
+            this.audio.volume = UnityEngine.Mathf.MoveTowards(this.audio.volume, 0.4f, UnityEngine.Time.deltaTime * 0.1f);
     }
     public virtual void actuallyPlay()
     {
-        ((UnityEngine.Component)this).audio.Play();
+        this.audio.Play();
     }
     public virtual void Main()
     {

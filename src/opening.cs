@@ -91,7 +91,7 @@ public class opening : UnityEngine.MonoBehaviour
                             {
                                 // currentSave must be set before load, so load reads the chosen
                                 // slot.
-                                Boo.Lang.Runtime.RuntimeServices.SetProperty(this.system, "currentSave", (object)j);
+                                Boo.Lang.Runtime.RuntimeServices.SetProperty(this.system, "currentSave", j);
                                 UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("system").GetComponent("system"), "load", new object[0], typeof(UnityEngine.MonoBehaviour));
                             }
                             i = i + 1;
@@ -102,7 +102,7 @@ public class opening : UnityEngine.MonoBehaviour
                                                                             j
                                                                         })))
                             {
-                                Boo.Lang.Runtime.RuntimeServices.SetProperty(this.system, "currentSave", (object)j);
+                                Boo.Lang.Runtime.RuntimeServices.SetProperty(this.system, "currentSave", j);
                                 UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("system").GetComponent("system"), "load", new object[0], typeof(UnityEngine.MonoBehaviour));
                             }
                             i = i + 1;

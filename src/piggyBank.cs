@@ -72,7 +72,7 @@ public class piggyBank : MonoBehaviour
 			model.renderer.material.SetColor("_DiffuseColor",new Color(0.8f,0.8f,0.8f));
 		}
 		// The window closes when the mouse leaves it or on a right click.
-		if(showWindow&&windowRect.Contains(fieldGUI.mp)==false||Input.GetButtonDown("Fire2"))showWindow=false;
+		if(showWindow&&windowRect.Contains(fieldGUI.mousePos)==false||Input.GetButtonDown("Fire2"))showWindow=false;
 		if(piggyPoint.localScale.x!=piggyScale){
 			piggyPoint.localScale = Vector3.MoveTowards(piggyPoint.localScale, Vector3.one * piggyScale, Time.deltaTime);
 		}

@@ -19,7 +19,7 @@ public class showcase : MonoBehaviour
         {
             GameObject tempobj;
             // Items sit one unit apart, starting at x = 9; the fifth item (i = 4) lands at x = 13.
-            tempobj = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.GetSlice(this.system, "items", new object[]{i}), typeof(Object)), new Vector3((float)checked(i * 1 + 9), (float)0, (float)0), Quaternion.identity), typeof(GameObject));
+            tempobj = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.GetSlice(this.system, "items", new object[]{i}), typeof(Object)), new Vector3(checked(i + 9), 0, 0), Quaternion.identity), typeof(GameObject));
             // Kinematic so the displayed items do not fall or push one another.
             tempobj.rigidbody.isKinematic = true;
         }

@@ -48,7 +48,7 @@ public class storeData : UnityEngine.MonoBehaviour{
         // Before the store is shown, only a fixed starter set is offered and no unlock thresholds
         // are checked.
         if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"showStore"}))) {
-            ((System.Collections.CollectionBase) (this.inStock)).Clear();
+            this.inStock.Clear();
             // The four slots are the per-category caps that refreshInventory fills in. The order
             // is item, recipe, machine, other.
             this.totalInventory = new int[4];
@@ -62,7 +62,7 @@ public class storeData : UnityEngine.MonoBehaviour{
                 while (i < (this.inStock).length) {
                     if ((RuntimeServices.EqualityOperator(RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {0}), "recipe"))) {
                         if (RuntimeServices.ToBool(RuntimeServices.GetSlice(RuntimeServices.Invoke(this.system, "getRecipe", new object[] {RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1})}), string.Empty, new object[] {4}))) {
-                            ((System.Collections.CollectionBase) (this.inStock)).RemoveAt(i);
+                            this.inStock.RemoveAt(i);
                             // Stepping back one keeps the element that shifted into slot i after
                             // RemoveAt from being skipped.
                             i = i - 1;
@@ -77,7 +77,7 @@ public class storeData : UnityEngine.MonoBehaviour{
             if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"unlockStore"}))) {
                 UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {"unlockStore"}, typeof(UnityEngine.MonoBehaviour));
             }
-            ((System.Collections.CollectionBase) (this.inStock)).Clear();
+            this.inStock.Clear();
             this.totalInventory = new int[4];
             bool newProduct = false;
             // Refreshes system.progress before it is compared against the unlockPercentage
@@ -271,7 +271,7 @@ public class storeData : UnityEngine.MonoBehaviour{
                         // Recipe counts are forced to 1 before the known-recipe filter runs.
                         RuntimeServices.SetSlice(((this.inStock)[i]), string.Empty, new object[] {2, 1});
                         if (RuntimeServices.ToBool(RuntimeServices.GetSlice(RuntimeServices.Invoke(this.system, "getRecipe", new object[] {RuntimeServices.GetSlice((this.inStock)[i], string.Empty, new object[] {1})}), string.Empty, new object[] {4}))) {
-                            ((System.Collections.CollectionBase) (this.inStock)).RemoveAt(i);
+                            this.inStock.RemoveAt(i);
                             // Stepping back one re-examines the element that shifted into slot i
                             // after removal.
                             i = i - 1;
@@ -290,7 +290,7 @@ public class storeData : UnityEngine.MonoBehaviour{
     public virtual void refreshInventory() {
         UnityEngine.Debug.Log("ref");
         this.setUpStock();
-        ((System.Collections.CollectionBase) (this.inventory)).Clear();
+        this.inventory.Clear();
         // This creates four empty groups. Index 0 holds items, 1 recipes, 2 machines and 3 other.
         this.inventory.Add(new UnityScript.Lang.Array(), new object[] {new UnityScript.Lang.Array(), new UnityScript.Lang.Array(), new UnityScript.Lang.Array()});
         (this.totalInventory)[0] = UnityEngine.Mathf.RoundToInt(UnityEngine.Random.Range(15, 20));

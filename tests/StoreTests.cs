@@ -29,7 +29,7 @@ public class StoreTests : Play
 		Screen.SetResolution(640, 480, false);
 		NewGame(guide: false);
 		CloseMessages();
-		ab store = Find<ab>("GUI");
+		storeGUI store = Find<storeGUI>("GUI");
 		Do("key S", "press recipeTab", "frames 2");
 		Assert.Equal(3, store.storeButtonColumn);
 		Assert.True(store.storeButtonRow * store.storeButtonColumn >= Shelf(1).length);

@@ -4,7 +4,7 @@ using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.SerializableAttribute]
-public class ab : UnityEngine.MonoBehaviour
+public class storeGUI : UnityEngine.MonoBehaviour
 {
     public object storeData;
 
@@ -80,7 +80,7 @@ public class ab : UnityEngine.MonoBehaviour
 
     public bool buyConfirm;
 
-    public ab()
+    public storeGUI()
     {
         this.storeButtonColumn = 4;
         this.storeButtonRow = 3;
@@ -104,9 +104,9 @@ public class ab : UnityEngine.MonoBehaviour
         this.storeData = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "storeData");
         this.system = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "system");
         // Four tabs, with tab 0 (items) selected at start.
-        this.tabBools = new bool[System.Convert.ToInt32(4)];
-        this.tabVectors = new UnityEngine.Vector2[System.Convert.ToInt32(4)];
-        this.tabBools[System.Convert.ToInt32(0)] = true;
+        this.tabBools = new bool[4];
+        this.tabVectors = new UnityEngine.Vector2[4];
+        this.tabBools[0] = true;
     }
 
     /// <summary>
@@ -118,7 +118,7 @@ public class ab : UnityEngine.MonoBehaviour
     {
         this.storeButtonColumn = System.Convert.ToInt32(UnityEngine.Mathf.Floor((UnityEngine.Screen.width * 0.75f) / this.storeButtonWidth));
         this.storeButtonRow = System.Convert.ToInt32(UnityEngine.Mathf.Floor((UnityEngine.Screen.height * 0.7f) / this.storeButtonHeight));
-        int width = (System.Convert.ToInt32(this.storeButtonColumn * (this.storeButtonWidth + 5)) + 55);
+        int width = ((this.storeButtonColumn * (this.storeButtonWidth + 5)) + 55);
         int height = (UnityEngine.Screen.height - 200);
         this.storeRect = new UnityEngine.Rect((UnityEngine.Screen.width * 0.5f - width * 0.5f), 50, width, height);
     }
@@ -141,21 +141,21 @@ public class ab : UnityEngine.MonoBehaviour
         // frames the window.
         UnityEngine.GUI.Box(new UnityEngine.Rect((this.storeRect.x - 10), (this.storeRect.y - 8), (this.storeRect.width + 12), (this.storeRect.height + 16)), string.Empty, UnityEngine.GUI.skin.FindStyle("darkBox"));
         UnityEngine.GUI.BeginGroup(this.storeRect);
-        UnityEngine.Rect groupRect = new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32(5), this.storeRect.width, (this.storeRect.height - 5));
-        this.tab(System.Convert.ToInt32(0), groupRect, 0, this.itemTex);
-        this.tab(System.Convert.ToInt32(1), groupRect, 45, this.machineTex);
-        this.tab(System.Convert.ToInt32(2), groupRect, 90, this.recipeTex);
-        this.tab(System.Convert.ToInt32(3), groupRect, 135, this.otherTex);
+        UnityEngine.Rect groupRect = new UnityEngine.Rect(0, 5, this.storeRect.width, (this.storeRect.height - 5));
+        this.tab(0, groupRect, 0, this.itemTex);
+        this.tab(1, groupRect, 45, this.machineTex);
+        this.tab(2, groupRect, 90, this.recipeTex);
+        this.tab(3, groupRect, 135, this.otherTex);
         // The tab body leaves 150 px at the bottom; the buy panel takes the lowest 100 px of it.
-        this.tabBox(this.currentTabId, new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32(50), (groupRect.width - 8), (groupRect.height - 150)));
+        this.tabBox(this.currentTabId, new UnityEngine.Rect(0, 50, (groupRect.width - 8), (groupRect.height - 150)));
         if (this.itemIsSelected)
         {
-            this.buyWindow(new UnityEngine.Rect(System.Convert.ToInt32(0), (groupRect.height - 100), (groupRect.width - 8), System.Convert.ToInt32(100)));
+            this.buyWindow(new UnityEngine.Rect(0, (groupRect.height - 100), (groupRect.width - 8), 100));
         }
 
         bool closeClicked;
         UnityEngine.Rect closeRect = new UnityEngine.Rect((this.storeRect.width - 50), 5, 40, 40);
-        object closeTex = (object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "closeButtonTex");
+        object closeTex = UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "closeButtonTex");
         if (!(closeTex is UnityEngine.Texture))
         {
             closeTex = RuntimeServices.Coerce(closeTex, typeof(UnityEngine.Texture));
@@ -183,16 +183,16 @@ public class ab : UnityEngine.MonoBehaviour
         UnityEngine.GUI.BeginGroup(((UnityEngine.Rect) (rec)));
         if (this.tabBools[id])
         {
-            UnityEngine.GUI.Box(new UnityEngine.Rect(System.Convert.ToInt32((left + 10)), 0, 40, 55), tex, UnityEngine.GUI.skin.FindStyle("tabOn"));
+            UnityEngine.GUI.Box(new UnityEngine.Rect(left + 10, 0, 40, 55), tex, UnityEngine.GUI.skin.FindStyle("tabOn"));
         }
-        else if (UnityEngine.GUI.Button(new UnityEngine.Rect(System.Convert.ToInt32((left + 10)), 0, 40, 55), tex, UnityEngine.GUI.skin.FindStyle("tabOff")))
+        else if (UnityEngine.GUI.Button(new UnityEngine.Rect(left + 10, 0, 40, 55), tex, UnityEngine.GUI.skin.FindStyle("tabOff")))
         {
             // Only one tab is on at a time. Switching tabs drops the current selection and reloads
             // the lists.
-            int i = System.Convert.ToInt32(0);
+            int i = 0;
             bool[] tabs = this.tabBools;
-            int count = ((System.Array) (tabs)).Length;
-            for (; i < count; i = System.Convert.ToInt32((i + 1)))
+            int count = tabs.Length;
+            for (; i < count; i = i + 1)
             {
                 tabs[i] = false;
             }
@@ -203,9 +203,9 @@ public class ab : UnityEngine.MonoBehaviour
             this.getArrays();
         }
 
-        if (new UnityEngine.Rect(System.Convert.ToInt32((left + 10)), 0, 40, 55).Contains(UnityEngine.Event.current.mousePosition))
+        if (new UnityEngine.Rect(left + 10, 0, 40, 55).Contains(UnityEngine.Event.current.mousePosition))
         {
-            switch (System.Convert.ToInt32(id))
+            switch (id)
             {
                 case 0:
                 {
@@ -232,7 +232,7 @@ public class ab : UnityEngine.MonoBehaviour
                 }
             }
 
-            UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(System.Convert.ToInt32((left + 10)), 0, 40, 55));
+            UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(left + 10, 0, 40, 55));
             UnityEngine.Vector2 pos = UnityEngine.Vector2.zero;
             pos = UnityEngine.GUIUtility.GUIToScreenPoint(pos);
             // The tab origin is turned into screen coordinates because the hover box is drawn
@@ -250,22 +250,22 @@ public class ab : UnityEngine.MonoBehaviour
         UnityEngine.GUI.BeginGroup(rec);
         if (this.tabBools[id])
         {
-            UnityEngine.GUI.Box(new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32(0), rec.width, rec.height), string.Empty, UnityEngine.GUI.skin.FindStyle("tabBox"));
-            UnityEngine.Rect storeRect = new UnityEngine.Rect(System.Convert.ToInt32(5), System.Convert.ToInt32(0), rec.width, rec.height);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(0, 0, rec.width, rec.height), string.Empty, UnityEngine.GUI.skin.FindStyle("tabBox"));
+            UnityEngine.Rect storeRect = new UnityEngine.Rect(5, 0, rec.width, rec.height);
             // The division is in floats before CeilToInt, so 10 goods over 4 columns gives 3 rows.
-            this.storeButtonRow = System.Convert.ToInt32(UnityEngine.Mathf.CeilToInt((float) totalInventory / this.storeButtonColumn));
-            UnityEngine.Rect storeHoldRec = new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32(0), (rec.width - 50), System.Convert.ToInt32((this.storeButtonRow * this.storeButtonHeight)));
+            this.storeButtonRow = UnityEngine.Mathf.CeilToInt((float) totalInventory / this.storeButtonColumn);
+            UnityEngine.Rect storeHoldRec = new UnityEngine.Rect(0, 0, (rec.width - 50), this.storeButtonRow * this.storeButtonHeight);
             this.tabVectors[id] = UnityEngine.GUI.BeginScrollView(storeRect, this.tabVectors[id], storeHoldRec);
-            int index = System.Convert.ToInt32(0);
-            int k = System.Convert.ToInt32(0);
+            int index = 0;
+            int k = 0;
             bool breakNow = false;
             // Rows are drawn until the slot past the last good ends them. Each row group sits at
             // k * storeButtonHeight + 5.
-            for (; !breakNow; k = System.Convert.ToInt32((k + 1)))
+            for (; !breakNow; k = k + 1)
             {
-                UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(System.Convert.ToInt32(0), System.Convert.ToInt32((k * this.storeButtonHeight + 5)), (this.storeRect.width - 25), System.Convert.ToInt32((this.storeButtonHeight + 5))));
-                int i = System.Convert.ToInt32(0);
-                for (; i < this.storeButtonColumn && (!breakNow && i < 100); i = System.Convert.ToInt32((i + 1)))
+                UnityEngine.GUI.BeginGroup(new UnityEngine.Rect(0, k * this.storeButtonHeight + 5, (this.storeRect.width - 25), this.storeButtonHeight + 5));
+                int i = 0;
+                for (; i < this.storeButtonColumn && (!breakNow && i < 100); i = i + 1)
                 {
                     if (id == 0)
                     {
@@ -274,10 +274,10 @@ public class ab : UnityEngine.MonoBehaviour
                             // Items and machines are listed while stock is above zero or is -1
                             // (unlimited). Sold-out entries take an index but draw no button,
                             // which leaves a gap in the row.
-                            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetSlice(((object) (this.itemArray[index])), string.Empty, new object[] {(System.Object) (2)}), (System.Object) (0))) || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(((object) (this.itemArray[index])), string.Empty, new object[] {(System.Object) (2)}), (System.Object) (-1)))
+                            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetSlice(((object) (this.itemArray[index])), string.Empty, new object[] {2}), 0)) || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(((object) (this.itemArray[index])), string.Empty, new object[] {2}), -1))
                             {
-                                UnityEngine.Rect buttonRect = new UnityEngine.Rect(System.Convert.ToInt32((i * (this.storeButtonWidth + 5))), System.Convert.ToInt32(0), this.storeButtonWidth, this.storeButtonHeight);
-                                object entry = (object) this.itemArray[index];
+                                UnityEngine.Rect buttonRect = new UnityEngine.Rect((i * (this.storeButtonWidth + 5)), 0, this.storeButtonWidth, this.storeButtonHeight);
+                                object entry = this.itemArray[index];
                                 if (!(entry is UnityScript.Lang.Array))
                                 {
                                     entry = RuntimeServices.Coerce(entry, typeof(UnityScript.Lang.Array));
@@ -291,7 +291,7 @@ public class ab : UnityEngine.MonoBehaviour
                             // Going past the end records index + 1 as totalInventory, which sizes
                             // the scroll area on the next repaint. The count includes the empty
                             // slot that ended the loop.
-                            this.totalInventory = System.Convert.ToInt32((index + 1));
+                            this.totalInventory = index + 1;
                             breakNow = true;
                         }
                     }
@@ -299,10 +299,10 @@ public class ab : UnityEngine.MonoBehaviour
                     {
                         if (index < this.machineArray.length)
                         {
-                            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetSlice(((object) (this.machineArray[index])), string.Empty, new object[] {(System.Object) (2)}), (System.Object) (0))) || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(((object) (this.machineArray[index])), string.Empty, new object[] {(System.Object) (2)}), (System.Object) (-1)))
+                            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetSlice(((object) (this.machineArray[index])), string.Empty, new object[] {2}), 0)) || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(((object) (this.machineArray[index])), string.Empty, new object[] {2}), -1))
                             {
-                                UnityEngine.Rect buttonRect = new UnityEngine.Rect(System.Convert.ToInt32((i * (this.storeButtonWidth + 5))), System.Convert.ToInt32(0), this.storeButtonWidth, this.storeButtonHeight);
-                                object entry = (object) this.machineArray[index];
+                                UnityEngine.Rect buttonRect = new UnityEngine.Rect((i * (this.storeButtonWidth + 5)), 0, this.storeButtonWidth, this.storeButtonHeight);
+                                object entry = this.machineArray[index];
                                 if (!(entry is UnityScript.Lang.Array))
                                 {
                                     entry = RuntimeServices.Coerce(entry, typeof(UnityScript.Lang.Array));
@@ -313,7 +313,7 @@ public class ab : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            this.totalInventory = System.Convert.ToInt32((index + 1));
+                            this.totalInventory = index + 1;
                             breakNow = true;
                         }
                     }
@@ -323,10 +323,10 @@ public class ab : UnityEngine.MonoBehaviour
                         {
                             // Recipes are listed only when slot 4 (the icon) is truthy; stock is
                             // not checked here.
-                            if (RuntimeServices.ToBool(RuntimeServices.GetSlice(((object) (this.recipeArray[index])), string.Empty, new object[] {(System.Object) (4)})))
+                            if (RuntimeServices.ToBool(RuntimeServices.GetSlice(((object) (this.recipeArray[index])), string.Empty, new object[] {4})))
                             {
-                                UnityEngine.Rect buttonRect = new UnityEngine.Rect(System.Convert.ToInt32((i * (this.storeButtonWidth + 5))), System.Convert.ToInt32(0), this.storeButtonWidth, this.storeButtonHeight);
-                                object entry = (object) this.recipeArray[index];
+                                UnityEngine.Rect buttonRect = new UnityEngine.Rect((i * (this.storeButtonWidth + 5)), 0, this.storeButtonWidth, this.storeButtonHeight);
+                                object entry = this.recipeArray[index];
                                 if (!(entry is UnityScript.Lang.Array))
                                 {
                                     entry = RuntimeServices.Coerce(entry, typeof(UnityScript.Lang.Array));
@@ -337,7 +337,7 @@ public class ab : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            this.totalInventory = System.Convert.ToInt32((index + 1));
+                            this.totalInventory = index + 1;
                             breakNow = true;
                         }
                     }
@@ -346,10 +346,10 @@ public class ab : UnityEngine.MonoBehaviour
                         if (index < this.otherArray.length)
                         {
                             // Other goods are listed when they have an icon or unlimited stock.
-                            if (RuntimeServices.ToBool(RuntimeServices.GetSlice(((object) (this.otherArray[index])), string.Empty, new object[] {(System.Object) (4)})) || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(((object) (this.otherArray[index])), string.Empty, new object[] {(System.Object) (2)}), (System.Object) (-1)))
+                            if (RuntimeServices.ToBool(RuntimeServices.GetSlice(((object) (this.otherArray[index])), string.Empty, new object[] {4})) || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(((object) (this.otherArray[index])), string.Empty, new object[] {2}), -1))
                             {
-                                UnityEngine.Rect buttonRect = new UnityEngine.Rect(System.Convert.ToInt32((i * (this.storeButtonWidth + 5))), System.Convert.ToInt32(0), this.storeButtonWidth, this.storeButtonHeight);
-                                object entry = (object) this.otherArray[index];
+                                UnityEngine.Rect buttonRect = new UnityEngine.Rect((i * (this.storeButtonWidth + 5)), 0, this.storeButtonWidth, this.storeButtonHeight);
+                                object entry = this.otherArray[index];
                                 if (!(entry is UnityScript.Lang.Array))
                                 {
                                     entry = RuntimeServices.Coerce(entry, typeof(UnityScript.Lang.Array));
@@ -360,15 +360,15 @@ public class ab : UnityEngine.MonoBehaviour
                         }
                         else
                         {
-                            this.totalInventory = System.Convert.ToInt32((index + 1));
+                            this.totalInventory = index + 1;
                             breakNow = true;
                         }
                     }
 
-                    index = System.Convert.ToInt32((index + 1));
+                    index = index + 1;
                     if (UnityEngine.GUI.tooltip.Length > 0)
                     {
-                        RuntimeServices.SetProperty(this.fieldGUI, "buttonTip", (object) UnityEngine.GUI.tooltip);
+                        RuntimeServices.SetProperty(this.fieldGUI, "buttonTip", UnityEngine.GUI.tooltip);
                         // The tip lasts this many frames, worth about 0.2 seconds. At 60 fps
                         // (deltaTime about 0.0167) that is 12.
                         RuntimeServices.SetProperty(this.fieldGUI, "buttonTipCount", ((0.2f) / UnityEngine.Time.deltaTime));
@@ -392,17 +392,17 @@ public class ab : UnityEngine.MonoBehaviour
             // Picking a good resets the quantity to 1.
             this.selectedItem = ar;
             this.itemIsSelected = true;
-            this.howManyToBuy = System.Convert.ToInt32(1);
+            this.howManyToBuy = 1;
         }
 
         UnityEngine.GUI.BeginGroup(rec);
         // Recipes draw the recipe frame texture under a slightly smaller icon, while other goods
         // draw the icon at full size.
-        if (RuntimeServices.EqualityOperator(((object) (ar[System.Convert.ToInt32(0)])), (object)"recipe"))
+        if (RuntimeServices.EqualityOperator(((object) (ar[0])), "recipe"))
         {
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(System.Convert.ToInt32(4), System.Convert.ToInt32(4), System.Convert.ToInt32(45), System.Convert.ToInt32(45)), this.recipeTex);
-            UnityEngine.Rect iconRect = new UnityEngine.Rect(System.Convert.ToInt32(8), System.Convert.ToInt32(8), System.Convert.ToInt32(41), System.Convert.ToInt32(41));
-            object icon = (object) ar[System.Convert.ToInt32(4)];
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(4, 4, 45, 45), this.recipeTex);
+            UnityEngine.Rect iconRect = new UnityEngine.Rect(8, 8, 41, 41);
+            object icon = ar[4];
             if (!(icon is UnityEngine.Texture))
             {
                 icon = RuntimeServices.Coerce(icon, typeof(UnityEngine.Texture));
@@ -412,8 +412,8 @@ public class ab : UnityEngine.MonoBehaviour
         }
         else
         {
-            UnityEngine.Rect iconRect = new UnityEngine.Rect(System.Convert.ToInt32(4), System.Convert.ToInt32(4), System.Convert.ToInt32(45), System.Convert.ToInt32(45));
-            object icon = (object) ar[System.Convert.ToInt32(4)];
+            UnityEngine.Rect iconRect = new UnityEngine.Rect(4, 4, 45, 45);
+            object icon = ar[4];
             if (!(icon is UnityEngine.Texture))
             {
                 icon = RuntimeServices.Coerce(icon, typeof(UnityEngine.Texture));
@@ -422,8 +422,8 @@ public class ab : UnityEngine.MonoBehaviour
             UnityEngine.GUI.DrawTexture(iconRect, (UnityEngine.Texture) icon);
         }
 
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[] {new UnityEngine.Rect(System.Convert.ToInt32(50), System.Convert.ToInt32(2), System.Convert.ToInt32(100), System.Convert.ToInt32(30)), ar[System.Convert.ToInt32(3)], UnityEngine.GUI.skin.FindStyle("storageLabel")}, typeof(UnityEngine.MonoBehaviour));
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Box", new object[] {new UnityEngine.Rect(System.Convert.ToInt32(70), System.Convert.ToInt32(28), System.Convert.ToInt32(60), System.Convert.ToInt32(25)), RuntimeServices.InvokeBinaryOperator("op_Addition", (object) "$ ", ar[System.Convert.ToInt32(6)]), UnityEngine.GUI.skin.FindStyle("storageBox")}, typeof(UnityEngine.MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[] {new UnityEngine.Rect(50, 2, 100, 30), ar[3], UnityEngine.GUI.skin.FindStyle("storageLabel")}, typeof(UnityEngine.MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Box", new object[] {new UnityEngine.Rect(70, 28, 60, 25), RuntimeServices.InvokeBinaryOperator("op_Addition", "$ ", ar[6]), UnityEngine.GUI.skin.FindStyle("storageBox")}, typeof(UnityEngine.MonoBehaviour));
         UnityEngine.GUI.EndGroup();
     }
 
@@ -431,42 +431,42 @@ public class ab : UnityEngine.MonoBehaviour
     {
         UnityEngine.GUI.Box(rec, string.Empty, UnityEngine.GUI.skin.FindStyle("tabBox"));
         UnityEngine.GUI.BeginGroup(rec);
-        UnityEngine.Rect picRect = new UnityEngine.Rect(System.Convert.ToInt32(5), System.Convert.ToInt32(5), System.Convert.ToInt32(90), System.Convert.ToInt32(90));
-        object picture = (object) this.selectedItem[System.Convert.ToInt32(4)];
+        UnityEngine.Rect picRect = new UnityEngine.Rect(5, 5, 90, 90);
+        object picture = this.selectedItem[4];
         if (!(picture is UnityEngine.Texture))
         {
             picture = RuntimeServices.Coerce(picture, typeof(UnityEngine.Texture));
         }
 
         UnityEngine.GUI.DrawTexture(picRect, (UnityEngine.Texture) picture);
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[] {new UnityEngine.Rect(System.Convert.ToInt32(100), System.Convert.ToInt32(5), System.Convert.ToInt32(200), System.Convert.ToInt32(30)), this.selectedItem[System.Convert.ToInt32(3)], UnityEngine.GUI.skin.FindStyle("storageLabel")}, typeof(UnityEngine.MonoBehaviour));
-        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[] {new UnityEngine.Rect(System.Convert.ToInt32(100), System.Convert.ToInt32(30), (rec.width - 300), System.Convert.ToInt32(80)), this.selectedItem[System.Convert.ToInt32(5)], UnityEngine.GUI.skin.FindStyle("paragraph")}, typeof(UnityEngine.MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[] {new UnityEngine.Rect(100, 5, 200, 30), this.selectedItem[3], UnityEngine.GUI.skin.FindStyle("storageLabel")}, typeof(UnityEngine.MonoBehaviour));
+        UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUI), "Label", new object[] {new UnityEngine.Rect(100, 30, (rec.width - 300), 80), this.selectedItem[5], UnityEngine.GUI.skin.FindStyle("paragraph")}, typeof(UnityEngine.MonoBehaviour));
         // The quantity cap is money divided by unit price, then lowered to the stock in slot 2
         // unless that stock is -1, then lowered to the player's maxStorage. For example, money 100
         // at price 30 gives 3, and a stock of 2 cuts it to 2.
-        int howManyYouCanBuy = RuntimeServices.UnboxInt32((RuntimeServices.InvokeBinaryOperator("op_Division", (object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "money"), (object) this.selectedItem[System.Convert.ToInt32(6)])));
+        int howManyYouCanBuy = RuntimeServices.UnboxInt32((RuntimeServices.InvokeBinaryOperator("op_Division", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "money"), (object) this.selectedItem[6])));
         // A stock of -1 means unlimited, so it must not become the cap; otherwise the slider range
         // would collapse to -1.
-        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", (object) howManyYouCanBuy, (object) this.selectedItem[System.Convert.ToInt32(2)])) && !RuntimeServices.EqualityOperator((object) this.selectedItem[System.Convert.ToInt32(2)], (object) (-1)))
+        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", howManyYouCanBuy, (object) this.selectedItem[2])) && !RuntimeServices.EqualityOperator((object) this.selectedItem[2], -1))
         {
-            howManyYouCanBuy = RuntimeServices.UnboxInt32((object) this.selectedItem[System.Convert.ToInt32(2)]);
+            howManyYouCanBuy = RuntimeServices.UnboxInt32((object) this.selectedItem[2]);
         }
 
-        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", (object) howManyYouCanBuy, (object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "maxStorage"))))
+        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", howManyYouCanBuy, UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "maxStorage"))))
         {
-            howManyYouCanBuy = RuntimeServices.UnboxInt32((object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "maxStorage"));
+            howManyYouCanBuy = RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "maxStorage"));
         }
 
         // The slider starts at 0, so a quantity of 0 is reachable; the Buy button below is hidden
         // for it.
-        this.howManyToBuy = (int) UnityEngine.GUI.HorizontalSlider(new UnityEngine.Rect((rec.width - 150), System.Convert.ToInt32(10), System.Convert.ToInt32(140), System.Convert.ToInt32(30)), this.howManyToBuy, System.Convert.ToInt32(0), System.Convert.ToInt32(howManyYouCanBuy));
-        UnityEngine.GUI.Box(new UnityEngine.Rect((rec.width - 200), System.Convert.ToInt32(10), System.Convert.ToInt32(50), System.Convert.ToInt32(30)), "x" + this.howManyToBuy, UnityEngine.GUI.skin.FindStyle("storageBox"));
-        int price = RuntimeServices.UnboxInt32((RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) this.howManyToBuy, (object) this.selectedItem[System.Convert.ToInt32(6)])));
+        this.howManyToBuy = (int) UnityEngine.GUI.HorizontalSlider(new UnityEngine.Rect((rec.width - 150), 10, 140, 30), this.howManyToBuy, 0, howManyYouCanBuy);
+        UnityEngine.GUI.Box(new UnityEngine.Rect((rec.width - 200), 10, 50, 30), "x" + this.howManyToBuy, UnityEngine.GUI.skin.FindStyle("storageBox"));
+        int price = RuntimeServices.UnboxInt32((RuntimeServices.InvokeBinaryOperator("op_Multiply", this.howManyToBuy, (object) this.selectedItem[6])));
         // The Buy button appears only for a positive quantity the player can still pay for. price
         // is quantity times slot 6.
-        if ((this.howManyToBuy > 0) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", (object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "money"), (object) price)))
+        if ((this.howManyToBuy > 0) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "money"), (object) price)))
         {
-            object nameValue = (object) this.selectedItem[System.Convert.ToInt32(3)];
+            object nameValue = this.selectedItem[3];
             if (!(nameValue is string))
             {
                 nameValue = RuntimeServices.Coerce(nameValue, typeof(string));
@@ -476,12 +476,12 @@ public class ab : UnityEngine.MonoBehaviour
             itemName = (string) nameValue;
             // Names over 8 characters keep their first 8 plus "..." so the button text fits. For
             // example, "Ice Cube Maker" shows as "Ice Cube...".
-            if (itemName.Length > System.Convert.ToInt32(8))
+            if (itemName.Length > 8)
             {
                 string tempItemName = null;
-                int i = System.Convert.ToInt32(0);
-                int lastIndex = System.Convert.ToInt32(7);
-                for (; i <= lastIndex; i = System.Convert.ToInt32((i + 1)))
+                int i = 0;
+                int lastIndex = 7;
+                for (; i <= lastIndex; i = i + 1)
                 {
                     tempItemName = tempItemName + (itemName[i]);
                 }
@@ -489,35 +489,35 @@ public class ab : UnityEngine.MonoBehaviour
                 itemName = tempItemName + "...";
             }
 
-            if (UnityEngine.GUI.Button(new UnityEngine.Rect((rec.width - 200), System.Convert.ToInt32(45), System.Convert.ToInt32(190), System.Convert.ToInt32(30)), "Buy " + this.howManyToBuy + " " + itemName + " ($" + price + ")"))
+            if (UnityEngine.GUI.Button(new UnityEngine.Rect((rec.width - 200), 45, 190, 30), "Buy " + this.howManyToBuy + " " + itemName + " ($" + price + ")"))
             {
                 // Unlimited stock (-1) is never decremented, and flag() is not run for it.
-                if (!RuntimeServices.EqualityOperator((object) this.selectedItem[System.Convert.ToInt32(2)], (object) (-1)))
+                if (!RuntimeServices.EqualityOperator((object) this.selectedItem[2], -1))
                 {
                     object category;
-                    System.Collections.IEnumerator categories = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) UnityScript.Lang.UnityRuntimeServices.GetProperty(this.storeData, "inventory"));
+                    System.Collections.IEnumerator categories = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.storeData, "inventory"));
                     while (categories.MoveNext())
                     {
                         category = categories.Current;
                         int k;
                         // The matching entry must agree on both id (slot 1) and category (slot 0),
                         // since ids alone may repeat across categories.
-                        for (k = System.Convert.ToInt32(0); RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", (object) k, (object) UnityScript.Lang.UnityRuntimeServices.GetProperty(category, "length"))); k = System.Convert.ToInt32((k + 1)))
+                        for (k = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", k, UnityScript.Lang.UnityRuntimeServices.GetProperty(category, "length"))); k = k + 1)
                         {
-                            object entry = RuntimeServices.GetSlice(category, string.Empty, new object[] {(object) k});
-                            if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {(object) 1}), (object) this.selectedItem[System.Convert.ToInt32(1)]) && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {(object) 0}), (object) this.selectedItem[System.Convert.ToInt32(0)]))
+                            object entry = RuntimeServices.GetSlice(category, string.Empty, new object[] {k});
+                            if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {1}), (object) this.selectedItem[1]) && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(entry, string.Empty, new object[] {0}), (object) this.selectedItem[0]))
                             {
-                                RuntimeServices.SetSlice(entry, string.Empty, new object[] {(object) 2, RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetSlice(entry, string.Empty, new object[] {(object) 2}), (object) this.howManyToBuy)});
+                                RuntimeServices.SetSlice(entry, string.Empty, new object[] {2, RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetSlice(entry, string.Empty, new object[] {2}), this.howManyToBuy)});
                                 UnityScript.Lang.UnityRuntimeServices.Update(categories, category);
                                 // An entry whose stock reaches zero or below is removed from its
                                 // category.
-                                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", RuntimeServices.GetSlice(entry, string.Empty, new object[] {(object) 2}), (object) 0)))
+                                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", RuntimeServices.GetSlice(entry, string.Empty, new object[] {2}), 0)))
                                 {
                                     UnityScript.Lang.UnityRuntimeServices.Invoke(category, "RemoveAt", new object[] {k}, typeof(UnityEngine.MonoBehaviour));
                                     UnityScript.Lang.UnityRuntimeServices.Update(categories, category);
                                 }
 
-                                UnityEngine.Debug.Log("Bought " + this.selectedItem[System.Convert.ToInt32(1)]);
+                                UnityEngine.Debug.Log("Bought " + this.selectedItem[1]);
                                 this.flag();
                                 // This break leaves only the inner loop; the outer loop keeps
                                 // scanning the remaining categories.
@@ -528,8 +528,8 @@ public class ab : UnityEngine.MonoBehaviour
                 }
 
                 // Money is taken and storage is added even when no inventory entry matched.
-                UnityScript.Lang.UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[] {System.Convert.ToInt32((price * (-1)))}, typeof(UnityEngine.MonoBehaviour));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] {this.selectedItem[System.Convert.ToInt32(0)], this.selectedItem[System.Convert.ToInt32(1)], this.howManyToBuy}, typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[] {(price * (-1))}, typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] {this.selectedItem[0], this.selectedItem[1], this.howManyToBuy}, typeof(UnityEngine.MonoBehaviour));
                 this.itemIsSelected = false;
                 // Clearing the selection and rebuilding the lists right away shows the new stock
                 // without waiting for the timer.
@@ -593,15 +593,15 @@ public class ab : UnityEngine.MonoBehaviour
         // keeps repeated calls (tab clicks, purchases, openStore) from stacking several refresh
         // timers.
         this.CancelInvoke("getArrays");
-        ((System.Collections.CollectionBase) (this.itemArray)).Clear();
-        ((System.Collections.CollectionBase) (this.machineArray)).Clear();
-        ((System.Collections.CollectionBase) (this.recipeArray)).Clear();
-        ((System.Collections.CollectionBase) (this.otherArray)).Clear();
+        this.itemArray.Clear();
+        this.machineArray.Clear();
+        this.recipeArray.Clear();
+        this.otherArray.Clear();
         object each;
         // Inventory slot 0 fills itemArray, slot 1 fills recipeArray, slot 2 fills machineArray
         // and slot 3 fills otherArray. Tab ids run 0 item, 1 machine, 2 recipe, 3 other, and
         // tabBox picks its array by tab id, not by inventory slot.
-        System.Collections.IEnumerator items = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((object) (RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {0}))));
+        System.Collections.IEnumerator items = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {0}));
         while (items.MoveNext())
         {
             each = items.Current;
@@ -611,42 +611,39 @@ public class ab : UnityEngine.MonoBehaviour
             }
         }
 
-        object each2;
-        System.Collections.IEnumerator recipes = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((object) (RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {1}))));
+        System.Collections.IEnumerator recipes = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {1}));
         while (recipes.MoveNext())
         {
-            each2 = recipes.Current;
+            each = recipes.Current;
             {
-                this.recipeArray.Add(each2);
-                UnityScript.Lang.UnityRuntimeServices.Update(recipes, each2);
+                this.recipeArray.Add(each);
+                UnityScript.Lang.UnityRuntimeServices.Update(recipes, each);
             }
         }
 
-        object each3;
-        System.Collections.IEnumerator machines = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((object) (RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {2}))));
+        System.Collections.IEnumerator machines = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {2}));
         while (machines.MoveNext())
         {
-            each3 = machines.Current;
+            each = machines.Current;
             {
-                this.machineArray.Add(each3);
-                UnityScript.Lang.UnityRuntimeServices.Update(machines, each3);
+                this.machineArray.Add(each);
+                UnityScript.Lang.UnityRuntimeServices.Update(machines, each);
             }
         }
 
-        object each4;
-        System.Collections.IEnumerator others = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((object) (RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {3}))));
+        System.Collections.IEnumerator others = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(RuntimeServices.GetSlice(this.storeData, "inventory", new object[] {3}));
         while (others.MoveNext())
         {
-            each4 = others.Current;
+            each = others.Current;
             {
-                this.otherArray.Add(each4);
-                UnityScript.Lang.UnityRuntimeServices.Update(others, each4);
+                this.otherArray.Add(each);
+                UnityScript.Lang.UnityRuntimeServices.Update(others, each);
             }
         }
 
         // This keeps the tab lists refreshed once per second while the component runs, so stock
         // changes made elsewhere show up.
-        this.Invoke("getArrays", System.Convert.ToSingle(1));
+        this.Invoke("getArrays", 1);
     }
 
     public virtual void openStore()
@@ -654,10 +651,10 @@ public class ab : UnityEngine.MonoBehaviour
         this.itemIsSelected = false;
         this.getArrays();
         // The one-second delay lets the store appear before the news hint. Adding showNews inside
-        // flag2 stops this from firing again.
+        // pointToNews stops this from firing again.
         if ((!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"showNews"}))) && RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"iceCubeIsSold"})))
         {
-            this.Invoke("flag2", System.Convert.ToSingle(1));
+            this.Invoke("pointToNews", 1);
         }
     }
 
@@ -671,10 +668,10 @@ public class ab : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void flag()
     {
-        if (RuntimeServices.EqualityOperator((object) this.selectedItem[System.Convert.ToInt32(0)], (object) "recipe"))
+        if (RuntimeServices.EqualityOperator((object) this.selectedItem[0], "recipe"))
         {
             // The flag name is the bought recipe's name (selectedItem slot 1) plus "-recipe".
-            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {RuntimeServices.InvokeBinaryOperator("op_Addition", (object) this.selectedItem[System.Convert.ToInt32(1)], (object) "-recipe")}, typeof(UnityEngine.MonoBehaviour));
+            UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {RuntimeServices.InvokeBinaryOperator("op_Addition", (object) this.selectedItem[1], "-recipe")}, typeof(UnityEngine.MonoBehaviour));
             // The iceCubeIsReady flag makes the reward and the recipe hint fire only on the first
             // recipe purchase.
             if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"iceCubeIsReady"})))
@@ -686,34 +683,34 @@ public class ab : UnityEngine.MonoBehaviour
                 // maker.
                 if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"makerIsPlaced"})))
                 {
-                    UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {"yaay, I bought a Recipe!\nBut it's not a recipe for cooking...then what is it?", new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {(object) (16)}))), "It seems the Recipe doesn't do anything by itself..."}), new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {(object) (16)}))), "I need something else to make use of it."})}, typeof(UnityEngine.MonoBehaviour));
-                    RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Look for something else that uses the recipe.");
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {"yaay, I bought a Recipe!\nBut it's not a recipe for cooking...then what is it?", new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {16}))), "It seems the Recipe doesn't do anything by itself..."}), new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {16}))), "I need something else to make use of it."})}, typeof(UnityEngine.MonoBehaviour));
+                    RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Look for something else that uses the recipe.");
                 }
                 else
                 {
-                    UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {(object) (16)}))), "Good, I have a Recipe now."}), new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {(object) (16)}))), "This must be what the Maker requires"}), new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {(object) (16)}))), "Let's give the recipe to the maker!"})}, typeof(UnityEngine.MonoBehaviour));
-                    RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Right-Click on the maker to open Maker's menu.\nThen click 'Change Recipe' to give the recipe to it.");
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {16}))), "Good, I have a Recipe now."}), new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {16}))), "This must be what the Maker requires"}), new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {16}))), "Let's give the recipe to the maker!"})}, typeof(UnityEngine.MonoBehaviour));
+                    RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Right-Click on the maker to open Maker's menu.\nThen click 'Change Recipe' to give the recipe to it.");
                 }
             }
         }
 
         // The makerIsReady flag limits the maker tutorial to the first machine bought.
-        if ((!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"makerIsReady"}))) && RuntimeServices.EqualityOperator((object) this.selectedItem[System.Convert.ToInt32(0)], (object) "machine"))
+        if ((!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[] {"makerIsReady"}))) && RuntimeServices.EqualityOperator((object) this.selectedItem[0], "machine"))
         {
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {"makerIsReady"}, typeof(UnityEngine.MonoBehaviour));
             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {"I bought a Maker!", "Let's see what it does by taking it out of Inventory!"}, typeof(UnityEngine.MonoBehaviour));
-            RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Open the Inventory to take the Maker out.");
+            RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Open the Inventory to take the Maker out.");
         }
     }
 
     /// <summary>
-    /// flag2 runs once the tutorial has sold the ice cube but news is not yet shown. It points the
+    /// pointToNews runs once the tutorial has sold the ice cube but news is not yet shown. It points the
     /// player to the news and unlocks the storage, store and news flags and buttons.
     /// </summary>
-    public virtual void flag2()
+    public virtual void pointToNews()
     {
-        UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {"Well actually... there are't any other recipes or items in the Store...It's rather empty.", "I wonder why...Something may have happened.\n Let's check the news!", new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {(object) (15)}))), "Click on 'News' button to view news!"})}, typeof(UnityEngine.MonoBehaviour));
-        RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Click on 'News Button'");
+        UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] {"Well actually... there are't any other recipes or items in the Store...It's rather empty.", "I wonder why...Something may have happened.\n Let's check the news!", new UnityScript.Lang.Array(new object[] {((object) (RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[] {15}))), "Click on 'News' button to view news!"})}, typeof(UnityEngine.MonoBehaviour));
+        RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Click on 'News Button'");
         RuntimeServices.SetProperty(this.fieldGUI, "showStoreButton", true);
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {"showStorage"}, typeof(UnityEngine.MonoBehaviour));
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[] {"showStore"}, typeof(UnityEngine.MonoBehaviour));

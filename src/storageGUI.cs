@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityScript.Lang;
 
 [System.Serializable]
-public class aa : MonoBehaviour //Shows the storage window with its item, machine and recipe tabs
+public class storageGUI : MonoBehaviour //Shows the storage window with its item, machine and recipe tabs
 {
 	public bool[] tabBools; //which tab is open
 	public Vector2[] tabVectors; //scroll position of each tab
@@ -340,19 +340,19 @@ public class aa : MonoBehaviour //Shows the storage window with its item, machin
 		
 		for(var a = 0; a < storageArray.length; a++) //draw all the stored objects
 		{
-			if(((dynamic)storageArray[a])[2] > 0)
+			if(storageArray[a][2] > 0)
 			{	
-				string lab = ((dynamic)storageArray[a])[4] + " \nx " + ((dynamic)storageArray[a])[2];
-				string tip = ((dynamic)storageArray[a])[4] + "\n" + ((dynamic)storageArray[a])[5];
+				string lab = storageArray[a][4] + " \nx " + storageArray[a][2];
+				string tip = storageArray[a][4] + "\n" + storageArray[a][5];
 				
 				var content = new GUIContent(lab, tip);
 				
-				if(GUI.Button(new Rect(0, cnt*50, storageRect.width-40, 45) ,content ,GUI.skin.GetStyle((string)((dynamic)storageArray[a])[0])))
+				if(GUI.Button(new Rect(0, cnt*50, storageRect.width-40, 45) ,content ,GUI.skin.GetStyle((string)storageArray[a][0])))
 				{
 				}
 				else
 				{
-					GUI.DrawTexture(new Rect(storageRect.width-76 ,cnt*50+10 ,30 ,30),(Texture)((dynamic)storageArray[a])[3]);
+					GUI.DrawTexture(new Rect(storageRect.width-76 ,cnt*50+10 ,30 ,30),(Texture)storageArray[a][3]);
 				}
 				
 				// GUI.tooltip holds the tip of whatever control is hovered at that point of the

@@ -8,7 +8,7 @@ using Boo.Lang.Runtime;
 /// so adding a panel means clearing its flag in every button.
 /// </summary>
 [System.Serializable]
-public class w : MonoBehaviour {
+public class pauseGUI : MonoBehaviour {
 	public Vector2 itemIndexVector = Vector2.zero;
 	public string itemIndexSelected;
 	public GameObject itemIndexObject;
