@@ -84,7 +84,7 @@ public class arrow : MonoBehaviour {
 		// Markers on previous targets go off before new ones go on, so a target kept in both lists
 		// ends up lit.
 		foreach(GameObject ele in connected) if(ele) ele.SendMessage("squareOff");
-		foreach(GameObject ele2 in connectTo) ele2.SendMessage("squareOn");
+		foreach(GameObject ele in connectTo) ele.SendMessage("squareOn");
 		
 		connected = connectTo;
 	}

@@ -29,15 +29,15 @@ public class freezer : MonoBehaviour
 	{
 		if (move)
 		{
-			Vector3 position = ((Component) this).transform.position;
-			position.z = ((Component) this).transform.position.z + Time.deltaTime * 4;
-			((Component) this).transform.position = position;
+			Vector3 position = this.transform.position;
+			position.z = this.transform.position.z + Time.deltaTime * 4;
+			this.transform.position = position;
 			// The freezer sweeps from z = -8 at 4 units per second, reaching z = 6 in about 3.5
 			// seconds. It then rests 10 seconds before go() restarts it.
-			if (!(((Component) this).transform.position.z < 6))
+			if (!(this.transform.position.z < 6))
 			{
 				move = false;
-				((Component) this).collider.enabled = false;
+				this.collider.enabled = false;
 				air.emit = false;
 				Invoke("go", 10);
 			}
@@ -48,12 +48,12 @@ public class freezer : MonoBehaviour
 	{
 		// The sweep always restarts from z = -8, whatever position the freezer stopped at.
 		int num = -8;
-		Vector3 position = ((Component) this).transform.position;
+		Vector3 position = this.transform.position;
 		position.z = num;
-		((Component) this).transform.position = position;
+		this.transform.position = position;
 		move = true;
 		air.emit = true;
-		((Component) this).collider.enabled = true;
+		this.collider.enabled = true;
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
@@ -63,13 +63,13 @@ public class freezer : MonoBehaviour
 			Component component = other.gameObject.GetComponent("item");
 			// Only items whose "mv" x and z are both at most 0.1 are frozen. Ice cubes are skipped
 			// so they are not replaced again.
-			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", (object) UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty((object) component, "mv"), "x"), (object) 0.1f)) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", (object) UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty((object) component, "mv"), "z"), (object) 0.1f)) && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty((object) component, "gameName"), (object) "iceCube"))
+			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(component, "mv"), "x"), 0.1f)) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(component, "mv"), "z"), 0.1f)) && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(component, "gameName"), (object) "iceCube"))
 			{
 				object obj = RuntimeServices.Invoke(this.system, "getItem", new object[1] { "iceCube" });
 				if (!(obj is Object))
 					obj = RuntimeServices.Coerce(obj, typeof (Object));
 				GameObject gameObject = (GameObject) Instantiate((Object) obj, component.transform.position, Quaternion.identity);
-				Destroy(((Component) component).gameObject);
+				Destroy(component.gameObject);
 			}
 		}
 	}

@@ -84,19 +84,19 @@ public class maker : MonoBehaviour
 			recipeData = GameObject.Find("recipeData").GetComponent("recipeData");
 			fieldGUI = GameObject.Find("GUI").GetComponent("fieldGUI");
 		}
-		machine = ((Component)this).gameObject.GetComponent("machine");
+		machine = this.gameObject.GetComponent("machine");
 	}
 
 	public virtual void Start()
 	{
-		GameObject arrowObject = (GameObject)Instantiate(arrow, ((Component)this).transform.position, ((Component)this).transform.rotation);
+		GameObject arrowObject = (GameObject)Instantiate(arrow, this.transform.position, this.transform.rotation);
 		RuntimeServices.SetProperty(arrowObject.GetComponent("arrow"), "blocking", true);
 		RuntimeServices.SetProperty(arrowObject.GetComponent("arrow"), "maxLength", pushForce);
-		arrowObject.transform.parent = ((Component)this).transform;
+		arrowObject.transform.parent = this.transform;
 		windowRect = new Rect(0f, 0f, 160f, 200f);
 		// Registers the "Change Recipe" entry in the machine menu, which then calls window with a
 		// 300x220 rect.
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(((Component)this).GetComponent("machine"), "buttons"), "Add", new object[1]
+		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.GetComponent("machine"), "buttons"), "Add", new object[1]
 		{
 			new Array(new object[4]
 			{
@@ -175,7 +175,7 @@ public class maker : MonoBehaviour
 		{
 			return;
 		}
-		materialObject = ((Component)other).gameObject;
+		materialObject = other.gameObject;
 		recognized.Add(materialObject);
 		// recognized holds at most the 10 most recent objects. checkAround skips anything in it,
 		// so an object that has dropped out of the list can be taken in again if it is still
@@ -192,7 +192,7 @@ public class maker : MonoBehaviour
 		}
 		bool unmatched = true;
 		string itemName = null;
-		((Component)this).gameObject.SendMessage("charge");
+		this.gameObject.SendMessage("charge");
 		if ((bool)(UnityEngine.Object)materialObject.GetComponent("item"))
 		{
 			object gameName = UnityRuntimeServices.GetProperty(materialObject.GetComponent("item"), "gameName");
@@ -225,15 +225,15 @@ public class maker : MonoBehaviour
 		{
 			if (itemName == "garbage" || recipe.length < 1)
 			{
-				push(((Component)other).gameObject);
+				push(other.gameObject);
 			}
 			else if (RuntimeServices.EqualityOperator(itemName, recipe[0]))
 			{
-				push(((Component)other).gameObject);
+				push(other.gameObject);
 			}
 			else
 			{
-				((Component)other).gameObject.SendMessage("die");
+				other.gameObject.SendMessage("die");
 				waste();
 			}
 		}
@@ -249,7 +249,7 @@ public class maker : MonoBehaviour
 		// a consistent speed no matter how it arrived.
 		balls.transform.position = comeOut.position;
 		balls.rigidbody.velocity = Vector3.zero;
-		Vector3 vector = ((Component)this).transform.TransformDirection(Vector3.forward);
+		Vector3 vector = this.transform.TransformDirection(Vector3.forward);
 		balls.SendMessage("applyMomentum", vector * pushForce);
 		balls.SendMessage("resetLife");
 	}
@@ -365,14 +365,14 @@ public class maker : MonoBehaviour
 		}
 		else if (!RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(materialObject.GetComponent("item"), "gameName"), recipe[0]))
 		{
-			UnityRuntimeServices.Invoke(system, "playSE", new object[2] { "yummy", ((Component)this).transform.position }, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(system, "playSE", new object[2] { "yummy", this.transform.position }, typeof(MonoBehaviour));
 		}
 	}
 
 	public virtual void produce()
 	{
-		Instantiate(nukeLight, ((Component)this).transform.position, Quaternion.identity);
-		Instantiate(nuke, ((Component)this).transform.position, Quaternion.identity);
+		Instantiate(nukeLight, this.transform.position, Quaternion.identity);
+		Instantiate(nuke, this.transform.position, Quaternion.identity);
 		sayNnyu();
 		model.animation.Play("make");
 		// The pending reset is cancelled first, so repeated crafts restart the 1.3 s timer instead
@@ -395,7 +395,7 @@ public class maker : MonoBehaviour
 		// ingredients for this product. recipe[0] is read again below, after this call, from the
 		// freshly fetched recipe.
 		applyRecipe(recipeName);
-		Vector3 vector = ((Component)this).transform.TransformDirection(Vector3.forward);
+		Vector3 vector = this.transform.TransformDirection(Vector3.forward);
 		productObject.SendMessage("applyMomentum", vector * pushForce);
 		productObject.transform.parent = GameObject.Find("items").transform;
 		RuntimeServices.SetProperty(productObject.GetComponent("item"), "fresh", true);
@@ -418,7 +418,7 @@ public class maker : MonoBehaviour
 	{
 		if (!lockNnyu)
 		{
-			UnityRuntimeServices.Invoke(system, "playSE", new object[2] { "oee", ((Component)this).transform.position }, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(system, "playSE", new object[2] { "oee", this.transform.position }, typeof(MonoBehaviour));
 			lockNnyu = true;
 			Invoke("unlockNnyu", 0.4f);
 		}
@@ -431,7 +431,7 @@ public class maker : MonoBehaviour
 
 	public virtual void waste()
 	{
-		UnityRuntimeServices.Invoke(system, "playSE", new object[2] { "ahh", ((Component)this).transform.position }, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(system, "playSE", new object[2] { "ahh", this.transform.position }, typeof(MonoBehaviour));
 		model.animation.Play("make");
 		CancelInvoke("checkAnimation");
 		Invoke("checkAnimation", 1.3f);
@@ -441,13 +441,13 @@ public class maker : MonoBehaviour
 			prefab = RuntimeServices.Coerce(prefab, typeof(UnityEngine.Object));
 		}
 		object garbage = Instantiate((UnityEngine.Object)prefab, comeOut.position, Quaternion.identity);
-		Vector3 vector = ((Component)this).transform.TransformDirection(Vector3.forward);
+		Vector3 vector = this.transform.TransformDirection(Vector3.forward);
 		UnityRuntimeServices.Invoke(garbage, "SendMessage", new object[2] { "applyMomentum", vector * pushForce }, typeof(MonoBehaviour));
 		Transform transform = GameObject.Find("items").transform;
 		object garbageTransform = UnityRuntimeServices.GetProperty(garbage, "transform");
 		RuntimeServices.SetProperty(garbageTransform, "parent", transform);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] { new UnityRuntimeServices.MemberValueTypeChange(garbage, "transform", garbageTransform) });
-		((Component)this).gameObject.SendMessage("giveDamage", 20);
+		this.gameObject.SendMessage("giveDamage", 20);
 		// The explanation of damage is shown only on the first waste.
 		if (!RuntimeServices.ToBool(RuntimeServices.Invoke(system, "checkFlag", new object[1] { "wasted" })))
 		{
@@ -491,13 +491,13 @@ public class maker : MonoBehaviour
 		// Polls for items already inside the 0.7 radius that never fired a trigger enter, for
 		// example ones present when the maker was switched on. Objects still in recognized are
 		// skipped.
-		Collider[] array = Physics.OverlapSphere(((Component)this).transform.position, 0.7f);
+		Collider[] array = Physics.OverlapSphere(this.transform.position, 0.7f);
 		foreach (Collider collider in array)
 		{
 			bool flag = true;
 			foreach (object known in recognized)
 			{
-				if (RuntimeServices.EqualityOperator(known, ((Component)collider).gameObject))
+				if (RuntimeServices.EqualityOperator(known, collider.gameObject))
 				{
 					flag = false;
 				}
@@ -545,8 +545,8 @@ public class maker : MonoBehaviour
 			// WorldToScreenPoint measures y from the bottom of the screen and GUI measures it from
 			// the top, so y is flipped here. The window sits up and to the left of the maker, and
 			// the clamps below keep it at least 20 px from the top-left edge.
-			makerWindowRect.x = Camera.main.WorldToScreenPoint(((Component)this).transform.position).x - makerWindowRect.width + 20f;
-			makerWindowRect.y = checked((float)Screen.height - Camera.main.WorldToScreenPoint(((Component)this).transform.position).y - 120f);
+			makerWindowRect.x = Camera.main.WorldToScreenPoint(this.transform.position).x - makerWindowRect.width + 20f;
+			makerWindowRect.y = checked((float)Screen.height - Camera.main.WorldToScreenPoint(this.transform.position).y - 120f);
 			if (recipe.length > 1)
 			{
 				// One 30 px row per ingredient plus 60 px for the title and margins. For example,
@@ -617,7 +617,7 @@ public class maker : MonoBehaviour
 	{
 		// The save key is the three coordinates joined with "_", so (1,2,0) gives "1_2_0maker" and
 		// makers in different places never share saved data.
-		string value = (((Component)this).transform.position.x + "_" + ((Component)this).transform.position.y + "_" + ((Component)this).transform.position.z) + "maker";
+		string value = (this.transform.position.x + "_" + this.transform.position.y + "_" + this.transform.position.z) + "maker";
 		UnityRuntimeServices.Invoke(system, "saveData", new object[2] { value + "recipeName", recipeName }, typeof(MonoBehaviour));
 		for (int i = 0; i < storage.length; i = checked(i + 1))
 		{
@@ -636,7 +636,7 @@ public class maker : MonoBehaviour
 
 	public virtual void load()
 	{
-		string value = (((Component)this).transform.position.x + "_" + ((Component)this).transform.position.y + "_" + ((Component)this).transform.position.z) + "maker";
+		string value = (this.transform.position.x + "_" + this.transform.position.y + "_" + this.transform.position.z) + "maker";
 		maker self = this;
 		object loaded = UnityRuntimeServices.Invoke(system, "loadData", new object[2] { value + "recipeName", "String" }, typeof(MonoBehaviour));
 		if (!(loaded is string))

@@ -14,7 +14,7 @@ public class obstacle : UnityEngine.MonoBehaviour
         // This needs a "GUI" object with a fieldGUI component already in the scene, or Start
         // throws.
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityEngine.GameObject.Find("GUI").GetComponent("fieldGUI"), "registerPlace", new object[]{
-                        ((UnityEngine.Component)this).gameObject
+                        this.gameObject
                     }, typeof(UnityEngine.MonoBehaviour));
     }
     public virtual void Main()

@@ -24,10 +24,10 @@ public class rejector : MonoBehaviour
     {
         // The rejector's collider would otherwise collide with the body it belongs to and push
         // against itself.
-        Physics.IgnoreCollision(((Component)this.body).collider, ((Component)this).collider);
+        Physics.IgnoreCollision(this.body.collider, this.collider);
         // Looked up by name as an untyped object, so gameName and die are resolved at run time; a
         // body without an item component fails only when the first property read happens.
-        this.item = ((Component)this.body).gameObject.GetComponent("item");
+        this.item = this.body.gameObject.GetComponent("item");
         // Requires a scene object named "system" carrying a component named "system"; Awake fails
         // if either is absent.
         this.system = GameObject.Find("system").GetComponent("system");
@@ -35,20 +35,20 @@ public class rejector : MonoBehaviour
 
     public virtual void OnTriggerStay(Collider other)
     {
-        if (((Component)other).gameObject.layer == LayerMask.NameToLayer("items"))
+        if (other.gameObject.layer == LayerMask.NameToLayer("items"))
         {
             Vector3 dir;
             dir = default(Vector3);
             // Unit vector toward the other item, so the push is one unit of force per physics step
             // regardless of distance.
-            dir = (((Component)other).transform.position - ((Component)this).transform.position).normalized;
+            dir = (other.transform.position - this.transform.position).normalized;
             // Negative force drives this body away from the other item.
             this.body.AddForce(dir * (float)(-1));
             // Euler angles run from 0 to 360 per axis, so this adds a jitter of up to 0.36 per
             // axis, always in the positive direction.
             this.body.AddForce(Random.rotation.eulerAngles * 0.001f);
             // Runs on every stay step, so a recipe fires on the first step both names match.
-            this.checkReaction(((Component)other).gameObject);
+            this.checkReaction(other.gameObject);
         }
     }
 
@@ -77,9 +77,9 @@ public class rejector : MonoBehaviour
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
                 // One ice cube becomes three water items, all spawned at the same point and
                 // separated by the rejectors' push.
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"water"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"water"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"water"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"water"}), typeof(Object)), this.transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"water"}), typeof(Object)), this.transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"water"}), typeof(Object)), this.transform.position, Quaternion.identity);
                 react = true;
             }
         }
@@ -91,7 +91,7 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"doubleRainbow"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"doubleRainbow"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.item, "gameName"), "fishCake"))
@@ -100,7 +100,7 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"carnivourousBroccoli"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"carnivourousBroccoli"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.item, "gameName"), "dangerousChemical"))
@@ -109,7 +109,7 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"magicalGenie\'sLamp"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"magicalGenie\'sLamp"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.item, "gameName"), "wishingChair"))
@@ -118,7 +118,7 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"goldenUnicorn"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"goldenUnicorn"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.item, "gameName"), "complexCircuitry"))
@@ -127,7 +127,7 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"mightyRedPanda"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"mightyRedPanda"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.item, "gameName"), "tassledCushion"))
@@ -139,7 +139,7 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"lumpOfCoal"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"lumpOfCoal"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.item, "gameName"), "terrifiedOnigiri"))
@@ -148,13 +148,13 @@ public class rejector : MonoBehaviour
             {
                 other.gameObject.SendMessage("die");
                 UnityRuntimeServices.Invoke(this.item, "die", new object[]{}, typeof(MonoBehaviour));
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"bacon"}), typeof(Object)), ((Component)this).transform.position, Quaternion.identity);
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"bacon"}), typeof(Object)), this.transform.position, Quaternion.identity);
             }
         }
         // Spawned at the rejector's position, not the body's.
         if (react)
         {
-            Object.Instantiate(this.reaction, ((Component)this).transform.position, Quaternion.identity);
+            Object.Instantiate(this.reaction, this.transform.position, Quaternion.identity);
         }
     }
 

@@ -352,7 +352,7 @@ public class soundPad : MonoBehaviour {
 			}
 			col++;
 		}
-		Invoke("checkAround", ((float)3));
+		Invoke("checkAround", 3);
 	}
 	
 	public virtual void  save() {

@@ -234,10 +234,10 @@ public class storage : MonoBehaviour {
 				ay[1] = RuntimeServices.InvokeBinaryOperator("op_Subtraction", ay[1], 1);
 			}
 			CancelInvoke("emitOutPut");
-			Invoke("emitOutPut", ((float)2));
+			Invoke("emitOutPut", 2);
 		} else if (allOfThem) {
 			CancelInvoke("emitOutPut");
-			Invoke("emitOutPut", ((float)2));
+			Invoke("emitOutPut", 2);
 		}
 		if (allOfThem) {
 			object label = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "x", ay[1]), "\n(ALL)");

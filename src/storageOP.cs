@@ -22,8 +22,8 @@ public class storageOP : MonoBehaviour {
 		moveTo = 1;
 		// Each cycle: call out at 4 s, drop at 5 s, leave 1 s later, start over 5 s after the
 		// drop.
-		Invoke("takeOut", ((float)5));
-		Invoke("say", ((float)4));
+		Invoke("takeOut", 5);
+		Invoke("say", 4);
 		system = GameObject.Find("system").GetComponent("system");
 	}
 	
@@ -35,8 +35,8 @@ public class storageOP : MonoBehaviour {
 		}
 		// Swaps so the next drop uses the other prefab.
 		cas = !(cas);
-		Invoke("moveBack", ((float)1));
-		Invoke("comeBack", ((float)5));
+		Invoke("moveBack", 1);
+		Invoke("comeBack", 5);
 	}
 	
 	public virtual void  moveBack() {
@@ -45,8 +45,8 @@ public class storageOP : MonoBehaviour {
 	
 	public virtual void  comeBack() {
 		moveTo = 1;
-		Invoke("takeOut", ((float)5));
-		Invoke("say", ((float)4));
+		Invoke("takeOut", 5);
+		Invoke("say", 4);
 	}
 	
 	public virtual void  say() {

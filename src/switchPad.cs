@@ -168,7 +168,7 @@ public class switchPad : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit = default(RaycastHit);
-        if (Physics.Raycast(ray, out hit, (float)500))
+        if (Physics.Raycast(ray, out hit, 500))
         {
             if ((bool)(UnityEngine.Object)hit.collider.GetComponent("machine"))
             {
@@ -227,13 +227,13 @@ public class switchPad : MonoBehaviour
     /// machine changes, then records the link. The pad itself, non-machines, fake machines and
     /// machines already linked are ignored, so each machine is linked at most once.
     /// </summary>
-    public virtual void connect(GameObject mcn)
+    public virtual void connect(GameObject target)
     {
-        if (mcn == this.gameObject)
+        if (target == this.gameObject)
             return;
-        if (!(bool)(UnityEngine.Object)mcn.GetComponent("machine"))
+        if (!target.GetComponent("machine"))
             return;
-        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(mcn.GetComponent("machine"), "fakeMachineMode")))
+        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(target.GetComponent("machine"), "fakeMachineMode")))
             return;
         IEnumerator connectedEnumerator = connected.GetEnumerator();
         try
@@ -249,7 +249,7 @@ public class switchPad : MonoBehaviour
                 if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(i, string.Empty, new object[]
                                                                                                 {
                                                                                                     0
-                                                                                                }), mcn))
+                                                                                                }), target))
                     return;
             } while (true);
         }
@@ -262,27 +262,27 @@ public class switchPad : MonoBehaviour
             }
         }
         Debug.Log(RuntimeServices.op_Addition("connect",
-            ((UnityEngine.Object)mcn).name));
+            target.name));
         GameObject b =
             (GameObject)
             UnityEngine.Object.Instantiate((UnityEngine.Object)beam, transform.position, Quaternion.identity);
-        b.transform.LookAt(mcn.transform.position);
+        b.transform.LookAt(target.transform.position);
         // The beam is scaled by half the distance, so the beam model spans twice its base length.
         // Example: a machine 6 units away gives mag 3.
-        Vector3 diff = mcn.transform.position - transform.position;
+        Vector3 diff = target.transform.position - transform.position;
         float mag = diff.magnitude * .5f;
         b.transform.localScale = b.transform.localScale * mag;
         {
             Vector3 beamScale = b.transform.localScale;
             // Fixes the height at 2 whatever the distance, so only the beam's width and length
             // follow the distance.
-            beamScale.y = (float)2;
+            beamScale.y = 2;
             b.transform.localScale = beamScale;
         }
         // The beam is parented to the pad and named "beam"; beamOn and beamOff find beams by that
         // exact name.
         b.transform.parent = transform;
-        ((UnityEngine.Object)b).name = "beam";
+        b.name = "beam";
         IEnumerator childEnumerator = b.transform.GetEnumerator();
         try
         {
@@ -298,21 +298,21 @@ public class switchPad : MonoBehaviour
                 UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i2, "renderer"), "material"), "SetTextureScale",
                     new object[]
                     {
-                        "_MainTex", new Vector2(b.transform.localScale.z, (float)1)
+                        "_MainTex", new Vector2(b.transform.localScale.z, 1)
                     }, typeof(MonoBehaviour));
                 UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i2, "renderer"), "material"), "SetTextureOffset",
                     new object[]
                     {
-                        "_MainTex", new Vector2((float).5 * -((b.transform.localScale.z) - (float)1), (float)1)
+                        "_MainTex", new Vector2(.5f * -((b.transform.localScale.z) - 1), 1)
                     }, typeof(MonoBehaviour));
             } while (true);
         }
         finally
         {
-            IDisposable disposable2 = childEnumerator as IDisposable;
-            if (disposable2 != null)
+            IDisposable disposable = childEnumerator as IDisposable;
+            if (disposable != null)
             {
-                disposable2.Dispose();
+                disposable.Dispose();
             }
         }
         UnityScript.Lang.Array pair = new UnityScript.Lang.Array();
@@ -320,13 +320,13 @@ public class switchPad : MonoBehaviour
         // and deactivate broadcasts and tells this pad to recheck its links.
         GameObject watcherClone =
             (GameObject)
-            UnityEngine.Object.Instantiate((UnityEngine.Object)watcher, mcn.transform.position,
+            UnityEngine.Object.Instantiate((UnityEngine.Object)watcher, target.transform.position,
                 Quaternion.identity);
         RuntimeServices.SetProperty(watcherClone.GetComponent("watcher"), "switchPad", this.gameObject as object);
-        watcherClone.transform.parent = mcn.transform;
+        watcherClone.transform.parent = target.transform;
         // This builds the entry [machine, beam, position]; the position is the reference that
         // checkConnection compares against to detect movement.
-        pair.Add(mcn, new object[]{b, mcn.transform.position});
+        pair.Add(target, new object[]{b, target.transform.position});
         connected.Add(pair);
         // Starts the half-second polling that keeps beams in step with their machines.
         checkConnection();
@@ -403,12 +403,12 @@ public class switchPad : MonoBehaviour
                     beamClone.transform.localScale = beamClone.transform.localScale * mag;
                     {
                         Vector3 beamScale = beamClone.transform.localScale;
-                        float beamHeight = (float)2;
+                        float beamHeight = 2;
                         beamScale.y = beamHeight;
                         beamClone.transform.localScale = beamScale;
                     }
                     beamClone.transform.parent = transform;
-                    ((UnityEngine.Object)beamClone).name = "beam";
+                    beamClone.name = "beam";
                     IEnumerator childEnumerator = beamClone.transform.GetEnumerator();
                     try
                     {
@@ -419,14 +419,14 @@ public class switchPad : MonoBehaviour
                                 UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i2, "renderer"), "material"), "SetTextureScale",
                                 new object[]
                                 {
-                                    "_MainTex", new Vector2(beamClone.transform.localScale.z, (float)1)
+                                    "_MainTex", new Vector2(beamClone.transform.localScale.z, 1)
                                 }, typeof(MonoBehaviour));
                             UnityRuntimeServices.Invoke(
                                 UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i2, "renderer"), "material"), "SetTextureOffset",
                                 new object[]
                                 {
                                     "_MainTex",
-                                    new Vector2((float).5 * -((beamClone.transform.localScale.z) - (float)1), (float)1)
+                                    new Vector2(.5f * -((beamClone.transform.localScale.z) - 1), 1)
                                 }, typeof(MonoBehaviour));
                             // Stores the new beam in slot 1 inside the loop over the beam's
                             // children, so the store repeats once per child; slot 2 is never
@@ -444,7 +444,7 @@ public class switchPad : MonoBehaviour
                                     UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i2, "renderer"), "material"), "SetColor",
                                     new object[]
                                     {
-                                        "_TintColor", new UnityEngine.Color((float).5, (float).5, (float).5, (float)1)
+                                        "_TintColor", new UnityEngine.Color(.5f, .5f, .5f, 1)
                                     }, typeof(MonoBehaviour));
                             }
                             else
@@ -455,23 +455,23 @@ public class switchPad : MonoBehaviour
                                         new object[]
                                         {
                                             "_TintColor",
-                                            new UnityEngine.Color((float).5, (float).5, (float).5, (float).15)
+                                            new UnityEngine.Color(.5f, .5f, .5f, .15f)
                                         }, typeof(MonoBehaviour));
                                 }
                         }
                     }
                     finally
                     {
-                        IDisposable disposable3 = childEnumerator as IDisposable;
-                        if (disposable3 != null)
+                        IDisposable disposable = childEnumerator as IDisposable;
+                        if (disposable != null)
                         {
-                            disposable3.Dispose();
+                            disposable.Dispose();
                         }
                     }
                 }
         }
         if (connected.length > 0)
-            Invoke("checkConnection", (float).5);
+            Invoke("checkConnection", .5f);
     }
     /// <summary>
     /// Sets full alpha (1) on every part of each child named "beam", to highlight the links while
@@ -502,18 +502,18 @@ public class switchPad : MonoBehaviour
                                 UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i, "renderer"), "material"), "SetColor", new object[]
                                                                                                       {
                                                                                                           "_TintColor",
-                                                                                                          new UnityEngine.Color((float).5,
-                                                                                                              (float).5,
-                                                                                                              (float).5, (float)1)
+                                                                                                          new UnityEngine.Color(.5f,
+                                                                                                              .5f,
+                                                                                                              .5f, 1)
                                                                                                       }, typeof(MonoBehaviour));
                         }
                     }
                     finally
                     {
-                        IDisposable disposable4 = partEnumerator as IDisposable;
-                        if (disposable4 != null)
+                        IDisposable disposable = partEnumerator as IDisposable;
+                        if (disposable != null)
                         {
-                            disposable4.Dispose();
+                            disposable.Dispose();
                         }
                     }
                 }
@@ -521,10 +521,10 @@ public class switchPad : MonoBehaviour
         }
         finally
         {
-            IDisposable disposable5 = childEnumerator as IDisposable;
-            if (disposable5 != null)
+            IDisposable disposable = childEnumerator as IDisposable;
+            if (disposable != null)
             {
-                disposable5.Dispose();
+                disposable.Dispose();
             }
         }
     }
@@ -555,19 +555,19 @@ public class switchPad : MonoBehaviour
                                 UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(i, "renderer"), "material"), "SetColor", new object[]
                                                                                                       {
                                                                                                           "_TintColor",
-                                                                                                          new UnityEngine.Color((float).5,
-                                                                                                              (float).5,
-                                                                                                              (float).5,
-                                                                                                              (float).15)
+                                                                                                          new UnityEngine.Color(.5f,
+                                                                                                              .5f,
+                                                                                                              .5f,
+                                                                                                              .15f)
                                                                                                       }, typeof(MonoBehaviour));
                         }
                     }
                     finally
                     {
-                        IDisposable disposable6 = partEnumerator as IDisposable;
-                        if (disposable6 != null)
+                        IDisposable disposable = partEnumerator as IDisposable;
+                        if (disposable != null)
                         {
-                            disposable6.Dispose();
+                            disposable.Dispose();
                         }
                     }
                 }
@@ -575,10 +575,10 @@ public class switchPad : MonoBehaviour
         }
         finally
         {
-            IDisposable disposable7 = childEnumerator as IDisposable;
-            if (disposable7 != null)
+            IDisposable disposable = childEnumerator as IDisposable;
+            if (disposable != null)
             {
-                disposable7.Dispose();
+                disposable.Dispose();
             }
         }
     }
@@ -657,10 +657,10 @@ public class switchPad : MonoBehaviour
             }
             finally
             {
-                IDisposable disposable8 = toggleEnumerator as IDisposable;
-                if (disposable8 != null)
+                IDisposable disposable = toggleEnumerator as IDisposable;
+                if (disposable != null)
                 {
-                    disposable8.Dispose();
+                    disposable.Dispose();
                 }
             }
             break;
@@ -691,10 +691,10 @@ public class switchPad : MonoBehaviour
             }
             finally
             {
-                IDisposable disposable9 = onEnumerator as IDisposable;
-                if (disposable9 != null)
+                IDisposable disposable = onEnumerator as IDisposable;
+                if (disposable != null)
                 {
-                    disposable9.Dispose();
+                    disposable.Dispose();
                 }
             }
             break;
@@ -725,10 +725,10 @@ public class switchPad : MonoBehaviour
             }
             finally
             {
-                IDisposable disposable10 = offEnumerator as IDisposable;
-                if (disposable10 != null)
+                IDisposable disposable = offEnumerator as IDisposable;
+                if (disposable != null)
                 {
-                    disposable10.Dispose();
+                    disposable.Dispose();
                 }
             }
             break;
@@ -751,7 +751,7 @@ public class switchPad : MonoBehaviour
     public virtual void activate()
     {
         working = true;
-        Collider[] cc = Physics.OverlapSphere(transform.position, (float).3);
+        Collider[] cc = Physics.OverlapSphere(transform.position, .3f);
         Collider ua;
         IEnumerator colliderEnumerator = cc.GetEnumerator();
         try
@@ -760,16 +760,16 @@ public class switchPad : MonoBehaviour
             {
                 ua = ((Collider)(colliderEnumerator.Current));
                 if ((bool)(UnityEngine.Object)ua.rigidbody)
-                    ua.rigidbody.AddForce(UnityEngine.Random.Range(-50, 50), (float)0,
+                    ua.rigidbody.AddForce(UnityEngine.Random.Range(-50, 50), 0,
                         UnityEngine.Random.Range(-50, 50));
             }
         }
         finally
         {
-            IDisposable disposable11 = colliderEnumerator as IDisposable;
-            if (disposable11 != null)
+            IDisposable disposable = colliderEnumerator as IDisposable;
+            if (disposable != null)
             {
-                disposable11.Dispose();
+                disposable.Dispose();
             }
         }
         model.animation.Play("idle");
@@ -853,13 +853,13 @@ public class switchPad : MonoBehaviour
         }
         finally
         {
-            IDisposable disposable12 = machineEnumerator as IDisposable;
-            if (disposable12 != null)
+            IDisposable disposable = machineEnumerator as IDisposable;
+            if (disposable != null)
             {
-                disposable12.Dispose();
+                disposable.Dispose();
             }
         }
-        int cn = 0;
+        int connectedCount = 0;
         IEnumerator machArrEnumerator = machArr.GetEnumerator();
         try
         {
@@ -902,7 +902,7 @@ public class switchPad : MonoBehaviour
                                                                                            {
                                                                                                0
                                                                                            }));
-                            cn += 1;
+                            connectedCount += 1;
                         }
                     }
                     else
@@ -912,9 +912,9 @@ public class switchPad : MonoBehaviour
                     index++;
                 } while (true);
                 // If two machines share a rounded position, both can match, and connect adds each
-                // one, so cn can exceed the matches saved.
+                // one, so connectedCount can exceed the matches saved.
                 if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual",
-                        cn, RuntimeServices.Invoke(this.system,
+                        connectedCount, RuntimeServices.Invoke(this.system,
                             "loadData", new object[]
                                         {
                                             str + "totalNum", "int"
@@ -924,10 +924,10 @@ public class switchPad : MonoBehaviour
         }
         finally
         {
-            IDisposable disposable13 = machArrEnumerator as IDisposable;
-            if (disposable13 != null)
+            IDisposable disposable = machArrEnumerator as IDisposable;
+            if (disposable != null)
             {
-                disposable13.Dispose();
+                disposable.Dispose();
             }
         }
         // Reads PlayerPrefs directly, which is separate from system.loadData; the logged number

@@ -52,7 +52,7 @@ public class system : MonoBehaviour
 		int i = 0;
 		while (i < 7)
 		{
-			// Seven [0, 0] pairs. save and load2 read and write exactly seven, so this count must
+			// Seven [0, 0] pairs. save and loadField read and write exactly seven, so this count must
 			// match them.
 			this.saleRecord.Add(new Array(new object[] { 0, 0 }));
 			i = checked(i + 1);
@@ -178,7 +178,7 @@ public class system : MonoBehaviour
 			// Only items with at least one ingredient become recipes. Each entry is [gameName,
 			// price XOR 2, merged ingredients, niceName, unlocked]. For example, a price of 10
 			// becomes 8. The unlocked slot starts false and is set by addStorage("recipe", ...) or
-			// by load2.
+			// by loadField.
 			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(component, "ingredients"), "length"), 0)))
 			{
 				Array array = new Array();
@@ -640,7 +640,7 @@ public class system : MonoBehaviour
 		Component component = GameObject.Find("GUI").GetComponent("fieldGUI");
 		int i = 0;
 		// A slot not saved or loaded in this run takes the list of keys its last save wrote, as
-		// load2 does.
+		// loadField does.
 		if (!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.keyList[this.currentSave], "length")))
 		{
 			this.readKeyList();
@@ -679,7 +679,7 @@ public class system : MonoBehaviour
 		GameObject.Find("machines").BroadcastMessage("save", SendMessageOptions.DontRequireReceiver);
 		GameObject.Find("items").BroadcastMessage("save", SendMessageOptions.DontRequireReceiver);
 		GameObject.Find("piggyBank").SendMessage("save");
-		// The storage length is written first so load2 knows how many indexed entries to read.
+		// The storage length is written first so loadField knows how many indexed entries to read.
 		// Each entry i is stored as storageKind{i}, storageName{i} and storageCount{i}.
 		this.saveData("storageLength", this.storageArray.length);
 		i = 0;
@@ -749,10 +749,10 @@ public class system : MonoBehaviour
 			this.saveData(RuntimeServices.op_Addition("machinesToSave", i), this.machinesToSave[i]);
 			i = checked(i + 1);
 		}
-		// The length is written after the entries. load2 reads it before instantiating machines,
+		// The length is written after the entries. loadField reads it before instantiating machines,
 		// so both must agree.
 		this.saveData("machinesToSaveLength", this.machinesToSave.length);
-		// keyLength and the key{slot}{i} strings list the keys written by this save. load2 reads
+		// keyLength and the key{slot}{i} strings list the keys written by this save. loadField reads
 		// them back into keyList so a later save can delete them.
 		this.saveData("keyLength", UnityRuntimeServices.GetProperty(this.keyList[this.currentSave], "length"));
 		int o = 0;
@@ -780,7 +780,7 @@ public class system : MonoBehaviour
 		{
 			if (Application.loadedLevelName == "testScene")
 			{
-				this.load2();
+				this.loadField();
 			}
 		}
 		else
@@ -824,7 +824,7 @@ public class system : MonoBehaviour
 	/// and items are instantiated before storage is rebuilt, and the final broadcast "load" reaches
 	/// the machines that were just created.
 	/// </summary>
-	public virtual void load2()
+	public virtual void loadField()
 	{
 		Component component = GameObject.Find("GUI").GetComponent("fieldGUI");
 		int i = 0;
