@@ -9,12 +9,12 @@ public class butterfly : MonoBehaviour {
 	
 	
 	public void Start () {
-		var x_0 = transform.position.x - 6;
-		var x_1 = transform.position.x + 6;
+		var minX = transform.position.x - 6;
+		var maxX = transform.position.x + 6;
 		// Targets stay within x from -6 to 90 and at most 6 from the current spot.
-		x_0 = Mathf.Clamp(x_0, -6, 90);
-		x_1 = Mathf.Clamp(x_1, -6, 90);
-		destination = new Vector3(Random.Range(x_0,x_1),Random.Range(-5,5),Random.Range(-1,3));
+		minX = Mathf.Clamp(minX, -6, 90);
+		maxX = Mathf.Clamp(maxX, -6, 90);
+		destination = new Vector3(Random.Range(minX,maxX),Random.Range(-5,5),Random.Range(-1,3));
 		// Half of the y picks land at the 0.2 floor; these become rests on the ground.
 		destination.y = Mathf.Clamp(destination.y, 0.2f, 3);
 		// Whole speeds only, 1 to 3.
@@ -25,7 +25,7 @@ public class butterfly : MonoBehaviour {
 		// Keeps only the heading so the butterfly stays level.
 		var rotat = transform.rotation; var rotVec = rotat.eulerAngles; rotVec.x = angleX; rotat.eulerAngles = rotVec; transform.rotation = rotat;
 		var angleZ = 0;
-		var rotat2 = transform.rotation; var rotVec2 = rotat2.eulerAngles; rotVec2.z = angleZ; rotat2.eulerAngles = rotVec2; transform.rotation = rotat2;
+		rotat = transform.rotation; rotVec = rotat.eulerAngles; rotVec.z = angleZ; rotat.eulerAngles = rotVec; transform.rotation = rotat;
 		
 		model.animation.Play("fly");
 	}
@@ -46,11 +46,11 @@ public class butterfly : MonoBehaviour {
 					model.animation.Play("stop");
 					stopTime = Random.Range(2,5);
 				}
-				var x_0 = transform.position.x - 6;
-				var x_1 = transform.position.x + 6;
-				x_0 = Mathf.Clamp(x_0, -6, 90);
-				x_1 = Mathf.Clamp(x_1, -6, 90);
-				destination = new Vector3(Random.Range(x_0,x_1),Random.Range(-5,5),Random.Range(-1,3));
+				var minX = transform.position.x - 6;
+				var maxX = transform.position.x + 6;
+				minX = Mathf.Clamp(minX, -6, 90);
+				maxX = Mathf.Clamp(maxX, -6, 90);
+				destination = new Vector3(Random.Range(minX,maxX),Random.Range(-5,5),Random.Range(-1,3));
 				destination.y = Mathf.Clamp(destination.y, 0.2f, 3);
 				speed = Random.Range(1,4);
 				transform.LookAt(destination);
@@ -58,7 +58,7 @@ public class butterfly : MonoBehaviour {
 				var angleX = 0;
 				var rotat = transform.rotation; var rotVec = rotat.eulerAngles; rotVec.x = angleX; rotat.eulerAngles = rotVec; transform.rotation = rotat;
 				var angleZ = 0;
-				var rotat2 = transform.rotation; var rotVec2 = rotat2.eulerAngles; rotVec2.z = angleZ; rotat2.eulerAngles = rotVec2; transform.rotation = rotat2;
+				rotat = transform.rotation; rotVec = rotat.eulerAngles; rotVec.z = angleZ; rotat.eulerAngles = rotVec; transform.rotation = rotat;
 			}
 		}
 	}

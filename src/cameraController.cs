@@ -98,7 +98,7 @@ public class cameraController : MonoBehaviour
                 rotation = this.transform.localRotation;
                 euler = rotation.eulerAngles;
                 // Zoomed yaw stays within ±10 degrees of straight ahead.
-                euler.y = Mathf.Clamp(yaw, (float)-10, (float)10);
+                euler.y = Mathf.Clamp(yaw, -10, 10);
                 rotation.eulerAngles = euler;
                 this.transform.localRotation = rotation;
             }
@@ -118,21 +118,21 @@ public class cameraController : MonoBehaviour
                 rotation = this.transform.localRotation;
                 euler = rotation.eulerAngles;
                 // Zoomed tilt stays between 30 and 60 degrees.
-                euler.x = Mathf.Clamp(tilt, (float)30, (float)60);
+                euler.x = Mathf.Clamp(tilt, 30, 60);
                 rotation.eulerAngles = euler;
                 this.transform.localRotation = rotation;
             }
             // Each frame covers a deltaTime*2 share of the gap, so the field of view eases toward
             // 25 when zoomed and 45 otherwise.
-            this.camera.fieldOfView = Mathf.Lerp(this.camera.fieldOfView, (float)25, Time.deltaTime * 2);
+            this.camera.fieldOfView = Mathf.Lerp(this.camera.fieldOfView, 25, Time.deltaTime * 2);
         }
         else
         {
             Quaternion rotation = this.transform.localRotation;
             // Outside zoom the local tilt is pinned at 51 degrees, which undoes any mouse look.
-            rotation.eulerAngles = new Vector3((float)51, (float)0, (float)0);
+            rotation.eulerAngles = new Vector3(51, 0, 0);
             this.transform.localRotation = rotation;
-            this.camera.fieldOfView = Mathf.Lerp(this.camera.fieldOfView, (float)45, Time.deltaTime * 2);
+            this.camera.fieldOfView = Mathf.Lerp(this.camera.fieldOfView, 45, Time.deltaTime * 2);
         }
         // Screen y is flipped to GUI coordinates (origin top-left), matching the cursor drawn in
         // OnGUI.
@@ -162,19 +162,19 @@ public class cameraController : MonoBehaviour
                 // the rate: a 100 px offset gives half speed.
                 if (offset.y > 0 && pitch < this.angleLimit[0])
                 {
-                    pitch += Mathf.Clamp(offset.y, 0.01f, (float)200) / 200 * this.speed * Time.deltaTime;
+                    pitch += Mathf.Clamp(offset.y, 0.01f, 200) / 200 * this.speed * Time.deltaTime;
                 }
                 else if (offset.y < 0 && pitch > this.angleLimit[1])
                 {
-                    pitch += Mathf.Clamp(offset.y, (float)-200, -0.01f) / -200 * this.speed * -1 * Time.deltaTime;
+                    pitch += Mathf.Clamp(offset.y, -200, -0.01f) / -200 * this.speed * -1 * Time.deltaTime;
                 }
                 if (offset.x > 0)
                 {
-                    this.transform.Translate(Vector3.right * (Mathf.Clamp(offset.x, 0.01f, (float)200) / 200) * this.speed * 0.1f * Time.deltaTime, Space.World);
+                    this.transform.Translate(Vector3.right * (Mathf.Clamp(offset.x, 0.01f, 200) / 200) * this.speed * 0.1f * Time.deltaTime, Space.World);
                 }
                 else if (offset.x < 0)
                 {
-                    this.transform.Translate(Vector3.right * (Mathf.Clamp(offset.x, (float)-200, -0.01f) / -200) * this.speed * 0.1f * -1 * Time.deltaTime, Space.World);
+                    this.transform.Translate(Vector3.right * (Mathf.Clamp(offset.x, -200, -0.01f) / -200) * this.speed * 0.1f * -1 * Time.deltaTime, Space.World);
                 }
             }
             else
@@ -200,7 +200,7 @@ public class cameraController : MonoBehaviour
             Vector3 s = this.transform.position;
             s.x = this.transform.position.x - this.momentum * 0.5f;
             this.transform.position = s;
-            this.momentum = Mathf.MoveTowards(this.momentum, (float)0, Time.deltaTime);
+            this.momentum = Mathf.MoveTowards(this.momentum, 0, Time.deltaTime);
         }
         if (this.moving)
         {
@@ -229,37 +229,32 @@ public class cameraController : MonoBehaviour
             pitch = Mathf.MoveTowards(pitch, 20 * Mathf.Round(pitch / 20), Time.deltaTime * 50);
         }
 
-        float y = Mathf.Clamp(pitch, (float)this.angleLimit[1], (float)this.angleLimit[0]);
-        Quaternion z = this.pivot.rotation;
-        Vector3 ad = z.eulerAngles;
-        ad.x = y;
-        z.eulerAngles = ad;
-        this.pivot.rotation = z;
+        Quaternion pivotRotation = this.pivot.rotation;
+        Vector3 pivotAngles = pivotRotation.eulerAngles;
+        pivotAngles.x = Mathf.Clamp(pitch, (float)this.angleLimit[1], (float)this.angleLimit[0]);
+        pivotRotation.eulerAngles = pivotAngles;
+        this.pivot.rotation = pivotRotation;
         // X is kept between -10 and fieldWidth*12-8. With fieldWidth 9 the upper bound is 100.
-        float ah = Mathf.Clamp(this.transform.position.x, (float)-10, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(this.system, "fieldWidth"), (object)12), (object)8)));
-        Vector3 ai = this.transform.position;
-        ai.x = ah;
-        this.transform.position = ai;
-        float al = this.transform.position.x;
+        Vector3 cameraPosition = this.transform.position;
+        cameraPosition.x = Mathf.Clamp(this.transform.position.x, -10, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(this.system, "fieldWidth"), 12), 8)));
+        this.transform.position = cameraPosition;
         // Rain follows the camera's x so it always falls in view.
-        Vector3 am = this.rain.position;
-        am.x = al;
-        this.rain.position = am;
+        Vector3 rainPosition = this.rain.position;
+        rainPosition.x = this.transform.position.x;
+        this.rain.position = rainPosition;
         // shaking holds seconds of remaining shake and counts down to 0.
         if (this.shaking > 0)
         {
-            float ap = this.transform.localRotation.eulerAngles.x + Random.Range(-1f, 1f);
-            Quaternion aq = this.transform.localRotation;
-            Vector3 ar = aq.eulerAngles;
-            ar.x = ap;
-            aq.eulerAngles = ar;
-            this.transform.localRotation = aq;
-            float aw = this.transform.localRotation.eulerAngles.y + Random.Range(-1f, 1f);
-            Quaternion ax = this.transform.localRotation;
-            Vector3 ay = ax.eulerAngles;
-            ay.y = aw;
-            ax.eulerAngles = ay;
-            this.transform.localRotation = ax;
+            Quaternion shakeRotation = this.transform.localRotation;
+            Vector3 shakeAngles = shakeRotation.eulerAngles;
+            shakeAngles.x = this.transform.localRotation.eulerAngles.x + Random.Range(-1f, 1f);
+            shakeRotation.eulerAngles = shakeAngles;
+            this.transform.localRotation = shakeRotation;
+            shakeRotation = this.transform.localRotation;
+            shakeAngles = shakeRotation.eulerAngles;
+            shakeAngles.y = this.transform.localRotation.eulerAngles.y + Random.Range(-1f, 1f);
+            shakeRotation.eulerAngles = shakeAngles;
+            this.transform.localRotation = shakeRotation;
             this.shaking -= Time.deltaTime;
             if (this.shaking < 0)
             {
@@ -273,26 +268,23 @@ public class cameraController : MonoBehaviour
         // The backdrop rises to y -1 while it matches the current field.
         if (this.currentField == this.currentBack)
         {
-            float bc = Mathf.MoveTowards(this.fieldBack.transform.position.y, (float)-1, Time.deltaTime * 100);
-            Vector3 bd = this.fieldBack.transform.position;
-            bd.y = bc;
-            this.fieldBack.transform.position = bd;
+            Vector3 backPosition = this.fieldBack.transform.position;
+            backPosition.y = Mathf.MoveTowards(this.fieldBack.transform.position.y, -1, Time.deltaTime * 100);
+            this.fieldBack.transform.position = backPosition;
         }
         else
         {
             // On a field change it sinks toward -12. Below -11 the texture is swapped, the
             // backdrop jumps to -10 and currentBack is updated, so the next frames raise it again.
-            float bg = Mathf.MoveTowards(this.fieldBack.transform.position.y, (float)-12, Time.deltaTime * 100);
-            Vector3 bh = this.fieldBack.transform.position;
-            bh.y = bg;
-            this.fieldBack.transform.position = bh;
+            Vector3 backPosition = this.fieldBack.transform.position;
+            backPosition.y = Mathf.MoveTowards(this.fieldBack.transform.position.y, -12, Time.deltaTime * 100);
+            this.fieldBack.transform.position = backPosition;
             if (this.fieldBack.transform.position.y < -11)
             {
                 this.fieldBack.renderer.material.SetTexture("_MainTex", this.fieldTexture[this.currentField]);
-                float bk = -10;
-                Vector3 bl = this.fieldBack.transform.position;
-                bl.y = bk;
-                this.fieldBack.transform.position = bl;
+                backPosition = this.fieldBack.transform.position;
+                backPosition.y = -10;
+                this.fieldBack.transform.position = backPosition;
                 this.currentBack = this.currentField;
             }
         }
@@ -310,11 +302,11 @@ public class cameraController : MonoBehaviour
             // The cursor marks the fixed anchor in mode 0 and follows the mouse in mode 1.
             if (this.navigationMode == 0)
             {
-                GUI.DrawTexture(new Rect(this.initialPos.x - 50, this.initialPos.y - 50, (float)100, (float)100), this.centerCursor);
+                GUI.DrawTexture(new Rect(this.initialPos.x - 50, this.initialPos.y - 50, 100, 100), this.centerCursor);
             }
             else
             {
-                GUI.DrawTexture(new Rect(Input.mousePosition.x - 50, Screen.height - Input.mousePosition.y - 50, (float)100, (float)100), this.centerCursor);
+                GUI.DrawTexture(new Rect(Input.mousePosition.x - 50, Screen.height - Input.mousePosition.y - 50, 100, 100), this.centerCursor);
             }
         }
         return;

@@ -59,7 +59,7 @@ public class character : MonoBehaviour
         // mid-loop.
         CancelInvoke("selectAnimation");
         // Below house level 1 the character uses the sad set of animations.
-        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(this.system, "houseLevel"), (object)1)))
+        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(this.system, "houseLevel"), 1)))
         {
             this.emotion = "sad";
         }
@@ -68,7 +68,7 @@ public class character : MonoBehaviour
             this.emotion = "normal";
         }
         // Flooring a float in 0..3.99 gives 0 to 3 with about equal odds.
-        this.doAnimation(Mathf.FloorToInt(Random.Range((float)0, 3.99f)));
+        this.doAnimation(Mathf.FloorToInt(Random.Range(0, 3.99f)));
     }
 
     /// <summary>
@@ -162,9 +162,9 @@ public class character : MonoBehaviour
     {
         // The bubble is anchored 3 units above the character. Screen y is flipped for GUI, and the
         // large box sits 100 px above the small one.
-        this.pos = Camera.main.WorldToScreenPoint(this.transform.position + Vector3.up * (float)3);
-        this.rec = new Rect(this.pos.x - 50, Screen.height - this.pos.y - 100, (float)400, (float)60);
-        this.recs = new Rect(this.pos.x - 50, Screen.height - this.pos.y, (float)100, (float)50);
+        this.pos = Camera.main.WorldToScreenPoint(this.transform.position + Vector3.up * 3);
+        this.rec = new Rect(this.pos.x - 50, Screen.height - this.pos.y - 100, 400, 60);
+        this.recs = new Rect(this.pos.x - 50, Screen.height - this.pos.y, 100, 50);
     }
 
     public virtual void getAllMsg()
@@ -173,7 +173,7 @@ public class character : MonoBehaviour
         this.msg.Clear();
         this.msg.Add("I can close the window by Right-Clicking");
         // The tent lines are included only while houseLevel is below 1.
-        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(this.system, "houseLevel"), (object)1)))
+        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(this.system, "houseLevel"), 1)))
         {
             this.msg.Add("I don't like living in this tent...");
             this.msg.Add("Why do I have to lose my house...what did I do?");
@@ -196,19 +196,19 @@ public class character : MonoBehaviour
         // The integer Random.Range excludes its upper bound, so the index is always valid.
         this.currentMsg = Random.Range(0, this.msg.length);
         object message = this.msg[this.currentMsg];
-        object y = string.Empty;
+        object preview = string.Empty;
         // The preview is the first seven characters plus "...": "Those worms eat..." becomes
         // "Those w...". Every message has at least seven characters.
         for (int index = 0; index < 7; index++)
         {
-            y = RuntimeServices.InvokeBinaryOperator("op_Addition", y, RuntimeServices.GetSlice(message, string.Empty, new object[] { index }));
+            preview = RuntimeServices.InvokeBinaryOperator("op_Addition", preview, RuntimeServices.GetSlice(message, string.Empty, new object[] { index }));
         }
-        y = RuntimeServices.InvokeBinaryOperator("op_Addition", y, "...");
-        this.gcs = (string)RuntimeServices.Coerce(y, typeof(string));
+        preview = RuntimeServices.InvokeBinaryOperator("op_Addition", preview, "...");
+        this.gcs = (string)RuntimeServices.Coerce(preview, typeof(string));
         // Cancelling before rescheduling keeps one message change every 10 seconds, even when
         // called again by hand.
         this.CancelInvoke("changeMsg");
-        this.Invoke("changeMsg", (float)10);
+        this.Invoke("changeMsg", 10);
         return;
     }
 

@@ -12,10 +12,10 @@ public class flatCloud : MonoBehaviour
 
 	public virtual void Update()
 	{
-		((Component) this).transform.Translate(Vector3.right * -1 * speed * Time.deltaTime, Space.World);
+		this.transform.Translate(Vector3.right * -1 * speed * Time.deltaTime, Space.World);
 		// Clouds drift toward negative x and are destroyed once they pass x = -30.
-		if (!(((Component) this).transform.position.x >= -30))
-			Destroy(((Component) this).gameObject);
+		if (!(this.transform.position.x >= -30))
+			Destroy(this.gameObject);
 	}
 
 	public virtual void Main()

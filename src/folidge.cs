@@ -20,7 +20,7 @@ public class folidge : MonoBehaviour
 	public virtual void setUpFoliage()
 	{
 		// Old foliage children are destroyed first so that repeated setup does not pile up.
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(((Component) this).transform);
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
 		object current;
 		while (enumerator.MoveNext())
 		{
@@ -37,26 +37,23 @@ public class folidge : MonoBehaviour
 		{
 			for (int j = 0; j < maxPerField; j++)
 			{
-				Transform transform = ((GameObject) Instantiate(foliageObject[i], Vector3.zero, Quaternion.identity)).transform;
+				Transform foliage = ((GameObject) Instantiate(foliageObject[i], Vector3.zero, Quaternion.identity)).transform;
 				// The integer Random.Range excludes its upper bound, so z falls in -6..5 and x in
 				// i*12-6..i*12+5.
-				int num = Random.Range(-6, 6);
-				Vector3 position = transform.position;
-				position.z = num;
-				transform.position = position;
-				int num2 = Random.Range(i * 12 - 6, i * 12 + 6);
-				position = transform.position;
-				position.x = num2;
-				transform.position = position;
-				float num3 = Random.value * 360;
-				Quaternion rotation = transform.rotation;
+				Vector3 position = foliage.position;
+				position.z = Random.Range(-6, 6);
+				foliage.position = position;
+				position = foliage.position;
+				position.x = Random.Range(i * 12 - 6, i * 12 + 6);
+				foliage.position = position;
+				Quaternion rotation = foliage.rotation;
 				Vector3 eulerAngles = rotation.eulerAngles;
-				eulerAngles.y = num3;
+				eulerAngles.y = Random.value * 360;
 				rotation.eulerAngles = eulerAngles;
-				transform.rotation = rotation;
+				foliage.rotation = rotation;
 				// Scale ends up between 1x and 2x the prefab scale.
-				transform.localScale = transform.localScale * (1 + Random.value);
-				transform.parent = ((Component) this).transform;
+				foliage.localScale = foliage.localScale * (1 + Random.value);
+				foliage.parent = this.transform;
 			}
 		}
 	}

@@ -28,12 +28,12 @@ public class gale : MonoBehaviour
 		// This gives the gale a random heading. Movement uses world space, so the heading only
 		// affects how it looks.
 		int num = Random.Range(0, 360);
-		Quaternion rotation = ((Component) this).transform.rotation;
+		Quaternion rotation = this.transform.rotation;
 		Vector3 eulerAngles = rotation.eulerAngles;
 		eulerAngles.y = num;
 		rotation.eulerAngles = eulerAngles;
-		((Component) this).transform.rotation = rotation;
-		Instantiate(birthParticle, ((Component) this).transform.position, Quaternion.identity);
+		this.transform.rotation = rotation;
+		Instantiate(birthParticle, this.transform.position, Quaternion.identity);
 		deathDistance = 6;
 		// The gale waits 1 second after spawning before it starts drifting.
 		Invoke("startMoving", 1);
@@ -42,18 +42,18 @@ public class gale : MonoBehaviour
 	public virtual void Update()
 	{
 		float num;
-		if (((Component) this).transform.position.y != 0)
+		if (this.transform.position.y != 0)
 		{
-			num = Mathf.MoveTowards(((Component) this).transform.position.y, 0, Time.deltaTime * 2);
-			Vector3 position = ((Component) this).transform.position;
+			num = Mathf.MoveTowards(this.transform.position.y, 0, Time.deltaTime * 2);
+			Vector3 position = this.transform.position;
 			position.y = num;
-			((Component) this).transform.position = position;
+			this.transform.position = position;
 		}
 		// The gale drifts toward negative x at 1 unit per second and dies once x is at most
 		// deathDistance (6).
-		if (!(((Component) this).transform.position.x <= deathDistance) && move)
-			((Component) this).transform.Translate(Vector3.right * -1 * Time.deltaTime, Space.World);
-		else if (!(((Component) this).transform.position.x > deathDistance))
+		if (!(this.transform.position.x <= deathDistance) && move)
+			this.transform.Translate(Vector3.right * -1 * Time.deltaTime, Space.World);
+		else if (!(this.transform.position.x > deathDistance))
 			die();
 		model.Rotate(Vector3.up * 60 * Time.deltaTime);
 		windParticle.Rotate(Vector3.up * 240 * Time.deltaTime);
@@ -66,19 +66,19 @@ public class gale : MonoBehaviour
 
 	public virtual void die()
 	{
-		Instantiate(deathParticle, ((Component) this).transform.position, Quaternion.identity);
-		Destroy(((Component) this).gameObject);
+		Instantiate(deathParticle, this.transform.position, Quaternion.identity);
+		Destroy(this.gameObject);
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (LayerMask.LayerToName(((Component) other).gameObject.layer) == "items")
+		if (LayerMask.LayerToName(other.gameObject.layer) == "items")
 		{
 			// Float Random.Range(-1f, 1f) pushes the item in any direction on the ground.
 			Vector3 normalized = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)).normalized;
-			((Component) other).rigidbody.AddForce(normalized * 600);
+			other.rigidbody.AddForce(normalized * 600);
 		}
-		else if (LayerMask.LayerToName(((Component) other).gameObject.layer) == "machine")
+		else if (LayerMask.LayerToName(other.gameObject.layer) == "machine")
 			die();
 	}
 

@@ -59,7 +59,7 @@ public class gate : MonoBehaviour
 			recipeData = (Component) GameObject.Find("recipeData").GetComponent("recipeData");
 		}
 		else
-			Destroy(((Component) this).gameObject);
+			Destroy(this.gameObject);
 		sunLight = (Component) GameObject.Find("sunBall").GetComponent("sunLight");
 		sign.text = niceName;
 	}
@@ -100,88 +100,87 @@ public class gate : MonoBehaviour
 			else
 			{
 				if ((Object) other.gameObject.GetComponent("item"))
-					UnityRuntimeServices.Invoke(this.system, "addStorage", new object[3] { (object) "item", UnityRuntimeServices.GetProperty((object) other.gameObject.GetComponent("item"), "gameName"), (object) 1 }, typeof (MonoBehaviour));
-				GameObject gameObject = (GameObject) Instantiate((Object) this.floatText, ((Component) this).transform.position + Vector3.up * 2.5f, Quaternion.identity);
-				gameObject.SendMessage("setText", (object) "Return...");
+					UnityRuntimeServices.Invoke(this.system, "addStorage", new object[3] { "item", UnityRuntimeServices.GetProperty(other.gameObject.GetComponent("item"), "gameName"), 1 }, typeof (MonoBehaviour));
+				GameObject floatTextObject = (GameObject) Instantiate(this.floatText, this.transform.position + Vector3.up * 2.5f, Quaternion.identity);
+				floatTextObject.SendMessage("setText", "Return...");
 				other.gameObject.SendMessage("die");
-				object obj2 = RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty((object) other.gameObject.GetComponent("item"), "niceName"), (object) " was returned to the Inventory");
-				UnityRuntimeServices.Invoke(this.fieldGUI, "addStuck", new object[1] { obj2 }, typeof (MonoBehaviour));
+				object message = RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(other.gameObject.GetComponent("item"), "niceName"), " was returned to the Inventory");
+				UnityRuntimeServices.Invoke(this.fieldGUI, "addStuck", new object[1] { message }, typeof (MonoBehaviour));
 			}
 		}
 	}
 
 	public virtual void buyItem(GameObject item)
 	{
-		UnityRuntimeServices.Invoke(this.system, "playSE", new object[2] { (object) "coin", (object) ((Component) this).transform.position }, typeof (MonoBehaviour));
-		int num = 0;
-		string obj = string.Empty;
+		UnityRuntimeServices.Invoke(this.system, "playSE", new object[2] { "coin", this.transform.position }, typeof (MonoBehaviour));
+		int price = 0;
+		string bonusText = string.Empty;
 		// The result of findItem is not used here.
-		UnityRuntimeServices.Invoke(this.system, "findItem", new object[1] { UnityRuntimeServices.GetProperty((object) item.GetComponent("item"), "gameName") }, typeof (MonoBehaviour));
+		UnityRuntimeServices.Invoke(this.system, "findItem", new object[1] { UnityRuntimeServices.GetProperty(item.GetComponent("item"), "gameName") }, typeof (MonoBehaviour));
 		soldItem = item.GetComponent("item");
 		// The base price is multiplied in turn by the rate for each of the item's types. Types
 		// with no rate entry use 1. The result is truncated to int after each step.
-		num = RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(this.soldItem, "price"));
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnityRuntimeServices.GetProperty(this.soldItem, "type"));
-		object current;
-		while (enumerator.MoveNext())
+		price = RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(this.soldItem, "price"));
+		IEnumerator types = UnityRuntimeServices.GetEnumerator(UnityRuntimeServices.GetProperty(this.soldItem, "type"));
+		object type;
+		while (types.MoveNext())
 		{
-			current = enumerator.Current;
-			float num2 = num;
-			object rateName = current;
+			type = types.Current;
+			object rateName = type;
 			if (!(rateName is string))
 				rateName = RuntimeServices.Coerce(rateName, typeof (string));
-			num = (int) (num2 * checkRate((string) rateName));
-			UnityRuntimeServices.Update(enumerator, current);
+			price = (int) (price * checkRate((string) rateName));
+			UnityRuntimeServices.Update(types, type);
 		}
 		// A flat 20% markup is applied before deals. For example, a price of 10 at rate 1.5
 		// becomes 15, then 18.
-		num = (int) (num * 1.2f);
+		price = (int) (price * 1.2f);
 		// Each specialDeal entry is [gameName, multiplier]. Only the first match applies.
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.specialDeal);
-		object current2;
-		while (enumerator2.MoveNext())
+		IEnumerator deals = UnityRuntimeServices.GetEnumerator(this.specialDeal);
+		object deal;
+		while (deals.MoveNext())
 		{
-			current2 = enumerator2.Current;
-			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.soldItem, "gameName"), RuntimeServices.GetSlice(current2, string.Empty, new object[1] { (object) 0 })))
+			deal = deals.Current;
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.soldItem, "gameName"), RuntimeServices.GetSlice(deal, string.Empty, new object[1] { 0 })))
 			{
-				num = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) num, RuntimeServices.GetSlice(current2, string.Empty, new object[1] { (object) 1 })));
-				UnityRuntimeServices.Update(enumerator2, current2);
-				obj = obj + " (Special)";
+				price = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Multiply", price, RuntimeServices.GetSlice(deal, string.Empty, new object[1] { 1 })));
+				UnityRuntimeServices.Update(deals, deal);
+				bonusText = bonusText + " (Special)";
 				break;
 			}
 		}
-		float num4;
+		float freshBonus;
 		// Fresh items get 20% more, rounded up. For example, 18 earns an extra 4, giving 22.
 		if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.soldItem, "fresh")))
 		{
-			num4 = num * 0.2f;
-			num4 = Mathf.CeilToInt(num4);
-			obj = obj + " (Fresh +$" + num4 + ")";
-			num = (int) (num + num4);
+			freshBonus = price * 0.2f;
+			freshBonus = Mathf.CeilToInt(freshBonus);
+			bonusText = bonusText + " (Fresh +$" + freshBonus + ")";
+			price = (int) (price + freshBonus);
 		}
 		// Money is added before the record and the messages. flag() then reads the updated total
 		// for the $100 check.
-		UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[1] { (object) num }, typeof (MonoBehaviour));
-		object obj5 = UnityRuntimeServices.GetProperty(this.soldItem, "gameName");
-		if (!(obj5 is string))
-			obj5 = RuntimeServices.Coerce(obj5, typeof (string));
-		addRecord((string) obj5);
-		object niceName = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(this.soldItem, "niceName"), (object) " was sold at "), (object) this.niceName), (object) " gate for $"), (object) num), (object) " !"), (object) obj);
-		UnityRuntimeServices.Invoke(this.fieldGUI, "addStuck", new object[1] { niceName }, typeof (MonoBehaviour));
-		GameObject obj7 = (GameObject) Instantiate((Object) this.floatText, ((Component) this).transform.position + Vector3.up * 2.5f, Quaternion.identity);
-		object nn = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.Invoke(this.system, "getObject", new object[3] { (object) "item", UnityRuntimeServices.GetProperty(this.soldItem, "gameName"), (object) "niceName" }), (object) " $"), (object) num), (object) " "), (object) obj);
-		obj7.SendMessage("setText", nn);
-		Instantiate(this.coins, ((Component) this).transform.position, Quaternion.identity);
+		UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[1] { price }, typeof (MonoBehaviour));
+		object soldName = UnityRuntimeServices.GetProperty(this.soldItem, "gameName");
+		if (!(soldName is string))
+			soldName = RuntimeServices.Coerce(soldName, typeof (string));
+		addRecord((string) soldName);
+		object soldMessage = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(this.soldItem, "niceName"), " was sold at "), this.niceName), " gate for $"), price), " !"), bonusText);
+		UnityRuntimeServices.Invoke(this.fieldGUI, "addStuck", new object[1] { soldMessage }, typeof (MonoBehaviour));
+		GameObject floatTextObject = (GameObject) Instantiate(this.floatText, this.transform.position + Vector3.up * 2.5f, Quaternion.identity);
+		object floatMessage = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.Invoke(this.system, "getObject", new object[3] { "item", UnityRuntimeServices.GetProperty(this.soldItem, "gameName"), "niceName" }), " $"), price), " "), bonusText);
+		floatTextObject.SendMessage("setText", floatMessage);
+		Instantiate(this.coins, this.transform.position, Quaternion.identity);
 		// News objects are notified only when they evaluate as true. Null entries are skipped.
-		IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(this.newsInstances);
-		object current3;
-		while (enumerator3.MoveNext())
+		IEnumerator instances = UnityRuntimeServices.GetEnumerator(this.newsInstances);
+		object instance;
+		while (instances.MoveNext())
 		{
-			current3 = enumerator3.Current;
-			if (RuntimeServices.ToBool(current3))
+			instance = instances.Current;
+			if (RuntimeServices.ToBool(instance))
 			{
-				UnityRuntimeServices.Invoke(current3, "SendMessage", new object[2] { (object) "buyItem", (object) item }, typeof (MonoBehaviour));
-				UnityRuntimeServices.Update(enumerator3, current3);
+				UnityRuntimeServices.Invoke(instance, "SendMessage", new object[2] { "buyItem", item }, typeof (MonoBehaviour));
+				UnityRuntimeServices.Update(instances, instance);
 			}
 		}
 		this.flag();
@@ -198,8 +197,8 @@ public class gate : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			current = enumerator.Current;
-			if (RuntimeServices.EqualityOperator((object) nm, RuntimeServices.GetSlice(current, string.Empty, new object[1] { (object) 0 })))
-				return RuntimeServices.UnboxSingle(RuntimeServices.GetSlice(current, string.Empty, new object[1] { (object) 1 }));
+			if (RuntimeServices.EqualityOperator(nm, RuntimeServices.GetSlice(current, string.Empty, new object[1] { 0 })))
+				return RuntimeServices.UnboxSingle(RuntimeServices.GetSlice(current, string.Empty, new object[1] { 1 }));
 		}
 		return 1;
 	}
@@ -210,22 +209,22 @@ public class gate : MonoBehaviour
 	/// </summary>
 	public virtual void addRecord(string nm)
 	{
-		bool flag = false;
+		bool found = false;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.record);
 		object current;
 		while (enumerator.MoveNext())
 		{
 			current = enumerator.Current;
-			if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(current, string.Empty, new object[1] { (object) 0 }), (object) nm))
+			if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(current, string.Empty, new object[1] { 0 }), nm))
 			{
-				flag = true;
-				RuntimeServices.SetSlice(current, string.Empty, new object[2] { (object) 1, RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(current, string.Empty, new object[1] { (object) 1 }), (object) 1) });
+				found = true;
+				RuntimeServices.SetSlice(current, string.Empty, new object[2] { 1, RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(current, string.Empty, new object[1] { 1 }), 1) });
 				UnityRuntimeServices.Update(enumerator, current);
 				break;
 			}
 		}
-		if (!flag)
-			record.Add((object) new Array(new object[2] { nm, 1 }));
+		if (!found)
+			record.Add(new Array(new object[2] { nm, 1 }));
 	}
 
 	public virtual void flag()
@@ -236,29 +235,29 @@ public class gate : MonoBehaviour
 		{
 			UnityRuntimeServices.Invoke(this.fieldGUI, "reward", new object[0], typeof (MonoBehaviour));
 			if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[1] { "pushPadIsOut" })))
-				UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { (object) "pushPadIsOut" }, typeof (MonoBehaviour));
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[3] { (object) "Unbelievable! \nRain water turned into money!", (object) "Why don't I keep making money selling free water!", (object) "Say... until I earn $100?" }, typeof (MonoBehaviour));
-			RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Let's keep making money out of rain water,\nuntil I earn $100!");
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { (object) "soldWater" }, typeof (MonoBehaviour));
+				UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { "pushPadIsOut" }, typeof (MonoBehaviour));
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[3] { "Unbelievable! \nRain water turned into money!", "Why don't I keep making money selling free water!", "Say... until I earn $100?" }, typeof (MonoBehaviour));
+			RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Let's keep making money out of rain water,\nuntil I earn $100!");
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { "soldWater" }, typeof (MonoBehaviour));
 		}
-		else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityRuntimeServices.GetProperty(this.system, "money"), (object) 100)) && !RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[1] { "got100dollars" })))
+		else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityRuntimeServices.GetProperty(this.system, "money"), 100)) && !RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[1] { "got100dollars" })))
 		{
 			UnityRuntimeServices.Invoke(this.fieldGUI, "reward", new object[0], typeof (MonoBehaviour));
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[5] { RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", (object) "Now I have ", UnityRuntimeServices.GetProperty(this.system, "money")), (object) " dollars just for selling the water!"), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { (object) 26 }), (object) "It seems that when I sell items with stars, they are sold for about 15% more!" }), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { (object) 27 }), (object) "...But it's not enough to rebuild an actual house...\nI don't want to be living in the tent..." }), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { (object) 27 }), (object) "Maybe I should look for something useful in a store!" }), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { (object) 2 }), (object) "Click on the 'Store' Button to view the store!" }) }, typeof (MonoBehaviour));
-			RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Click on the 'Store' Button");
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { (object) "got100dollars" }, typeof (MonoBehaviour));
-			RuntimeServices.SetProperty(this.fieldGUI, "showStoreButton", (object) true);
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { (object) "showStore" }, typeof (MonoBehaviour));
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[5] { RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "Now I have ", UnityRuntimeServices.GetProperty(this.system, "money")), " dollars just for selling the water!"), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { 26 }), "It seems that when I sell items with stars, they are sold for about 15% more!" }), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { 27 }), "...But it's not enough to rebuild an actual house...\nI don't want to be living in the tent..." }), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { 27 }), "Maybe I should look for something useful in a store!" }), new Array(new object[2] { RuntimeServices.GetSlice(this.fieldGUI, "messageTexture", new object[1] { 2 }), "Click on the 'Store' Button to view the store!" }) }, typeof (MonoBehaviour));
+			RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Click on the 'Store' Button");
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { "got100dollars" }, typeof (MonoBehaviour));
+			RuntimeServices.SetProperty(this.fieldGUI, "showStoreButton", true);
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { "showStore" }, typeof (MonoBehaviour));
 		}
 		// This check is independent of the chain above, so selling the first ice cube can trigger
 		// it in the same call.
-		if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[1] { "iceCubeIsSold" })) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.soldItem, "gameName"), (object) "iceCube"))
+		if (!RuntimeServices.ToBool(RuntimeServices.Invoke(this.system, "checkFlag", new object[1] { "iceCubeIsSold" })) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(this.soldItem, "gameName"), "iceCube"))
 		{
 			UnityRuntimeServices.Invoke(this.fieldGUI, "reward", new object[0], typeof (MonoBehaviour));
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[3] { (object) "Perfect!", (object) "If you change the recipe in the Maker, it can produce something different", (object) "For that you need to buy more recipes from the Store." }, typeof (MonoBehaviour));
-			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { (object) "iceCubeIsSold" }, typeof (MonoBehaviour));
-			RuntimeServices.SetProperty(this.fieldGUI, "showStore", (object) false);
-			RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object) "Let's buy more recipes from the Store!");
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[3] { "Perfect!", "If you change the recipe in the Maker, it can produce something different", "For that you need to buy more recipes from the Store." }, typeof (MonoBehaviour));
+			UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[1] { "iceCubeIsSold" }, typeof (MonoBehaviour));
+			RuntimeServices.SetProperty(this.fieldGUI, "showStore", false);
+			RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", "Let's buy more recipes from the Store!");
 		}
 	}
 

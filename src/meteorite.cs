@@ -33,15 +33,15 @@ public class meteorite : MonoBehaviour {
 			kill(other.gameObject);
 		}
 	}
-	public void kill(GameObject tg){
-		if(tg.GetComponent("item")){
-			((item)tg.GetComponent("item")).die();
-		}else if(tg.GetComponent("machine")){
+	public void kill(GameObject target){
+		if(target.GetComponent("item")){
+			((item)target.GetComponent("item")).die();
+		}else if(target.GetComponent("machine")){
 			// Obstacles survive; other machines lose their plot and are told to die.
-			if(((machine)tg.GetComponent("machine")).gameName!="obstacle"){
-				Instantiate(explosion,tg.transform.position,Quaternion.identity);
-			    this.fieldGUI.removePlace(tg);
-				tg.BroadcastMessage("die");
+			if(((machine)target.GetComponent("machine")).gameName!="obstacle"){
+				Instantiate(explosion,target.transform.position,Quaternion.identity);
+			    this.fieldGUI.removePlace(target);
+				target.BroadcastMessage("die");
 			}
 		}
 	}

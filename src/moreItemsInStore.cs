@@ -40,7 +40,7 @@ public class moreItemsInStore : UnityEngine.MonoBehaviour
         // the first-day handling.
         Boo.Lang.Runtime.RuntimeServices.SetProperty((object)Boo.Lang.Runtime.RuntimeServices.Invoke((object)UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "piggyBank"), "GetComponent", new object[]{
                             "piggyBank"
-                        }), "firstDay", (object)false);
+                        }), "firstDay", false);
         UnityScript.Lang.UnityRuntimeServices.Invoke(this.fieldGUI, "reward", new object[0], typeof(UnityEngine.MonoBehaviour));
         // Each queued entry pairs a portrait from messageTexture with a line of text. Indices 28
         // and 29 must exist in that collection.
@@ -67,9 +67,9 @@ public class moreItemsInStore : UnityEngine.MonoBehaviour
                         }, typeof(UnityEngine.MonoBehaviour));
         // Clearing the realtime message makes sure no tutorial prompt stays on screen over the
         // queued dialogue.
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", (object)null);
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(this.fieldGUI, "showPauseButton", (object)true);
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(UnityEngine.GameObject.Find("character").GetComponent("character"), "shutup", (object)false);
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(this.fieldGUI, "realtimeMessage", null);
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(this.fieldGUI, "showPauseButton", true);
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(UnityEngine.GameObject.Find("character").GetComponent("character"), "shutup", false);
         // The "tutorialEnd" flag is what lets the rest of the game tell the tutorial is finished.
         // Adding it again would put a duplicate in flag.
         UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.system, "flag"), "Add", new object[]{
@@ -77,7 +77,7 @@ public class moreItemsInStore : UnityEngine.MonoBehaviour
                         }, typeof(UnityEngine.MonoBehaviour));
         // The delay lets the three messages above be queued first, so the news hint comes after
         // them.
-        Invoke("more", (float)3);
+        Invoke("more", 3);
     }
     public virtual void more()
     {

@@ -17,12 +17,11 @@ public class nail : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         // A random turn around the y axis, so placed nails don't all look the same.
-        float r = UnityEngine.Random.value * 360;
-        UnityEngine.Quaternion q = ((UnityEngine.Component)this).transform.rotation;
-        UnityEngine.Vector3 tr = q.eulerAngles;
-        tr.y = r;
-        q.eulerAngles = tr;
-        ((UnityEngine.Component)this).transform.rotation = q;
+        UnityEngine.Quaternion rotation = this.transform.rotation;
+        UnityEngine.Vector3 angles = rotation.eulerAngles;
+        angles.y = UnityEngine.Random.value * 360;
+        rotation.eulerAngles = angles;
+        this.transform.rotation = rotation;
         this.system = UnityEngine.GameObject.Find("system").GetComponent("system");
     }
     public virtual void OnTriggerEnter(UnityEngine.Collider other)
@@ -32,39 +31,39 @@ public class nail : UnityEngine.MonoBehaviour
         if (this.deathLock || this.downLock)
             return;
         // The item hitting the nail is thrown up and sideways by a random amount.
-        if ((bool)((UnityEngine.Object)((UnityEngine.Component)other).gameObject.GetComponent("item")))
+        if ((bool)((UnityEngine.Object)other.gameObject.GetComponent("item")))
         {
-            ((UnityEngine.Component)other).rigidbody.AddForce(UnityEngine.Vector3.right * (float)UnityEngine.Random.Range(-300, 300));
-            ((UnityEngine.Component)other).rigidbody.AddForce(UnityEngine.Vector3.up * (float)300);
+            other.rigidbody.AddForce(UnityEngine.Vector3.right * (float)UnityEngine.Random.Range(-300, 300));
+            other.rigidbody.AddForce(UnityEngine.Vector3.up * 300);
             // Each hit drops the nail 0.34 units. For example, a nail at y = 0 breaks on the third
             // hit, at y = -1.02.
-            float newY = ((UnityEngine.Component)this).transform.position.y - 0.34f;
-            UnityEngine.Vector3 pos = ((UnityEngine.Component)this).transform.position;
+            float newY = this.transform.position.y - 0.34f;
+            UnityEngine.Vector3 pos = this.transform.position;
             pos.y = newY;
-            ((UnityEngine.Component)this).transform.position = pos;
+            this.transform.position = pos;
             this.downLock = true;
             Invoke("unlock", 1.5f);
-            UnityEngine.Object.Instantiate(this.deathParticle, ((UnityEngine.Component)this).transform.position, UnityEngine.Quaternion.identity);
-            if (!(((UnityEngine.Component)this).transform.position.y > -1))
+            UnityEngine.Object.Instantiate(this.deathParticle, this.transform.position, UnityEngine.Quaternion.identity);
+            if (!(this.transform.position.y > -1))
             {
                 for (int x = 0; x < 8; x++)
                 {
-                    object v = Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getItem", new object[]{
+                    object prefab = Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getItem", new object[]{
                                         "metal"
                                     });
-                    if (!(v is UnityEngine.Object))
-                        v = Boo.Lang.Runtime.RuntimeServices.Coerce(v, typeof(UnityEngine.Object));
+                    if (!(prefab is UnityEngine.Object))
+                        prefab = Boo.Lang.Runtime.RuntimeServices.Coerce(prefab, typeof(UnityEngine.Object));
                     // The spawned items appear 2 units above the nail so they don't start inside
                     // the ground. Each is marked fresh.
-                    object d = UnityEngine.Object.Instantiate((UnityEngine.Object)v, ((UnityEngine.Component)this).transform.position + (float)2 * UnityEngine.Vector3.up, UnityEngine.Quaternion.identity);
-                    if (!(d is UnityEngine.GameObject))
-                        d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(UnityEngine.GameObject));
-                    UnityEngine.GameObject g = (UnityEngine.GameObject)d;
-                    Boo.Lang.Runtime.RuntimeServices.SetProperty(g.GetComponent("item"), "fresh", (object)true);
+                    object instance = UnityEngine.Object.Instantiate((UnityEngine.Object)prefab, this.transform.position + 2 * UnityEngine.Vector3.up, UnityEngine.Quaternion.identity);
+                    if (!(instance is UnityEngine.GameObject))
+                        instance = Boo.Lang.Runtime.RuntimeServices.Coerce(instance, typeof(UnityEngine.GameObject));
+                    UnityEngine.GameObject metal = (UnityEngine.GameObject)instance;
+                    Boo.Lang.Runtime.RuntimeServices.SetProperty(metal.GetComponent("item"), "fresh", true);
                 }
                 // The nail is destroyed only after all eight items are spawned, since they are
                 // placed from its position.
-                UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+                UnityEngine.Object.Destroy(this.gameObject);
             }
         }
     }

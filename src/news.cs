@@ -41,23 +41,23 @@ public class news : MonoBehaviour {
 	/// </summary>
 	public int createNews (int num, bool checkNum) {
 	
-		string titl1 = "";
-		string desc1 = "";
-		string typ1 = "";
-		var numTime1 = 0;
-		var rarit1 = 100 ;
-		var progRan1 = new Vector2(0,1);
-		string prizTyp1 = "";
-		var prizItem1 = new Array();
-		var prizMon1 = 0 ;
-		string gateNam1 = "";
-		string itemToSel1 = "";
-		var howMany1 = 0;
-		var modifyPric1 = 100;
-		var specialDea1 = new Array();
-		var completed1 = false ;
-		var startingDat1=0;
-		string afterComplition11 = ""; 
+		string title = "";
+		string description = "";
+		string type = "";
+		var howManyTimes = 0;
+		var rarity = 100 ;
+		var progressRange = new Vector2(0,1);
+		string prizeType = "";
+		var prizeItems = new Array();
+		var prizeMoney = 0 ;
+		string gateName = "";
+		string itemToSell = "";
+		var howManyItemsToSell = 0;
+		var modifyPrice = 100;
+		var specialDeal = new Array();
+		var completed = false ;
+		var startingDate=0;
+		string onCompletion = ""; 
 	
 		// totalNum counts the blocks as it goes. Each block compares it with num and then it is
 		// incremented, so a block's index is its position in this method. Inserting a block shifts
@@ -66,513 +66,513 @@ public class news : MonoBehaviour {
 		// Only one block matches a given num. If num is not below the count, the default values
 		// above are added as an entry with an empty title.
 		if (totalNum == num && !checkNum){
-			titl1 = "Sand Field: Water Please!";
-			// The text promises $500, and prizItem1 below holds the matching "money" entry.
+			title = "Sand Field: Water Please!";
+			// The text promises $500, and prizeItems below holds the matching "money" entry.
 			// prizeMoney stays 0.
-			desc1 = "Sand Field is suffering from drought and they need water!"
+			description = "Sand Field is suffering from drought and they need water!"
 					+"\nSell 20 Water to Grass Land Gate and receive extra $500";
-			typ1 = "mission" ;
-			numTime1 = 0;
+			type = "mission" ;
+			howManyTimes = 0;
 			// Rarity is a percent chance per day. getTodaysNews keeps an entry only when rarity is
 			// not below Random.value*100, so 60 means about a 60% chance and 100 means always.
-			rarit1 = 60 ;
+			rarity = 60 ;
 			// The mission shows only while system.progress is between x and y, both ends included.
-			progRan1 = new Vector2(0.1f, 0.5f);
+			progressRange = new Vector2(0.1f, 0.5f);
 			
-			prizItem1.Add(new Array("money",500)); 
-			gateNam1 = "sandField";
-			itemToSel1 = "water" ;
-			howMany1 = 20 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0 ;
-			afterComplition11  = "Great, we no longer need to drink hot chocolate!" ; 
+			prizeItems.Add(new Array("money",500)); 
+			gateName = "sandField";
+			itemToSell = "water" ;
+			howManyItemsToSell = 20 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0 ;
+			onCompletion  = "Great, we no longer need to drink hot chocolate!" ; 
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Grass Land Mayor Craves More Power";
-			desc1 = "The mayor of Grass Land has run out of batteries" 
+			title = "Grass Land Mayor Craves More Power";
+			description = "The mayor of Grass Land has run out of batteries" 
 					+ " for his battery-operated toy car.\n"
 					+ 	"Will you provide him some so he can resume his extremely "
 					+ " important mayor-ly duties immediately?";
-			typ1 = "mission" ;
-			// numTime1 caps how many completions newsRecord may hold before the mission stops
+			type = "mission" ;
+			// howManyTimes caps how many completions newsRecord may hold before the mission stops
 			// being offered. 0, as in the first block, means no cap.
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
 			// Prize rows are ("item"|"recipe"|"other", name, count). A "money" row has only an
 			// amount.
-			prizItem1.Add(new Array("item","toastedBread",5)); // type name number
-			prizItem1.Add(new Array("recipe","toastedBread",1));
-			gateNam1 = "grassLand";
-			itemToSel1 = "battery" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "Thanks to you, the mayor can now hone his car-drifting skills.\n"
+			prizeItems.Add(new Array("item","toastedBread",5)); // type name number
+			prizeItems.Add(new Array("recipe","toastedBread",1));
+			gateName = "grassLand";
+			itemToSell = "battery" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "Thanks to you, the mayor can now hone his car-drifting skills.\n"
 				+ "He has rewarded you with 5 slices of perfectly toasted bread - a Grass Land speciality.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Grass Land Orphanage Desperately Seeking Donations";
-			desc1 = "The Grass Land orphanage is collecting donations for the underprivileged children. "
+			title = "Grass Land Orphanage Desperately Seeking Donations";
+			description = "The Grass Land orphanage is collecting donations for the underprivileged children. "
 					+"Even a small donation of crappy unwanted stationery is welcome (or so the fliers say).";
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","teddyBear" ,5)); 
-			prizItem1.Add(new Array("recipe","teddyBear" ,1)); 
-			prizItem1.Add(new Array("other","unlockField", 1)); 
-			gateNam1 = "grassLand";
-			itemToSel1 = "bluntPencil" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "Your meagre donation was received with looks of pity. "
+			prizeItems.Add(new Array("item","teddyBear" ,5)); 
+			prizeItems.Add(new Array("recipe","teddyBear" ,1)); 
+			prizeItems.Add(new Array("other","unlockField", 1)); 
+			gateName = "grassLand";
+			itemToSell = "bluntPencil" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "Your meagre donation was received with looks of pity. "
 				+ "The orphanage has given you some cheery-looking teddy bears as they feel you are even less well-off than their orphans.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "SFMS Discovery Day: Displays Wanted";
-			desc1 = "Most children in this drought-ridden land have never seen ice cubes before in their lives!"+
+			title = "SFMS Discovery Day: Displays Wanted";
+			description = "Most children in this drought-ridden land have never seen ice cubes before in their lives!"+
 					 " Sand Field Middle School has ordered a shipment of freshly-frozen ice cubes for Discovery Day. " ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","logOfWood",5)) ; 
-			prizItem1.Add(new Array("recipe","logOfWood",1)); 
-			gateNam1 = "sandField";
-			itemToSel1 = "iceCube" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The ice cubes delivered were only partially melted on arrival."
+			prizeItems.Add(new Array("item","logOfWood",5)) ; 
+			prizeItems.Add(new Array("recipe","logOfWood",1)); 
+			gateName = "sandField";
+			itemToSell = "iceCube" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The ice cubes delivered were only partially melted on arrival."
 				+" To express their gratitude, Sand Field MIddle School has presented you with logs of wood freshly harvested by their grateful students.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Freak Sandstorm Hits Sand Field Museum";
-			desc1 = "The audiophile section of the Sand Field Museum was"
+			title = "Freak Sandstorm Hits Sand Field Museum";
+			description = "The audiophile section of the Sand Field Museum was"
 					+" destroyed by a freak sandstorm. They need 10 cassette tapes to replenish their inventory.";
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","lightBulb" ,5)) ; 
-			prizItem1.Add(new Array("recipe","lightBulb" ,1)) ; 
-			prizItem1.Add(new Array("other","unlockField" , 1)); 
-			gateNam1 = "sandField";
-			itemToSel1 = "casetteTape" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The Sand Field Museum is very grateful for your contribution. They have given you 5 light bulbs from their"
+			prizeItems.Add(new Array("item","lightBulb" ,5)) ; 
+			prizeItems.Add(new Array("recipe","lightBulb" ,1)) ; 
+			prizeItems.Add(new Array("other","unlockField" , 1)); 
+			gateName = "sandField";
+			itemToSell = "casetteTape" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The Sand Field Museum is very grateful for your contribution. They have given you 5 light bulbs from their"
 			+" Thomas Eddy's son's wing (which was not affected by the sandstorm.)";			
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Windy Hill Annual Balloon Race" ; 
-			desc1 = "It's an especially windy day over at Windy Hill. They need an "
+			title = "Windy Hill Annual Balloon Race" ; 
+			description = "It's an especially windy day over at Windy Hill. They need an "
 					+ "abundant supply of helium gas for their Annual Balloon Race to take place, "
 					+ "but unfortunately 2 canisters of gas was blown over a cliff." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","crocsShoes" , 5)); 
-			prizItem1.Add(new Array("recipe","crocsShoes" , 1)); 
-			gateNam1 = "windyHill";
-			itemToSel1 = "heliumGas" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The race must go on, and thanks to you, it did! You have been rewarded "
+			prizeItems.Add(new Array("item","crocsShoes" , 5)); 
+			prizeItems.Add(new Array("recipe","crocsShoes" , 1)); 
+			gateName = "windyHill";
+			itemToSell = "heliumGas" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The race must go on, and thanks to you, it did! You have been rewarded "
 				+ "with gifts from their pool of consolation prizes.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Gift Exchange at Windy Hill Cultural Institute" ;
-			desc1 = "Windy Hill Cultural Institute has organized a gift exchange between nearby communities"
+			title = "Gift Exchange at Windy Hill Cultural Institute" ;
+			description = "Windy Hill Cultural Institute has organized a gift exchange between nearby communities"
 					+ " to facilitate neighbourly friendliness. Why don't you contribute something you already have and"
 					+ " get something new in return?" ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","tomeOfGoodCheer", 5)); 
-			prizItem1.Add(new Array("recipe","tomeOfGoodCheer", 1)); 
-			prizItem1.Add(new Array("other","unlockField", 1)); 
-			gateNam1 = "windyHill";
-			itemToSel1 = "teddyBear" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The fluffy teddy bears you gave put a smile on the organizers' faces. They decided"
+			prizeItems.Add(new Array("item","tomeOfGoodCheer", 5)); 
+			prizeItems.Add(new Array("recipe","tomeOfGoodCheer", 1)); 
+			prizeItems.Add(new Array("other","unlockField", 1)); 
+			gateName = "windyHill";
+			itemToSell = "teddyBear" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The fluffy teddy bears you gave put a smile on the organizers' faces. They decided"
 				+ " to do you the same courtesy and gave you 5 tomes of good cheer, guaranteed to make even the grumpiest"
 				+ " old person smile.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Tropical Tourist Trouble" ; 
-			desc1 = "Tourists at Tropical Beach are lazy to take their shoes off, but still"
+			title = "Tropical Tourist Trouble" ; 
+			description = "Tourists at Tropical Beach are lazy to take their shoes off, but still"
 					+ " want to feel the fine sand between their toes. Maybe you can find a compromise!" ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","sparklingWater" , 5)); 
-			prizItem1.Add(new Array("recipe","sparklingWater" , 1)); 
-			gateNam1 = "tropicalBeach";
-			itemToSel1 = "crocsShoes" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The tourists are amazed by these ingenious shoes. They have given you 5 bottles of "
+			prizeItems.Add(new Array("item","sparklingWater" , 5)); 
+			prizeItems.Add(new Array("recipe","sparklingWater" , 1)); 
+			gateName = "tropicalBeach";
+			itemToSell = "crocsShoes" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The tourists are amazed by these ingenious shoes. They have given you 5 bottles of "
 				+ "famous sparkling water that Tropical Beach is famous for.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "More Tropical Tourist Trouble!" ; 
-			desc1 = "Now the tourists are complaining that they want to be close to nature, but don't want sand"
+			title = "More Tropical Tourist Trouble!" ; 
+			description = "Now the tourists are complaining that they want to be close to nature, but don't want sand"
 					+ " to get into their clothes when they sit on the beach. (Plastic chairs are SO unfriendly!)" ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","humburger" , 5)); 
-			prizItem1.Add(new Array("recipe","humburger" , 1)); 
-			prizItem1.Add(new Array("other","unlockField", 1)) ; 
-			gateNam1 = "tropicalBeach";
-			itemToSel1 = "logOfWood" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "Once again, your bright ideas have pulled through! The grateful tourists"
+			prizeItems.Add(new Array("item","humburger" , 5)); 
+			prizeItems.Add(new Array("recipe","humburger" , 1)); 
+			prizeItems.Add(new Array("other","unlockField", 1)) ; 
+			gateName = "tropicalBeach";
+			itemToSell = "logOfWood" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "Once again, your bright ideas have pulled through! The grateful tourists"
 				+ " give you 5 humburgers that they bought from a vendor on the beach.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "The Urban Street Vandals" ; 
-			desc1 = "Vandals have destroyed the lamps on Urban Street. The citizens have promised"
+			title = "The Urban Street Vandals" ; 
+			description = "Vandals have destroyed the lamps on Urban Street. The citizens have promised"
 					+ " to reward anyone who can repair them as soon as possible." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","radio" , 5)); 
-			prizItem1.Add(new Array("recipe","radio", 1)); 
-			gateNam1 = "urbanStreet";
-			itemToSel1 = "lightBulb" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The citizens of Urban Street thank you for lighting up their, er, street again."
+			prizeItems.Add(new Array("item","radio" , 5)); 
+			prizeItems.Add(new Array("recipe","radio", 1)); 
+			gateName = "urbanStreet";
+			itemToSell = "lightBulb" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The citizens of Urban Street thank you for lighting up their, er, street again."
 				+ " They have caught the vandals and confiscated their prized possessions for you.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Urban Street Bakery's Bread Crisis" ; 
-			desc1 = "The legendary Urban Street Bakery has unexpectedly run out of their famous "
+			title = "Urban Street Bakery's Bread Crisis" ; 
+			description = "The legendary Urban Street Bakery has unexpectedly run out of their famous "
 					+ "toasted bread and unsatisfied pilgrims refuse to leave until they've had some! " ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","oil" , 5)); 
-			prizItem1.Add(new Array("recipe","oil" , 1)); 
-			gateNam1 = "urbanStreet";
-			itemToSel1 = "toastedBread" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The Toasted Bread Pilgrims have packed up their sleeping bags and left, seemingly satisfied. "
+			prizeItems.Add(new Array("item","oil" , 5)); 
+			prizeItems.Add(new Array("recipe","oil" , 1)); 
+			gateName = "urbanStreet";
+			itemToSell = "toastedBread" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The Toasted Bread Pilgrims have packed up their sleeping bags and left, seemingly satisfied. "
 			+ "They did not appear to notice the difference between the legendary bread and yours. "
 			+ "Congratulations on your baking prowess!";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Down in the City" ; 
-			desc1 = "Urban Street is suffering from recession and the citizens "
+			title = "Down in the City" ; 
+			description = "Urban Street is suffering from recession and the citizens "
 					+"seem very depressed lately. If you cheer them up, they will be very grateful"
 					+ " (and perhaps they will give you something in return!)" ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","sharpenedPencil" , 5)) ; 
-			prizItem1.Add(new Array("recipe","sharpenedPencil" , 1)); 
-			prizItem1.Add(new Array("other","unlockField" , 1)); 
-			gateNam1 = "urbanStreet";
-			itemToSel1 = "tomeOfGoodCheer" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The magical books had the desired effect! The citizens are now much more cheerful"
+			prizeItems.Add(new Array("item","sharpenedPencil" , 5)) ; 
+			prizeItems.Add(new Array("recipe","sharpenedPencil" , 1)); 
+			prizeItems.Add(new Array("other","unlockField" , 1)); 
+			gateName = "urbanStreet";
+			itemToSell = "tomeOfGoodCheer" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The magical books had the desired effect! The citizens are now much more cheerful"
 				+ " and productive. As a reward for saving their economy, they have given you...5 sharpened pencils?";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Mystery Illness at Snow Mountain" ; 
-			desc1 = "A mysterious illness plagues the inhabitants of Snow Mountain. " +
+			title = "Mystery Illness at Snow Mountain" ; 
+			description = "A mysterious illness plagues the inhabitants of Snow Mountain. " +
 					"It is rumoured that a type of mystical liquid from a faraway land can cure them." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","gelato" , 5)); 
-			prizItem1.Add(new Array("recipe","gelato" , 1)); 
-			gateNam1 = "snowMountain";
-			itemToSel1 = "sparklingWater" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "It worked! The Snow Mountain locals have all been cured of what turned out to be the"
+			prizeItems.Add(new Array("item","gelato" , 5)); 
+			prizeItems.Add(new Array("recipe","gelato" , 1)); 
+			gateName = "snowMountain";
+			itemToSell = "sparklingWater" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "It worked! The Snow Mountain locals have all been cured of what turned out to be the"
 				+ " dread Hypohydration sickness. They have given you some of their finest gelato in return." ;
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Snow Mountain Lodge's TP Shortage" ; 
-			desc1 = "There seems to be a lack of TP at the Snow Mountain Lodge. This needs to be "
+			title = "Snow Mountain Lodge's TP Shortage" ; 
+			description = "There seems to be a lack of TP at the Snow Mountain Lodge. This needs to be "
 					+"solved ASAP." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","belgianChocolate", 5)); 
-			prizItem1.Add(new Array("recipe","belgianChocolate", 1)); 
-			gateNam1 = "snowMountain";
-			itemToSel1 = "TP" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The TP crisis has been successfully averted! You have received 5 bars of"
+			prizeItems.Add(new Array("item","belgianChocolate", 5)); 
+			prizeItems.Add(new Array("recipe","belgianChocolate", 1)); 
+			gateName = "snowMountain";
+			itemToSell = "TP" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The TP crisis has been successfully averted! You have received 5 bars of"
 				+ " Chocgasmic Chocolate (which reminds you of what could have been, had you not come to their aid.)" ;
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Bone-Chilling Weather on Snow Mountain" ; 
-			desc1 = "It's an exceptionally cold day in this typically wintry area. The "
+			title = "Bone-Chilling Weather on Snow Mountain" ; 
+			description = "It's an exceptionally cold day in this typically wintry area. The "
 					+ "people of Snow Mountain are craving some food that will keep them warm." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","blackFlute" , 5)); 
-			prizItem1.Add(new Array("recipe","blackFlute" , 1)); 
-			prizItem1.Add(new Array("other","unlockField", 1)) ; 
-			gateNam1 = "snowMountain";
-			itemToSel1 = "humburger" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The Humburgers kept them warm and toasty (the violent vibrations from the humming helped greatly.)"
+			prizeItems.Add(new Array("item","blackFlute" , 5)); 
+			prizeItems.Add(new Array("recipe","blackFlute" , 1)); 
+			prizeItems.Add(new Array("other","unlockField", 1)) ; 
+			gateName = "snowMountain";
+			itemToSell = "humburger" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The Humburgers kept them warm and toasty (the violent vibrations from the humming helped greatly.)"
 				+ " You have received 5 beautiful black flutes that allegedly keep pests away when played.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Rusty Valley's Lubrication Revolution" ; 
-			desc1 = "Rusty Valley is trying to re-work their image of being a creaky land of brown. To help"
+			title = "Rusty Valley's Lubrication Revolution" ; 
+			description = "Rusty Valley is trying to re-work their image of being a creaky land of brown. To help"
 					+ " kickstart their efforts, they are requesting for donations of lubricants." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","blu-RayDisk" , 5)); 
-			prizItem1.Add(new Array("recipe","blu-RayDisk" , 1)); 
-			gateNam1 = "rustyValley";
-			itemToSel1 = "oil" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "Congratulations! You were the 1000th donor to contribute to their"
+			prizeItems.Add(new Array("item","blu-RayDisk" , 5)); 
+			prizeItems.Add(new Array("recipe","blu-RayDisk" , 1)); 
+			gateName = "rustyValley";
+			itemToSell = "oil" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "Congratulations! You were the 1000th donor to contribute to their"
 				+" re-branding campaign, you have been awarded with some new-fangled technology that you aren't really sure how to use." ;
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Rusty Valley's Feud with Snow Mountain" ; 
-			desc1 = "The governors of Rusty Valley and Snow Mountain had a big squabble over"
+			title = "Rusty Valley's Feud with Snow Mountain" ; 
+			description = "The governors of Rusty Valley and Snow Mountain had a big squabble over"
 					+ " the weekend. Unfortunately, the Rusty Valley's governor's wife is having"
 					+ " pregnancy cravings for sweet food, which incidentally is the specialty"
 					+ " of Snow Mountain...or can you do better?" ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","bottledDHMO" , 5)); 
-			prizItem1.Add(new Array("recipe","bottledDHMO" , 1)); 
-			gateNam1 = "rustyValley";
-			itemToSel1 = "belgianChocolate" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "By the time your chocolate arrived, the governor's wife was craving already"
+			prizeItems.Add(new Array("item","bottledDHMO" , 5)); 
+			prizeItems.Add(new Array("recipe","bottledDHMO" , 1)); 
+			gateName = "rustyValley";
+			itemToSell = "belgianChocolate" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "By the time your chocolate arrived, the governor's wife was craving already"
 				+ " for something else. The governor gave you a few bottles of dihydrogen monoxide (leftovers from"
 				+ " past cravings) as thanks for trying anyway.";
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Rust Attack Hits Rusty Valley" ; 
-			desc1 = "The sharpeners in Rusty Valley have suddenly experienced a strong Rust"
+			title = "Rust Attack Hits Rusty Valley" ; 
+			description = "The sharpeners in Rusty Valley have suddenly experienced a strong Rust"
 					+ " Attack. They are now unusable; all the students have left are a bundle"
 					+ " of nerves and a bunch of broken pencils as their bi-weekly exam quickly approaches." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","computer" , 5)); 
-			prizItem1.Add(new Array("recipe","computer", 1)); 
-			prizItem1.Add(new Array("other","unlockField" , 1)); 
-			gateNam1 = "rustyValley";
-			itemToSel1 = "sharpenedPencil" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "Wow! You have received a surprisingly generous reward of 5 computers"
+			prizeItems.Add(new Array("item","computer" , 5)); 
+			prizeItems.Add(new Array("recipe","computer", 1)); 
+			prizeItems.Add(new Array("other","unlockField" , 1)); 
+			gateName = "rustyValley";
+			itemToSell = "sharpenedPencil" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "Wow! You have received a surprisingly generous reward of 5 computers"
 				+" in return! " ;
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Restless Natives are Dangerous Natives" ; 
-			desc1 = "There's nothing much to do at the end of the world, and the natives"
+			title = "Restless Natives are Dangerous Natives" ; 
+			description = "There's nothing much to do at the end of the world, and the natives"
 					+ " are getting restless. Try to keep them occupied before they come up with some"
 					+ " diabolical scheme to blow up the planet...or something." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","terrifiedOnigiri" , 5)); 
-			prizItem1.Add(new Array("recipe","terrifiedOnigiri", 1)); 
-			gateNam1 = "endOfPlanet";
-			itemToSel1 = "gameBoy" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "The handheld GameGirls only kept them occupied for a while. They have given you some"
+			prizeItems.Add(new Array("item","terrifiedOnigiri" , 5)); 
+			prizeItems.Add(new Array("recipe","terrifiedOnigiri", 1)); 
+			gateName = "endOfPlanet";
+			itemToSell = "gameBoy" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "The handheld GameGirls only kept them occupied for a while. They have given you some"
 				+ " of their experimental...food in return. Maybe you shouldn't eat them." ;
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "Alien Invasion Paranoia" ; 
-			desc1 = "The End of the World natives are getting paranoid as news of a terrifying"
+			title = "Alien Invasion Paranoia" ; 
+			description = "The End of the World natives are getting paranoid as news of a terrifying"
 					+" alien race approaching their borders spreads. They beg you to provide"
 					+ " some sort of protection against these unknown creatures." ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","dangerousChemical" , 5)); 
-			prizItem1.Add(new Array("recipe","dangerousChemical" , 1)); 
-			gateNam1 = "endOfPlanet";
-			itemToSel1 = "giantAmoeba" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "To your surprise, the natives insist that the giant amoeba have scared"
+			prizeItems.Add(new Array("item","dangerousChemical" , 5)); 
+			prizeItems.Add(new Array("recipe","dangerousChemical" , 1)); 
+			gateName = "endOfPlanet";
+			itemToSell = "giantAmoeba" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "To your surprise, the natives insist that the giant amoeba have scared"
 				+ " the aliens away. With great relief, they reward you with what was supposed to be their original"
 				+ " line of defense - some  extremely dangerous-looking biochemical. Thank goodness they didn't resort to using it." ;
 		}
 		
 		totalNum++;
 		if (totalNum == num && !checkNum){
-			titl1 = "The Rose With No Thorns" ; 
-			desc1 = "For the first time, the End of the World natives have an innocuous-sounding"
+			title = "The Rose With No Thorns" ; 
+			description = "For the first time, the End of the World natives have an innocuous-sounding"
 					+" request for you. Maybe they've decided to give up with their experimenting"
 					+ " and decided to decorate houses instead?" ;
-			typ1 = "mission" ;
-			numTime1 = 1;
-			rarit1 = 100 ;
-			progRan1 = new Vector2(0, 1);
+			type = "mission" ;
+			howManyTimes = 1;
+			rarity = 100 ;
+			progressRange = new Vector2(0, 1);
 			
-			prizItem1.Add(new Array("item","flatulentRose" , 5)); 
-			prizItem1.Add(new Array("recipe","flatulentRose" , 1)); 
-			gateNam1 = "endOfPlanet";
-			itemToSel1 = "tassledCushion" ;
-			howMany1 = 10 ;
-			modifyPric1  = 100 ;
-			specialDea1.Add(new Array("", 1));
-			completed1 = false ; 
-			startingDat1 = 0;
-			afterComplition11  = "After handing over the cushions, the curious natives that you've started"
+			prizeItems.Add(new Array("item","flatulentRose" , 5)); 
+			prizeItems.Add(new Array("recipe","flatulentRose" , 1)); 
+			gateName = "endOfPlanet";
+			itemToSell = "tassledCushion" ;
+			howManyItemsToSell = 10 ;
+			modifyPrice  = 100 ;
+			specialDeal.Add(new Array("", 1));
+			completed = false ; 
+			startingDate = 0;
+			onCompletion  = "After handing over the cushions, the curious natives that you've started"
 				+ " to grow attached to hand you a bouquet of gorgeous roses. You lean in for a quick whiff, "
 				+ "and...oh no, that was a BIG mistake." ;
 		}
@@ -591,24 +591,24 @@ public class news : MonoBehaviour {
 		// that stays until completed.
 		aw.Add ( 
 			new Array(
-			new Array("newsTitle",			titl1),  // 0
-			new Array("newsDescription",		desc1),  // 1
-			new Array("newsType",				typ1),  // 2
-			new Array("howManyTimes",			numTime1),  // 3
-			new Array("rarity",				rarit1),  // 4
-			new Array("progressRange",		progRan1),  // 5
+			new Array("newsTitle",			title),  // 0
+			new Array("newsDescription",		description),  // 1
+			new Array("newsType",				type),  // 2
+			new Array("howManyTimes",			howManyTimes),  // 3
+			new Array("rarity",				rarity),  // 4
+			new Array("progressRange",		progressRange),  // 5
 			new Array("duration",				0),  // 6
-			new Array("prizeType",			prizTyp1),  // 7
-			new Array("prizeItems",			prizItem1),  // 8
-			new Array("prizeMoney",			prizMon1),  // 9
-			new Array("gateName",				gateNam1),  // 10
-			new Array("itemToSell",			itemToSel1),  // 11
-			new Array("howManyItemsToSell",	howMany1),  // 12
-			new Array("modifyPrice",			modifyPric1),  // 13
-			new Array("specialDeal",			specialDea1),  // 14
-			new Array("completed",			completed1),  // 15
-			new Array("startingDate",			startingDat1),  // 16
-			new Array("onComplition",			afterComplition11),  // 17
+			new Array("prizeType",			prizeType),  // 7
+			new Array("prizeItems",			prizeItems),  // 8
+			new Array("prizeMoney",			prizeMoney),  // 9
+			new Array("gateName",				gateName),  // 10
+			new Array("itemToSell",			itemToSell),  // 11
+			new Array("howManyItemsToSell",	howManyItemsToSell),  // 12
+			new Array("modifyPrice",			modifyPrice),  // 13
+			new Array("specialDeal",			specialDeal),  // 14
+			new Array("completed",			completed),  // 15
+			new Array("startingDate",			startingDate),  // 16
+			new Array("onComplition",			onCompletion),  // 17
 			new Array("itemsSold"				, itemsSold)  // 18
 			)
 		) ;
@@ -621,30 +621,30 @@ public class news : MonoBehaviour {
 	/// title and a duration of one day.
 	/// </summary>
 	public void createSales () {
-		string tit1 = "";
-		string des1 = "";
-		var typ1 = "sale" ;
-		var numTimes1= 0;
-		var rarity1 = 100 ;
-		var progRang1 = new Vector2 (0,1) ;
+		string title = "";
+		string description = "";
+		var type = "sale" ;
+		var howManyTimes= 0;
+		var rarity = 100 ;
+		var progressRange = new Vector2 (0,1) ;
 		
-		string pritTyp1 = "";
-		var pritItems1 = new Array();
-		var pritMone1 = 0 ;
-		string gateNam1 = "";
-		string itemToSel1 = "";
-		var total1 = 0 ;
-		var modifyPric1 = 100 ;
-		var specialDel1 = new Array ();
-		var complete1 = false ;
-		var startingDat1 = 0 ;
-		string completeText1 = ""; 
+		string prizeType = "";
+		var prizeItems = new Array();
+		var prizeMoney = 0 ;
+		string gateName = "";
+		string itemToSell = "";
+		var howManyItemsToSell = 0 ;
+		var modifyPrice = 100 ;
+		var specialDeal = new Array ();
+		var completed = false ;
+		var startingDate = 0 ;
+		string onCompletion = ""; 
 		totalNum = 0 ;
 	
 		// The int Random.Range excludes its upper bound, so gateNumb runs from 0 to fieldWidth-1.
 		// With fieldWidth 5, gates 0 to 4 can be picked.
 		int gateNumb = Random.Range(0, (int)(system.fieldWidth));
-		gateNam1 = gates.az[gateNumb].GetComponent("gate").gameName ;
+		gateName = gates.az[gateNumb].GetComponent("gate").gameName ;
 		
 		var itemsInGate = new Array() ; 
 		// The case number is the gate's index in gates.az, and each case lists the items whose
@@ -702,38 +702,38 @@ public class news : MonoBehaviour {
 		var itemNumb = Mathf.RoundToInt(Random.value*(itemsInGate.length-1)) ;
 		
 		
-		modifyPric1 =100;
-		itemToSel1 = (string)itemsInGate[itemNumb] ; 
+		modifyPrice =100;
+		itemToSell = (string)itemsInGate[itemNumb] ; 
 		string gateNiceName = gates.az [gateNumb].GetComponent("gate").niceName;
-		des1 = "Price of " + system.getObject("item", itemToSel1, "niceName") +" is temporarily increased at "
+		description = "Price of " + system.getObject("item", itemToSell, "niceName") +" is temporarily increased at "
 			+ gateNiceName +" Gate!"
 			+"\nIt is a chance for you to sell the item if you have them in stock!";
 			
 		// The boost is a price multiplier from 1.2 to 2.0. Mission entries use ("", 1), which is a
 		// multiplier of 1 on no item.
-		specialDel1.Add(new Array(itemToSel1 , Random.Range(1.2f, 2.0f))) ; 
+		specialDeal.Add(new Array(itemToSell , Random.Range(1.2f, 2.0f))) ; 
 		
 		var itemsSold = 0 ; 
 		aw.Add ( 
 			new Array(
-			new Array("newsTitle",			tit1),  // 0
-			new Array("newsDescription",		des1),  // 1
-			new Array("newsType",				typ1),  // 2
-			new Array("howManyTimes",			numTimes1),  // 3
-			new Array("rarity",				rarity1),  // 4
-			new Array("progressRange",		progRang1),  // 5
+			new Array("newsTitle",			title),  // 0
+			new Array("newsDescription",		description),  // 1
+			new Array("newsType",				type),  // 2
+			new Array("howManyTimes",			howManyTimes),  // 3
+			new Array("rarity",				rarity),  // 4
+			new Array("progressRange",		progressRange),  // 5
 			new Array("duration",				1),  // 6
-			new Array("prizeType",			pritTyp1),  // 7
-			new Array("prizeItems",			pritItems1),  // 8
-			new Array("prizeMoney",			pritMone1),  // 9
-			new Array("gateName",				gateNam1),  // 10
-			new Array("itemToSell",			itemToSel1),  // 11
-			new Array("howManyItemsToSell",	total1),  // 12
-			new Array("modifyPrice",			modifyPric1),  // 13
-			new Array("specialDeal",			specialDel1),  // 14
-			new Array("completed",			complete1),  // 15
-			new Array("startingDate",			startingDat1),  // 16
-			new Array("onComplition",			completeText1),  // 17
+			new Array("prizeType",			prizeType),  // 7
+			new Array("prizeItems",			prizeItems),  // 8
+			new Array("prizeMoney",			prizeMoney),  // 9
+			new Array("gateName",				gateName),  // 10
+			new Array("itemToSell",			itemToSell),  // 11
+			new Array("howManyItemsToSell",	howManyItemsToSell),  // 12
+			new Array("modifyPrice",			modifyPrice),  // 13
+			new Array("specialDeal",			specialDeal),  // 14
+			new Array("completed",			completed),  // 15
+			new Array("startingDate",			startingDate),  // 16
+			new Array("onComplition",			onCompletion),  // 17
 			new Array("itemsSold"				, itemsSold)  // 18
 			)
 		) ;
@@ -887,12 +887,12 @@ public class news : MonoBehaviour {
 		// If a title appears more than once in newsRecord, the last match wins. An unknown title
 		// gives 0 for both fields.
 		var num=0 ; 
-		var day1 = 0 ; 
+		var lastDay = 0 ; 
 		
 		foreach (dynamic a in newsRecord ){
 			if (a[0] == newsName){
 				num = (int)a[1] ;
-				day1 = (int)a[2] ;
+				lastDay = (int)a[2] ;
 			}
 		}
 	
@@ -900,7 +900,7 @@ public class news : MonoBehaviour {
 			case "howManyTimes":
 				return num ;
 			case "lastDay":
-				return day1 ; 
+				return lastDay ; 
 		}
 		// Any wht other than "howManyTimes" or "lastDay" returns 0.
 		return 0 ;
@@ -911,16 +911,16 @@ public class news : MonoBehaviour {
 	/// a row with count 1.
 	/// </summary>
 	public void record (string title) {
-		var dis = false ;
+		var found = false ;
 		foreach (dynamic a in newsRecord){
 			if (a[0] == title){
 				a[1] +=1 ;	
 				a[2] = system.day; 
-				dis = true ; 
+				found = true ; 
 			}
 		}
 		
-		if (!dis){
+		if (!found){
 			newsRecord.Add(new Array(title, 1, (object)system.day));
 		}
 	}
@@ -981,51 +981,51 @@ public class news : MonoBehaviour {
 	public void getTutorialNews () {
 		// This entry goes through the same filters in getTodaysNews. Its rarity of 100 and range
 		// of 0 to 1 mean only duplicates, the unlock check or the completion cap can hold it back.
-		var titl1 = "Please send Golden Water to Grass Land gate";
-		var desc1 = "All the workers from the Store caught the flu and we can't bring in new items to sell." 
+		var title = "Please send Golden Water to Grass Land gate";
+		var description = "All the workers from the Store caught the flu and we can't bring in new items to sell." 
 					+ "If only we could get a few droplets of Golden Water; they are said to heal any illness..."
 					+ "then we can run the Store as usual.";
-		var typ1 = "mission" ;
-		var numTime1 = 1;
-		var rarit1 = 100 ;
-		var progRan1 = new Vector2(0, 1);
-		var prizTyp1 = ""; 
-		var prizItem1 = new Array() ; 
+		var type = "mission" ;
+		var howManyTimes = 1;
+		var rarity = 100 ;
+		var progressRange = new Vector2(0, 1);
+		var prizeType = ""; 
+		var prizeItems = new Array() ; 
 		// Here the $200 is paid through a "money" prize row, while prizeMoney stays 0.
-		prizItem1.Add(new Array("other","moreItemsInStore", 1));
-		prizItem1.Add(new Array("money",200));
-		var prizMon1 = 0 ;
-		var gateNam1 = "grassLand";
-		var itemToSel1 = "goldWater" ;
-		var howMany1 = 3 ;
-		var modifyPric1  = 100 ;
-		var specialDea1 = new Array();
-		specialDea1.Add(new Array("", 1));
-		var completed1 = false ; 
-		var startingDat1 = 0;
-		var afterComplition11  = "Perfect, now the Store is up and running again!";
+		prizeItems.Add(new Array("other","moreItemsInStore", 1));
+		prizeItems.Add(new Array("money",200));
+		var prizeMoney = 0 ;
+		var gateName = "grassLand";
+		var itemToSell = "goldWater" ;
+		var howManyItemsToSell = 3 ;
+		var modifyPrice  = 100 ;
+		var specialDeal = new Array();
+		specialDeal.Add(new Array("", 1));
+		var completed = false ; 
+		var startingDate = 0;
+		var onCompletion  = "Perfect, now the Store is up and running again!";
 		
 		var itemsSold = 0 ; 
 		aw.Add ( 
 			new Array(
-			new Array("newsTitle",			titl1),  // 0
-			new Array("newsDescription",		desc1),  // 1
-			new Array("newsType",				typ1),  // 2
-			new Array("howManyTimes",			numTime1),  // 3
-			new Array("rarity",				rarit1),  // 4
-			new Array("progressRange",		progRan1),  // 5
+			new Array("newsTitle",			title),  // 0
+			new Array("newsDescription",		description),  // 1
+			new Array("newsType",				type),  // 2
+			new Array("howManyTimes",			howManyTimes),  // 3
+			new Array("rarity",				rarity),  // 4
+			new Array("progressRange",		progressRange),  // 5
 			new Array("duration",				0),  // 6
-			new Array("prizeType",			prizTyp1),  // 7
-			new Array("prizeItems",			prizItem1),  // 8
-			new Array("prizeMoney",			prizMon1),  // 9
-			new Array("gateName",				gateNam1),  // 10
-			new Array("itemToSell",			itemToSel1),  // 11
-			new Array("howManyItemsToSell",	howMany1),  // 12
-			new Array("modifyPrice",			modifyPric1),  // 13
-			new Array("specialDeal",			specialDea1),  // 14
-			new Array("completed",			completed1),  // 15
-			new Array("startingDate",			startingDat1),  // 16
-			new Array("onComplition",			afterComplition11),  // 17
+			new Array("prizeType",			prizeType),  // 7
+			new Array("prizeItems",			prizeItems),  // 8
+			new Array("prizeMoney",			prizeMoney),  // 9
+			new Array("gateName",				gateName),  // 10
+			new Array("itemToSell",			itemToSell),  // 11
+			new Array("howManyItemsToSell",	howManyItemsToSell),  // 12
+			new Array("modifyPrice",			modifyPrice),  // 13
+			new Array("specialDeal",			specialDeal),  // 14
+			new Array("completed",			completed),  // 15
+			new Array("startingDate",			startingDate),  // 16
+			new Array("onComplition",			onCompletion),  // 17
 			new Array("itemsSold"				, itemsSold)  // 18
 			)
 		) ;

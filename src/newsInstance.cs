@@ -76,7 +76,7 @@ public class newsInstance : MonoBehaviour
 
     /// <summary>
     /// Each field is saved as a [key, value] pair. The keys must match the strings that applyNews
-    /// passes to gni, though their order does not matter because gni searches by key.
+    /// passes to getNewsInfo, though their order does not matter because getNewsInfo searches by key.
     /// </summary>
     public virtual UnityScript.Lang.Array getNewsArray()
     {
@@ -226,72 +226,63 @@ public class newsInstance : MonoBehaviour
     {
         // String and array values that are not already of the field's type are coerced before the
         // cast.
-        newsInstance c = this;
-        object d = this.gni(ar, "newsTitle");
-        if (!(d is string))
-            d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(string));
+        object value = this.getNewsInfo(ar, "newsTitle");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        c.newsTitle = (string)d;
-        newsInstance f = this;
-        object g = this.gni(ar, "newsDescription");
-        if (!(g is string))
-            g = Boo.Lang.Runtime.RuntimeServices.Coerce(g, typeof(string));
+        this.newsTitle = (string)value;
+        value = this.getNewsInfo(ar, "newsDescription");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        f.newsDescription = (string)g;
-        newsInstance h = this;
-        object i = this.gni(ar, "newsType");
-        if (!(i is string))
-            i = Boo.Lang.Runtime.RuntimeServices.Coerce(i, typeof(string));
+        this.newsDescription = (string)value;
+        value = this.getNewsInfo(ar, "newsType");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        h.newsType = (string)i;
-        this.howManyTimes = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "howManyTimes"));
-        this.rarity = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "rarity"));
+        this.newsType = (string)value;
+        this.howManyTimes = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "howManyTimes"));
+        this.rarity = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "rarity"));
         // progressRange is cast straight to Vector2, so a missing or differently typed value
         // throws here.
-        this.progressRange = ((UnityEngine.Vector2)this.gni(ar, "progressRange"));
-        this.duration = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "duration"));
-        newsInstance m = this;
-        object n = this.gni(ar, "prizeType");
-        if (!(n is string))
-            n = Boo.Lang.Runtime.RuntimeServices.Coerce(n, typeof(string));
+        this.progressRange = ((UnityEngine.Vector2)this.getNewsInfo(ar, "progressRange"));
+        this.duration = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "duration"));
+        value = this.getNewsInfo(ar, "prizeType");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        m.prizeType = (string)n;
-        newsInstance r = this;
-        object s = this.gni(ar, "prizeItems");
-        if (!(s is UnityScript.Lang.Array))
-            s = Boo.Lang.Runtime.RuntimeServices.Coerce(s, typeof(UnityScript.Lang.Array));
+        this.prizeType = (string)value;
+        value = this.getNewsInfo(ar, "prizeItems");
+        if (!(value is UnityScript.Lang.Array))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(UnityScript.Lang.Array));
         
-        r.prizeItems = (UnityScript.Lang.Array)s;
-        this.prizeMoney = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "prizeMoney"));
-        newsInstance t = this;
-        object v = this.gni(ar, "gateName");
-        if (!(v is string))
-            v = Boo.Lang.Runtime.RuntimeServices.Coerce(v, typeof(string));
+        this.prizeItems = (UnityScript.Lang.Array)value;
+        this.prizeMoney = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "prizeMoney"));
+        value = this.getNewsInfo(ar, "gateName");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        t.gateName = (string)v;
-        newsInstance x = this;
-        object y = this.gni(ar, "itemToSell");
-        if (!(y is string))
-            y = Boo.Lang.Runtime.RuntimeServices.Coerce(y, typeof(string));
+        this.gateName = (string)value;
+        value = this.getNewsInfo(ar, "itemToSell");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        x.itemToSell = (string)y;
-        this.howManyItemsToSell = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "howManyItemsToSell"));
-        this.modifyPrice = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "modifyPrice"));
-        newsInstance z = this;
-        object @as = this.gni(ar, "specialDeal");
-        if (!(@as is UnityScript.Lang.Array))
-            @as = Boo.Lang.Runtime.RuntimeServices.Coerce(@as, typeof(UnityScript.Lang.Array));
+        this.itemToSell = (string)value;
+        this.howManyItemsToSell = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "howManyItemsToSell"));
+        this.modifyPrice = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "modifyPrice"));
+        value = this.getNewsInfo(ar, "specialDeal");
+        if (!(value is UnityScript.Lang.Array))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(UnityScript.Lang.Array));
         
-        z.specialDeal = (UnityScript.Lang.Array)@as;
-        this.completed = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(this.gni(ar, "completed"));
-        this.startingDate = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "startingDate"));
-        newsInstance bh = this;
-        object bi = this.gni(ar, "onComplition");
-        if (!(bi is string))
-            bi = Boo.Lang.Runtime.RuntimeServices.Coerce(bi, typeof(string));
+        this.specialDeal = (UnityScript.Lang.Array)value;
+        this.completed = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(this.getNewsInfo(ar, "completed"));
+        this.startingDate = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "startingDate"));
+        value = this.getNewsInfo(ar, "onComplition");
+        if (!(value is string))
+            value = Boo.Lang.Runtime.RuntimeServices.Coerce(value, typeof(string));
         
-        bh.onComplition = (string)bi;
-        this.itemsSold = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.gni(ar, "itemsSold"));
+        this.onComplition = (string)value;
+        this.itemsSold = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.getNewsInfo(ar, "itemsSold"));
         // Only "mission" and "sale" link to a gate. Any other newsType leaves gate unset.
         if (this.newsType == "mission")
         {
@@ -386,43 +377,43 @@ public class newsInstance : MonoBehaviour
                     IEnumerator prizes = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.prizeItems);
                     while (prizes.MoveNext())
                     {
-                        object c = prizes.Current;
+                        object prize = prizes.Current;
                         // Each prize is a list in the form [kind, name, count]. Index 0 picks the
                         // branch and indexes 1 and 2 feed addStorage.
-                        object kind = Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 0 });
+                        object kind = Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 0 });
                         if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(kind, "item"))
                         {
                             UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] 
                                 {
                                     "item", 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 2 })
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), 
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 2 })
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] 
                                 {
-                                    "You\'ve recieved " + Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getObject", new object[] { "item", Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), "niceName" }) + " x " + Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 2 }) + "!"
+                                    "You\'ve recieved " + Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getObject", new object[] { "item", Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), "niceName" }) + " x " + Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 2 }) + "!"
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                         }
                         else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(kind, "machine"))
                         {
                             UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] 
                                 {
                                     "machine", 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 2 })
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), 
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 2 })
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] 
                                 {
-                                    "You\'ve recieved " + Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getObject", new object[] { "machine", Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), "niceName" }) + " x " + Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 2 }) + "!"
+                                    "You\'ve recieved " + Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getObject", new object[] { "machine", Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), "niceName" }) + " x " + Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 2 }) + "!"
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                         }
                         else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(kind, "recipe"))
                         {
@@ -431,17 +422,17 @@ public class newsInstance : MonoBehaviour
                             UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] 
                                 {
                                     "recipe", 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), 
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), 
                                     1
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] 
                                 {
-                                    "You\'ve recieved " + Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getObject", new object[] { "recipe", Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), "niceName" }) + " x " + Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 2 }) + "!"
+                                    "You\'ve recieved " + Boo.Lang.Runtime.RuntimeServices.Invoke(this.system, "getObject", new object[] { "recipe", Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), "niceName" }) + " x " + Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 2 }) + "!"
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                         }
                         else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(kind, "money"))
                         {
@@ -449,15 +440,15 @@ public class newsInstance : MonoBehaviour
                             // the message shows.
                             UnityScript.Lang.UnityRuntimeServices.Invoke(this.fieldGUI, "modifyMoney", new object[] 
                                 {
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 })
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 })
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
                             UnityScript.Lang.UnityRuntimeServices.Invoke(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.fieldGUI, "message"), "Add", new object[] 
                                 {
-                                    "You\'ve recieved $" + Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }) + "!"
+                                    "You\'ve recieved $" + Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }) + "!"
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                         }
                         else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(kind, "other"))
                         {
@@ -466,11 +457,11 @@ public class newsInstance : MonoBehaviour
                             UnityScript.Lang.UnityRuntimeServices.Invoke(this.system, "addStorage", new object[] 
                                 {
                                     "other", 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 1 }), 
-                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(c, string.Empty, new object[] { 2 })
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 1 }), 
+                                    Boo.Lang.Runtime.RuntimeServices.GetSlice(prize, string.Empty, new object[] { 2 })
                                 }
                                 , typeof(UnityEngine.MonoBehaviour));
-                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, c);
+                            UnityScript.Lang.UnityRuntimeServices.Update(prizes, prize);
                         }
                     }
                     
@@ -518,7 +509,7 @@ public class newsInstance : MonoBehaviour
     }
 
     [Boo.Lang.DuckTypedAttribute()]
-    public virtual System.Object gni(UnityScript.Lang.Array ar, string ind)
+    public virtual System.Object getNewsInfo(UnityScript.Lang.Array ar, string ind)
     {
         IEnumerator entries = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ar);
         while (entries.MoveNext())

@@ -88,14 +88,14 @@ public class piggyBank : MonoBehaviour
 	public void window(int id)
 	{
 		if(system.houseLevel<4){ 
-			int mti=system.money;
+			int maxInvest=system.money;
 			
 			// The slider cannot go past the cash on hand or the amount still needed to fill the
 			// bank.
-			mti=Mathf.Clamp(mti,0,housePrice-moneyInside);
+			maxInvest=Mathf.Clamp(maxInvest,0,housePrice-moneyInside);
 			GUI.Label(new Rect(10,35,200,30),"Money Inside: $"+moneyInside,GUI.skin.FindStyle("windowLabel"));
 			GUI.Label(new Rect(10,65,200,30),"+ $"+moneyToInvest,GUI.skin.FindStyle("windowLabel"));
-			moneyToInvest=(int)GUI.HorizontalSlider(new Rect(20,windowRect.height*0.5f-10,windowRect.width-40,20),moneyToInvest,0,mti);
+			moneyToInvest=(int)GUI.HorizontalSlider(new Rect(20,windowRect.height*0.5f-10,windowRect.width-40,20),moneyToInvest,0,maxInvest);
 			GUI.Label(new Rect(10,windowRect.height*0.5f+15,200,30),"Money Needed: $"+((housePrice-moneyInside)-moneyToInvest),GUI.skin.FindStyle("windowLabel"));
 			
 			if(GUI.Button(new Rect(windowRect.width-90,windowRect.height-40,80,30),"Invest!")){

@@ -34,13 +34,13 @@ public class sandVortex : MonoBehaviour
     /// </summary>
     public virtual void beginDay()
     {
-        Object.Destroy(((Component)this).gameObject);
+        Object.Destroy(this.gameObject);
     }
 
     public virtual void Update()
     {
         // Spins ten degrees per second about world up, independent of life.
-        this.top.Rotate(Vector3.up * (float)10 * Time.deltaTime, Space.World);
+        this.top.Rotate(Vector3.up * 10 * Time.deltaTime, Space.World);
         if (!(this.life <= 0))
         {
             this.offset.y = Time.time * 0.2f;
@@ -48,14 +48,14 @@ public class sandVortex : MonoBehaviour
             // Scale falls linearly from 1 to 0 as life goes from 2 to 0.
             if (!(this.life >= 2))
             {
-                this.model.transform.localScale = Vector3.one * this.life / (float)2;
+                this.model.transform.localScale = Vector3.one * this.life / 2;
             }
 
             this.life -= Time.deltaTime;
         }
         else
         {
-            Object.Destroy(((Component)this).gameObject);
+            Object.Destroy(this.gameObject);
         }
     }
 
@@ -63,20 +63,20 @@ public class sandVortex : MonoBehaviour
     {
         // Earth is skipped, otherwise the earth the vortex produces would itself be pulled in and
         // converted forever.
-        if ((bool)((Component)other).GetComponent("item") && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)other).GetComponent("item"), "gameName"), "earth"))
+        if ((bool)other.GetComponent("item") && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(other.GetComponent("item"), "gameName"), "earth"))
         {
             Vector3 dir;
-            dir = ((Component)this).transform.position - ((Component)other).transform.position;
+            dir = this.transform.position - other.transform.position;
             Vector3 dirnorm;
             dirnorm = dir.normalized;
-            ((Component)other).rigidbody.AddForce(dirnorm * (float)2);
+            other.rigidbody.AddForce(dirnorm * 2);
             // Conversion happens only within 0.3 units of the vortex centre.
             if (!(dir.magnitude >= 0.3f))
             {
                 // Earth is spawned 0.3 above the item so it does not start inside the floor or the
                 // vortex centre.
-                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"earth"}), typeof(Object)), ((Component)other).transform.position + Vector3.up * 0.3f, Quaternion.identity);
-                ((Component)other).gameObject.SendMessage("die");
+                Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getItem", new object[]{"earth"}), typeof(Object)), other.transform.position + Vector3.up * 0.3f, Quaternion.identity);
+                other.gameObject.SendMessage("die");
             }
         }
     }

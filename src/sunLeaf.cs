@@ -41,14 +41,14 @@ public class sunLeaf : MonoBehaviour
     {
         this.system = GameObject.Find("system").GetComponent("system");
         this.transform.rotation = Random.rotation;
-        this.Invoke("updateTorque", (float)1);
+        this.Invoke("updateTorque", 1);
         // A leaf that never lands is removed after fifteen seconds without dropping fruit.
-        Object.Destroy(((Component)this).gameObject, (float)15);
+        Object.Destroy(this.gameObject, 15);
     }
 
     public virtual void Update()
     {
-        this.angleDif = Vector3.Angle(Vector3.up, ((Component)this.transform).transform.up);
+        this.angleDif = Vector3.Angle(Vector3.up, this.transform.up);
         // Past 90 degrees the leaf is upside down, so the angle is mirrored and the push reversed;
         // 120 degrees becomes 60.
         if (!(this.angleDif <= 90))
@@ -64,29 +64,29 @@ public class sunLeaf : MonoBehaviour
         // Near 1 when level and near 0 at 90 degrees, plus up to 10/90 random lift; at 30 degrees
         // it is 0.67 to 0.78.
         angEffect = (90 - this.angleDif + Random.value * 10) / 90;
-        ((Component)this).rigidbody.AddForce(((Component)this).transform.up.normalized * angEffect * this.force * (float)this.up);
+        this.rigidbody.AddForce(this.transform.up.normalized * angEffect * this.force * (float)this.up);
         // Torque eases toward its target by at most one unit per second, so each new target blends
         // in.
         this.rigidbody.constantForce.torque = Vector3.MoveTowards(this.rigidbody.constantForce.torque, this.torqueVec, Time.deltaTime);
         // Below 0.1 the leaf counts as landed even without a collision.
-        if (!(((Component)this).transform.position.y > 0.1f))
+        if (!(this.transform.position.y > 0.1f))
         {
             this.OnCollisionEnter();
         }
-        this.shadow.position = ((Component)this).transform.position;
+        this.shadow.position = this.transform.position;
         Vector3 shadowPos = this.shadow.position;
         // The shadow is held at a fixed height, flat, directly below the leaf.
         shadowPos.y = 0.36f;
         this.shadow.position = shadowPos;
         Quaternion shadowRot = this.shadow.rotation;
-        shadowRot.eulerAngles = new Vector3((float)(-90), (float)0, (float)0);
+        shadowRot.eulerAngles = new Vector3(-90, 0, 0);
         this.shadow.rotation = shadowRot;
         Vector3 pos = this.transform.position;
-        pos.z = Mathf.Clamp(((Component)this).transform.position.z, (float)(-5), (float)5);
+        pos.z = Mathf.Clamp(this.transform.position.z, -5, 5);
         this.transform.position = pos;
         pos = this.transform.position;
         // The right bound grows with fieldWidth: a width of 2 gives x from -6 to 18.
-        pos.x = Mathf.Clamp(((Component)this).transform.position.x, (float)(-6), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(this.system, "fieldWidth"), (int)12), (int)6)));
+        pos.x = Mathf.Clamp(this.transform.position.x, -6, Boo.Lang.Runtime.RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Multiply", UnityRuntimeServices.GetProperty(this.system, "fieldWidth"), 12), 6)));
         this.transform.position = pos;
     }
 
@@ -94,12 +94,12 @@ public class sunLeaf : MonoBehaviour
     {
         // Cleared first so only one pending call exists while it reschedules itself every second.
         this.CancelInvoke("updateTorque");
-        Vector3 tempvector;
-        tempvector = ((Component)this).transform.up.normalized;
-        tempvector = new Vector3(tempvector.z + Random.value * 10, Random.value * 20, tempvector.x * -1 + Random.value * 10);
+        Vector3 torqueDirection;
+        torqueDirection = this.transform.up.normalized;
+        torqueDirection = new Vector3(torqueDirection.z + Random.value * 10, Random.value * 20, torqueDirection.x * -1 + Random.value * 10);
         // Multiplying by up flips the spin when the leaf is upside down.
-        this.torqueVec = tempvector * this.torque * (float)this.up;
-        this.Invoke("updateTorque", (float)1);
+        this.torqueVec = torqueDirection * this.torque * (float)this.up;
+        this.Invoke("updateTorque", 1);
     }
 
     public virtual void OnCollisionEnter()
@@ -117,18 +117,18 @@ public class sunLeaf : MonoBehaviour
         for (var i = 0; i < fruitnum; i = checked(i + 1))
         {
             object fruit;
-            fruit = Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getObject", new object[]{"item", "life", "object"}), typeof(Object)), ((Component)this).transform.position + Vector3.up * Random.value, Quaternion.identity);
+            fruit = Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getObject", new object[]{"item", "life", "object"}), typeof(Object)), this.transform.position + Vector3.up * Random.value, Quaternion.identity);
             RuntimeServices.SetProperty(RuntimeServices.Invoke(fruit, "GetComponent", new object[]{"item"}), "fresh", true);
         }
         // Ten percent chance of one extra shy fruit.
         if (!(Random.value >= 0.1f))
         {
             object fruit;
-            fruit = Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getObject", new object[]{"item", "shyLife", "object"}), typeof(Object)), ((Component)this).transform.position + Vector3.up * Random.value, Quaternion.identity);
+            fruit = Object.Instantiate((Object)Boo.Lang.Runtime.RuntimeServices.Coerce(RuntimeServices.Invoke(this.system, "getObject", new object[]{"item", "shyLife", "object"}), typeof(Object)), this.transform.position + Vector3.up * Random.value, Quaternion.identity);
             RuntimeServices.SetProperty(RuntimeServices.Invoke(fruit, "GetComponent", new object[]{"item"}), "fresh", true);
         }
-        Object.Instantiate(this.deathParticle, ((Component)this).transform.position, Quaternion.identity);
-        Object.Destroy(((Component)this).gameObject);
+        Object.Instantiate(this.deathParticle, this.transform.position, Quaternion.identity);
+        Object.Destroy(this.gameObject);
     }
 
     public virtual void Main()

@@ -183,11 +183,9 @@ public class sunLight : MonoBehaviour {
 		
 		sunBloom.renderer.material.SetColor("_TintColor", skyModel.renderer.material.color);
 		
-		var tempz = transform.localRotation.z;
-		
-		var tempQ = sunBloom.transform.localRotation;
-		tempQ.z = tempz;
-		sunBloom.transform.localRotation = tempQ;
+		var bloomRotation = sunBloom.transform.localRotation;
+		bloomRotation.z = transform.localRotation.z;
+		sunBloom.transform.localRotation = bloomRotation;
 		
 		
 		// Runs after the normal tint so rain overrides sun, ambient and sky with a gray of the
@@ -438,9 +436,9 @@ public class sunLight : MonoBehaviour {
 		
 		// A meteoPad in the scene overrides the random spot, but the height stays 100.
 		if(GameObject.Find("meteoPad")){
-		var tempV = GameObject.Find("meteoPad").transform.position;
-		pos.x = tempV.x;
-		pos.z = tempV.z;
+		var padPosition = GameObject.Find("meteoPad").transform.position;
+		pos.x = padPosition.x;
+		pos.z = padPosition.z;
 		}
 		
 		var spawned = (GameObject)Instantiate(meteorite, pos, Quaternion.identity);
