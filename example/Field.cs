@@ -59,13 +59,13 @@ public static partial class Scenes
 		cam.Add<cameraController>(c =>
 		{
 			c.speed = 100; c.pivot = pivot.transform; c.angleLimit = new[] { 20, -20 }; c.skyBoard = sky.transform; c.rain = rain.transform;
-			c.centerCursor = Tex("centerCursor"); c.fieldTexture = Texs("fieldTexture", 9); c.fieldBack = back;
+			c.centerCursor = Tex("centerCursor"); c.fieldTexture = Textures("fieldTexture", 9); c.fieldBack = back;
 		});
 		Obj("clouds", new Vector3(0, 12, 15)).Add<clouds>(c => { c.cloud = Hazards.Cloud; c.spawnRate = 5; c.cloudSpeed = 0.5f; });
 
 		// The character stands near the home camera, so its full-text box (400 px, 100 px above the bubble) stays on screen.
 		GameObject character = Obj("character", new Vector3(-11, 0, 0));
-		character.Add<character>(c => { c.model = Model(character.transform); c.msgSkin = Skin("msgSkin"); c.faces = Texs("face", 6); c.faceModel = Model(character.transform);
+		character.Add<character>(c => { c.model = Model(character.transform); c.msgSkin = Skin("msgSkin"); c.faces = Textures("face", 6); c.faceModel = Model(character.transform);
 			c.faceModel.renderer.sharedMaterials = new[] { new Material("body"), new Material("face") };
 		});
 		character.Box(new Vector3(1, 2, 1));
@@ -96,18 +96,18 @@ public static partial class Scenes
 		gui.Add<fieldGUI>(f =>
 		{
 			f.menuSkin = Skin("menuSkin"); f.machineIcon = Tex("machineIcon"); f.itemIcon = Tex("itemIcon"); f.recipeIcon = Tex("recipeIcon");
-			f.blackOut = Tex("blackOut"); f.lightBulbTex = Texs("lightBulb", 3); f.stuckedShade = Tex("stuckedShade");
+			f.blackOut = Tex("blackOut"); f.lightBulbTex = Textures("lightBulb", 3); f.stuckedShade = Tex("stuckedShade");
 			f.attentionParticle = GUIParticles("attentionParticle"); f.chargeParticle = GUIParticles("chargeParticle"); f.GUIParticle = GUIParticles("GUIParticle", true);
 			f.damageSmoke = Particles("damageSmoke"); f.explosion = Explosion; f.fireFly = Particles("fireFly");
 			f.pc = Plain("placeCursor"); f.sun = sunBall; f.gates = gates; f.fieldCollider = ground.collider;
-			f.whiteTex = Tex("white"); f.timeTex = Tex("time"); f.mouseTex = Texs("mouse", 4); f.messageTexture = Texs("message", 30);
+			f.whiteTex = Tex("white"); f.timeTex = Tex("time"); f.mouseTex = Textures("mouse", 4); f.messageTexture = Textures("message", 30);
 			f.character = character; f.timeChangeBar = Tex("timeChangeBar"); f.fences = fences; f.piggyBank = piggy; f.closeButtonTex = Tex("closeButton");
 		});
 		gui.Add<GUIPanel>(p =>
 		{
 			p.sunTex = Tex("sun"); p.moonTex = Tex("moon"); p.timeTex = Tex("time"); p.clockPivot = Obj("clockPivot", Vector3.zero, gui.transform).transform;
 			p.electricityTex = Tex("electricity"); p.newsTex = Tex("news"); p.storeTex = Tex("store"); p.storageTex = Tex("storage"); p.pauseTex = Tex("pause");
-			p.sunnyTex = Tex("sunny"); p.rainyTex = Tex("rainy"); p.thunderTex = Tex("thunder"); p.fieldIcons = Texs("fieldIcon", 9); p.attentionIcon = Tex("attention");
+			p.sunnyTex = Tex("sunny"); p.rainyTex = Tex("rainy"); p.thunderTex = Tex("thunder"); p.fieldIcons = Textures("fieldIcon", 9); p.attentionIcon = Tex("attention");
 			p.veryFastTex = Tex("x4"); p.fastTex = Tex("x2"); p.normalTex = Tex("x1"); p.middleArcTex = Tex("middleArc"); p.barTex = Tex("bar"); p.sunRadius = 40;
 		});
 		gui.Add<storeGUI>(a =>
@@ -126,7 +126,7 @@ public static partial class Scenes
 		});
 		gui.Add<endOfDay>();
 		gui.Add<graph>(g => { g.lineTex = Tex("line"); g.lineSpace = 20; g.lineNum = 10; g.bonusTex = Tex("bonus"); g.graphRatio = 1; });
-		gui.Add<help>(h => h.helpTex = Texs("help", 20));
+		gui.Add<help>(h => h.helpTex = Textures("help", 20));
 		gui.Add<mouseCursor>(m => m.cursorTex = (Texture2D)Tex("cursor"));
 	}
 

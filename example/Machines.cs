@@ -28,13 +28,13 @@ public static partial class Catalogue
 		Machine<storage>("storage", "Storage", 0, "Drops stored items.", (g, s) => { s.model = ModelOf(g); s.itemTex = Tex("storageItem"); }, 2, 3),
 		Machine<maker>("maker", "Maker", 100, "Makes items from recipes.", (g, m) =>
 		{
-			m.pushForce = 3; m.model = ModelOf(g); m.comeOut = ComeOut(g); m.matTex = Texs("material", 4); m.makerWindowRect = new Rect(0, 0, 200, 90);
+			m.pushForce = 3; m.model = ModelOf(g); m.comeOut = ComeOut(g); m.matTex = Textures("material", 4); m.makerWindowRect = new Rect(0, 0, 200, 90);
 			m.caution = Model(g.transform); m.smoke = Particles("smoke"); m.nuke = Particles("nuke").gameObject; m.damageFire = Particles("damageFire").gameObject;
 			m.deathParticle = Particles("deathParticle").gameObject; m.nukeLight = Obj("nukeLight", g.transform.position, g.transform).Add<Light>(); m.arrow = Arrow; m.makerSkin = Skin("makerSkin");
 		}, 0, 0),
 		Machine<makerEx>("makerEx", "Maker EX", 300, "Makes items from several recipes.", (g, m) =>
 		{
-			m.pushForce = 3; m.model = ModelOf(g); m.comeOut = ComeOut(g); m.matTex = Texs("material", 4); m.makerWindowRect = new Rect(0, 0, 200, 90);
+			m.pushForce = 3; m.model = ModelOf(g); m.comeOut = ComeOut(g); m.matTex = Textures("material", 4); m.makerWindowRect = new Rect(0, 0, 200, 90);
 			m.caution = Model(g.transform); m.smoke = Particles("smoke"); m.damageFire = Particles("damageFire").gameObject; m.deathParticle = Particles("deathParticle").gameObject;
 			m.arrow = Arrow; m.makerSkin = Skin("makerSkin"); m.materialBall = Plain("materialBall");
 		}, 0, 0),

@@ -11,7 +11,7 @@ public static class Program
 	public static void Main()
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		PlayerPrefs.Path_ = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".field-of-machines-prefs.txt");
+		PlayerPrefs.FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".field-of-machines-prefs.txt");
 		Scenes.RegisterAll();
 		Engine.LoadFirst("logo");
 		Engine.Frame();
@@ -28,20 +28,20 @@ public static class Program
 /// <summary>Carries out one typed command and returns what it prints.</summary>
 public static class Host
 {
-	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
 	public static string Run(string line)
 	{
-		string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-		string arg = w.Length > 1 ? w[1] : "";
-		string[] a = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		switch (w[0])
+		string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		string arg = words.Length > 1 ? words[1] : "";
+		string[] args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (words[0])
 		{
-			case "wait": Engine.Run(F(a[0])); return "";
-			case "frames": for (int i = int.Parse(a[0]); i > 0; i--) Engine.Frame(); return "";
-			case "mouse": Mouse(F(a[0]), F(a[1])); Frames(); return "";
-			case "click": return Click(F(a[0]), F(a[1]), KeyCode.Mouse0);
-			case "rclick": return Click(F(a[0]), F(a[1]), KeyCode.Mouse1);
+			case "wait": Engine.Run(Number(args[0])); return "";
+			case "frames": for (int i = int.Parse(args[0]); i > 0; i--) Engine.Frame(); return "";
+			case "mouse": Mouse(Number(args[0]), Number(args[1])); Frames(); return "";
+			case "click": return Click(Number(args[0]), Number(args[1]), KeyCode.Mouse0);
+			case "rclick": return Click(Number(args[0]), Number(args[1]), KeyCode.Mouse1);
 			case "press":
 				// A button with that text, else the text that lies on a button, else the last such text.
 				var named = GUI.DrawList.Where(x => x.text == arg).Cast<GUIElement?>().ToList();
@@ -61,11 +61,11 @@ public static class Host
 			case "hold": Input.Press(Key(arg), true); Frames(); return "";
 			case "release": Input.Release(Key(arg)); Frames(); return "";
 			case "type": GUI.Typed = arg; Input.inputString = arg; Frames(); return "";
-			case "scroll": Input.Scroll(F(a[0])); Frames(); return "";
+			case "scroll": Input.Scroll(Number(args[0])); Frames(); return "";
 			case "gui": return string.Join("\n", GUI.DrawList.Select(x => x.ToString()));
 			case "objects": return Objects(arg);
 		}
-		return $"unknown command: {w[0]}";
+		return $"unknown command: {words[0]}";
 	}
 
 	static KeyCode Key(string name) => Enum.TryParse(name, true, out KeyCode k) ? k : throw new ArgumentException($"no key {name}");

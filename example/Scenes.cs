@@ -9,7 +9,7 @@ public static partial class Scenes
 {
 	static readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 	public static Texture Tex(string name) => textures.TryGetValue(name, out Texture t) ? t : textures[name] = new Texture2D(64, 64) { name = name };
-	public static Texture[] Texs(string prefix, int count) => Enumerable.Range(0, count).Select(i => Tex(prefix + i)).ToArray();
+	public static Texture[] Textures(string prefix, int count) => Enumerable.Range(0, count).Select(i => Tex(prefix + i)).ToArray();
 
 	static readonly string[] styleNames = ("black buttonCursor clock closeButton darkBox earnt glowBox large loss message messageShadow money moneyShadow " +
 		"netgain news paragraph sm small sms smshade statusBar statusBarBack storageBox storageLabel tabBox tabOff tabOn thinRing white windowLabel item machine").Split(' ');
@@ -108,6 +108,6 @@ public static partial class Scenes
 	static void OpeningCG() => Obj("openingCG", Vector3.zero).Add<openingCG>(o =>
 	{
 		o.menuSkin = Skin("menuSkin"); o.subtitle = Skin("subtitle"); o.blackOut = Tex("blackOut");
-		o.firstOPG = Texs("firstOPG", 2); o.showFirstOPG = true;
+		o.firstOPG = Textures("firstOPG", 2); o.showFirstOPG = true;
 	});
 }

@@ -15,7 +15,7 @@ public abstract class Play : IDisposable
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
 		Catalogue.Reset();
-		PlayerPrefs.Path_ = prefs;
+		PlayerPrefs.FilePath = prefs;
 		UnityEngine.Random.InitState(1);
 		Scenes.RegisterAll();
 	}
@@ -27,7 +27,7 @@ public abstract class Play : IDisposable
 	{
 		Engine.Reset();
 		Catalogue.Reset();
-		PlayerPrefs.Path_ = prefs;
+		PlayerPrefs.FilePath = prefs;
 		Scenes.RegisterAll();
 		Start();
 	}

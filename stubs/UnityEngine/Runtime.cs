@@ -57,7 +57,7 @@ namespace UnityEngine
 		static string path = Path.Combine(Path.GetTempPath(), "playerprefs.txt");
 		static Dictionary<string, string> values;
 
-		public static string Path_ { get => path; set { path = value; values = null; } }
+		public static string FilePath { get => path; set { path = value; values = null; } }
 
 		static Dictionary<string, string> Values
 		{
