@@ -31,10 +31,10 @@ public class countPad : MonoBehaviour {
 	public virtual void  Start (){
 		windowRect=new Rect(0,0,160,200);
 		((dynamic)GetComponent("machine")).buttons.Add(new Array(new object[]{"window","Set Count",new System.Action<Rect>(window)}));
-		GameObject att=(GameObject)Instantiate(arrow,transform.position,transform.rotation);
-		((dynamic)att.GetComponent("arrow")).blocking=true;
-		((dynamic)att.GetComponent("arrow")).maxLength=(int)pushForce;
-		att.transform.parent=transform;
+		GameObject arrowInstance=(GameObject)Instantiate(arrow,transform.position,transform.rotation);
+		((dynamic)arrowInstance.GetComponent("arrow")).blocking=true;
+		((dynamic)arrowInstance.GetComponent("arrow")).maxLength=(int)pushForce;
+		arrowInstance.transform.parent=transform;
 	}
 	
 	

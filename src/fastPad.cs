@@ -22,10 +22,10 @@ public class fastPad : MonoBehaviour {
 	}
 	
 	public virtual void Start () {
-		GameObject att=(GameObject)Instantiate(arrow,transform.position,transform.rotation);
-		((dynamic)att.GetComponent("arrow")).blocking=true;
-		((dynamic)att.GetComponent("arrow")).maxLength=(int)pushForce;
-		att.transform.parent=transform;
+		GameObject arrowInstance=(GameObject)Instantiate(arrow,transform.position,transform.rotation);
+		((dynamic)arrowInstance.GetComponent("arrow")).blocking=true;
+		((dynamic)arrowInstance.GetComponent("arrow")).maxLength=(int)pushForce;
+		arrowInstance.transform.parent=transform;
 	}
 	
 	

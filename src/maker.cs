@@ -89,10 +89,10 @@ public class maker : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject arrowObject = (GameObject)Instantiate(arrow, this.transform.position, this.transform.rotation);
-		RuntimeServices.SetProperty(arrowObject.GetComponent("arrow"), "blocking", true);
-		RuntimeServices.SetProperty(arrowObject.GetComponent("arrow"), "maxLength", pushForce);
-		arrowObject.transform.parent = this.transform;
+		GameObject arrowInstance = (GameObject)Instantiate(arrow, this.transform.position, this.transform.rotation);
+		RuntimeServices.SetProperty(arrowInstance.GetComponent("arrow"), "blocking", true);
+		RuntimeServices.SetProperty(arrowInstance.GetComponent("arrow"), "maxLength", pushForce);
+		arrowInstance.transform.parent = this.transform;
 		windowRect = new Rect(0f, 0f, 160f, 200f);
 		// Registers the "Change Recipe" entry in the machine menu, which then calls window with a
 		// 300x220 rect.

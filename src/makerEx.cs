@@ -65,10 +65,10 @@ public class makerEx : MonoBehaviour {
 	
 	// Use this for initialization
 	public virtual void Start () {
-		GameObject newArrow = (GameObject)Instantiate(arrow,transform.position,transform.rotation);
-		((dynamic)newArrow.GetComponent("arrow")).blocking = true;
-		((dynamic)newArrow.GetComponent("arrow")).maxLength = (int)pushForce;
-		newArrow.transform.parent = transform;
+		GameObject arrowInstance = (GameObject)Instantiate(arrow,transform.position,transform.rotation);
+		((dynamic)arrowInstance.GetComponent("arrow")).blocking = true;
+		((dynamic)arrowInstance.GetComponent("arrow")).maxLength = (int)pushForce;
+		arrowInstance.transform.parent = transform;
 		windowRect = new Rect(0,0,160,200);
 		((dynamic)GetComponent("machine")).buttons.Add(new Array("window","Change Recipe",new System.Action<Rect>(window),new Rect(0,0,300,220)));
 	}
@@ -133,11 +133,11 @@ public class makerEx : MonoBehaviour {
 				// is that material needed for crafting?
 				// if so, check if the machine needs more of that
 				// item type
-				for (var i = 0;i < ((dynamic)recipe[2]).length;i++) {
+				for (var i = 0;i < recipe[2].length;i++) {
 					// An item is taken only while its material is below the needed amount; once
 					// full, extra copies of the same item fall through and get pushed back out.
-					if (itemName == ((dynamic)recipe[2])[i][0] && ((dynamic)storage[i])[1] < ((dynamic)recipe[2])[i][1]) {
-						((dynamic)storage[i])[1] = ((dynamic)storage[i])[1] + 1;
+					if (itemName == recipe[2][i][0] && storage[i][1] < recipe[2][i][1]) {
+						storage[i][1] = storage[i][1] + 1;
 						otherObject.gameObject.SendMessage("die");
 						bad = false;
 						break;
@@ -178,10 +178,10 @@ public class makerEx : MonoBehaviour {
 			// machine after making an item.
 			storage.Clear();
 			// A name without a recipe (a maker that never had one) gets an empty recipe and no slots.
-			for (var i = 0;recipe.length > 2 && i < ((dynamic)recipe[2]).length;i++) {
+			for (var i = 0;recipe.length > 2 && i < recipe[2].length;i++) {
 				var cache = new Array ();
 				// name
-				cache.Add(((dynamic)recipe[2])[i][0]);
+				cache.Add(recipe[2][i][0]);
 				// amount of it
 				var amount = 0;
 				cache.Add(amount);
@@ -226,8 +226,8 @@ public class makerEx : MonoBehaviour {
 		var check = false;
 		// check ends up true if any material is still short; only when all counts are met does
 		// produce run.
-		for (var i = 0;i < ((dynamic)recipe[2]).length;i++) {
-			if (((dynamic)storage[i])[1] < ((dynamic)recipe[2])[i][1])
+		for (var i = 0;i < recipe[2].length;i++) {
+			if (storage[i][1] < recipe[2][i][1])
 			check = true;
 		}
 		if (!check)
@@ -335,7 +335,7 @@ public class makerEx : MonoBehaviour {
 			makerWindowRect.x = camPos.x - makerWindowRect.width+20;
 			makerWindowRect.y = Screen.height - camPos.y - 120;
 			if (recipe.length > 1)
-				makerWindowRect.height = 30*((dynamic)recipe[2]).length+60;
+				makerWindowRect.height = 30*recipe[2].length+60;
 			else
 				makerWindowRect.height = 90;
 			// Clamps the window at least 20 pixels inside the top-left screen edge.
@@ -349,13 +349,13 @@ public class makerEx : MonoBehaviour {
 	public virtual void makerWindow(int id) {
 		if (recipe.length > 1) {
 			GUI.BeginGroup(new Rect(15,25,180,makerWindowRect.height-25));
-			for (var i = 0;i < ((dynamic)recipe[2]).length;i++) {
-				GUI.Label(new Rect(0,20*i,100,30),((dynamic)recipe[2])[i][0]);
+			for (var i = 0;i < recipe[2].length;i++) {
+				GUI.Label(new Rect(0,20*i,100,30),recipe[2][i][0]);
 				// A count of zero converts to false and is shown as a literal 0.
-				if (System.Convert.ToBoolean((object)((dynamic)storage[i])[1]))
-					GUI.Label(new Rect(100,20*i,50,30),((dynamic)storage[i])[1] + "/" + ((dynamic)recipe[2])[i][1]);
+				if (System.Convert.ToBoolean((object)storage[i][1]))
+					GUI.Label(new Rect(100,20*i,50,30),storage[i][1] + "/" + recipe[2][i][1]);
 				else
-					GUI.Label(new Rect(100,20*i,50,30),0 + "/" + ((dynamic)recipe[2])[i][1]);
+					GUI.Label(new Rect(100,20*i,50,30),0 + "/" + recipe[2][i][1]);
 			}
 			GUI.EndGroup();
 		} else {
@@ -375,8 +375,8 @@ public class makerEx : MonoBehaviour {
 		var name = (transform.position.x + "_" + transform.position.y + "_" + transform.position.z)+"makerEX";
 		((dynamic)system).saveData(name+"recipeName",recipeName);
 		for (var i = 0;i < storage.length;i++) {
-			((dynamic)system).saveData(name+"storageName"+i,((dynamic)storage[i])[0]);
-			((dynamic)system).saveData(name+"storageCount"+i,((dynamic)storage[i])[1]);
+			((dynamic)system).saveData(name+"storageName"+i,storage[i][0]);
+			((dynamic)system).saveData(name+"storageCount"+i,storage[i][1]);
 		}
 	}
 	public virtual void load() {
@@ -386,7 +386,7 @@ public class makerEx : MonoBehaviour {
 		// back, so the counts rely on the recipe keeping its material order.
 		applyRecipe(recipeName);
 		for (var i = 0;i < storage.length;i++) {
-			((dynamic)storage[i])[1] = ((dynamic)system).loadData(name+"storageCount"+i,"int");
+			storage[i][1] = ((dynamic)system).loadData(name+"storageCount"+i,"int");
 		}
 	}
 }

@@ -44,10 +44,10 @@ public class soundPad : MonoBehaviour {
 	
 	public virtual void  Start() {
 		// The arrow child marks the launch direction, and its maxLength follows pushForce.
-		GameObject vec = ((GameObject)(Instantiate(arrow, transform.position, transform.rotation)));
-		RuntimeServices.SetProperty(vec.GetComponent("arrow"), "blocking", (true as object));
-		RuntimeServices.SetProperty(vec.GetComponent("arrow"), "maxLength", (pushForce as object));
-		vec.transform.parent = transform;
+		GameObject arrowInstance = (GameObject)Instantiate(arrow, transform.position, transform.rotation);
+		RuntimeServices.SetProperty(arrowInstance.GetComponent("arrow"), "blocking", true);
+		RuntimeServices.SetProperty(arrowInstance.GetComponent("arrow"), "maxLength", pushForce);
+		arrowInstance.transform.parent = transform;
 		// Shows the pitch on both labels: "C" for a new pad, the restored one after load.
 		setCount(pitch);
 		windowRect = new Rect(0, 0, 160, 200);
@@ -167,7 +167,7 @@ public class soundPad : MonoBehaviour {
 		GUI.EndGroup();
 		if (GUI.Button(new Rect(10, (windowRect.height - 40), 60, 30), "Apply")) {
 			closeWindow();
-			RuntimeServices.SetProperty(fieldGUI, "showWindow", (false as object));
+			RuntimeServices.SetProperty(fieldGUI, "showWindow", false);
 		}
 	}
 	

@@ -65,7 +65,7 @@ public class storage : MonoBehaviour {
 	}
 	
 	public virtual void  closeWindow() {
-		RuntimeServices.SetProperty(fieldGUI, "realtimeMessage", (null as object));
+		RuntimeServices.SetProperty(fieldGUI, "realtimeMessage", null);
 		applyOutPut(storageMachineCount);
 	}
 	
@@ -95,7 +95,7 @@ public class storage : MonoBehaviour {
 		GUI.EndGroup();
 		if (GUI.Button(new Rect(10, (windowRect.height - 40), 60, 30), "Apply")) {
 			closeWindow();
-			RuntimeServices.SetProperty(fieldGUI, "showWindow", (false as object));
+			RuntimeServices.SetProperty(fieldGUI, "showWindow", false);
 		}
 		if (Input.GetAxis("Mouse ScrollWheel") != 0) {
 			// Scroll input is only added up here and applied in Update, one step per frame,

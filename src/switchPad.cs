@@ -322,7 +322,7 @@ public class switchPad : MonoBehaviour
             (GameObject)
             UnityEngine.Object.Instantiate((UnityEngine.Object)watcher, target.transform.position,
                 Quaternion.identity);
-        RuntimeServices.SetProperty(watcherClone.GetComponent("watcher"), "switchPad", this.gameObject as object);
+        RuntimeServices.SetProperty(watcherClone.GetComponent("watcher"), "switchPad", this.gameObject);
         watcherClone.transform.parent = target.transform;
         // This builds the entry [machine, beam, position]; the position is the reference that
         // checkConnection compares against to detect movement.
