@@ -6,7 +6,7 @@ public class news : MonoBehaviour {
 
 	public Rect newRect ;
 	
-	public Array aw = new Array() ;
+	public Array allNews = new Array() ;
 	
 	public Array currentNews = new Array() ; 
 	
@@ -35,7 +35,7 @@ public class news : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Builds one mission into aw, picked by its position num in the list below. With checkNum true
+	/// Builds one mission into allNews, picked by its position num in the list below. With checkNum true
 	/// nothing is added and the method returns how many missions exist (21 here). getAllNews relies
 	/// on that count to loop num from 0 to count-1.
 	/// </summary>
@@ -589,7 +589,7 @@ public class news : MonoBehaviour {
 		// index, e.g. [0] title, [10] gate, [15] completed, [16] startingDate, [18] itemsSold.
 		// createSales and getTutorialNews must build the same layout. Duration 0 marks a mission
 		// that stays until completed.
-		aw.Add ( 
+		allNews.Add ( 
 			new Array(
 			new Array("newsTitle",			title),  // 0
 			new Array("newsDescription",		description),  // 1
@@ -714,7 +714,7 @@ public class news : MonoBehaviour {
 		specialDeal.Add(new Array(itemToSell , Random.Range(1.2f, 2.0f))) ; 
 		
 		var itemsSold = 0 ; 
-		aw.Add ( 
+		allNews.Add ( 
 			new Array(
 			new Array("newsTitle",			title),  // 0
 			new Array("newsDescription",		description),  // 1
@@ -764,20 +764,20 @@ public class news : MonoBehaviour {
 	/// int Random.Range excludes 4.
 	/// </summary>
 	public void getAllNews(){
-		aw.Clear () ;
+		allNews.Clear () ;
 	
-		var num = createNews(0, true);
-		for (var x = 0; x < num; x++)
+		var newsCount = createNews(0, true);
+		for (var x = 0; x < newsCount; x++)
 			createNews(x, false);
 			
-		var num2 = Random.Range(2,4) ;
-		for (var y=0; y <num2 ; y++)
+		var salesCount = Random.Range(2,4) ;
+		for (var y=0; y <salesCount ; y++)
 			createSales() ;
 	}
 
 	/// <summary>
 	/// Rebuilds currentNews. It first takes the instances still running, then adds new entries from
-	/// aw that pass every filter, and spawns an instance for each.
+	/// allNews that pass every filter, and spawns an instance for each.
 	/// </summary>
 	public void getTodaysNews(){
 		newNews = false ;
@@ -798,8 +798,8 @@ public class news : MonoBehaviour {
 		}
 		
 		
-		for (var i=0 ; i < aw.length; i++){
-			dynamic entry = aw[i];
+		for (var i=0 ; i < allNews.length; i++){
+			dynamic entry = allNews[i];
 			good = true; 
 			// Titles act as keys. An entry whose title is already showing is skipped, so each
 			// title has at most one live instance. Sales all have the same empty title, so once
@@ -823,7 +823,7 @@ public class news : MonoBehaviour {
 			if (good){
 				// Skips a mission once its completion count in newsRecord has reached
 				// howManyTimes.
-				if (getNewsInfo((Array)aw[i], "howManyTimes") != 0 && checkRecord((string)entry[0][1], "howManyTimes") >= entry[3][1]){
+				if (getNewsInfo((Array)allNews[i], "howManyTimes") != 0 && checkRecord((string)entry[0][1], "howManyTimes") >= entry[3][1]){
 					good = false; 
 				}
 			}
@@ -842,23 +842,23 @@ public class news : MonoBehaviour {
 			}
 			
 			if (good){
-				// Resets the shared entry before handing it out, because aw entries are rebuilt
+				// Resets the shared entry before handing it out, because allNews entries are rebuilt
 				// daily but the same object is passed to the instance.
 				entry[15][1] = false ;
 				entry[16][1] = system.day ;
-				currentNews.Add (aw[i]);
+				currentNews.Add (allNews[i]);
 				
 				GameObject newsInstance = (GameObject)Instantiate(this.newsInstance, Vector3.zero, Quaternion.identity);
 				newsInstance.transform.parent = GameObject.Find("newsInstances").transform;
-				newsInstance.SendMessage("applyNews", aw[i]) ;
+				newsInstance.SendMessage("applyNews", allNews[i]) ;
 				
 				// Only missions raise the newNews flag. Sales do not.
-				if (getNewsInfo((Array)aw[i], "duration") == 0){
+				if (getNewsInfo((Array)allNews[i], "duration") == 0){
 					newNews = true;
 				}
 			}
 				
-			// The check comes after adding, so the list stops at 6 entries. Later entries in aw,
+			// The check comes after adding, so the list stops at 6 entries. Later entries in allNews,
 			// including the sales added last, then get no chance that day.
 			if (currentNews.length > 5){
 				return ; 
@@ -1006,7 +1006,7 @@ public class news : MonoBehaviour {
 		var onCompletion  = "Perfect, now the Store is up and running again!";
 		
 		var itemsSold = 0 ; 
-		aw.Add ( 
+		allNews.Add ( 
 			new Array(
 			new Array("newsTitle",			title),  // 0
 			new Array("newsDescription",		description),  // 1

@@ -1191,7 +1191,7 @@ public class system : MonoBehaviour
 		this.newsP = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Division", RuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[]
 		{
 			UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(this.news, "newsRecord"), "length")
-		}), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(this.news, "aw"), "length")));
+		}), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(this.news, "allNews"), "length")));
 		this.progress = this.itemP + this.fieldP + this.houseLevelP + this.newsP;
 		this.progress /= 4;
 		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("progress: item", this.itemP), " field"), this.fieldP), " house"), this.houseLevelP), " news"), this.newsP), "..."));

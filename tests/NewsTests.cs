@@ -29,11 +29,11 @@ public class NewsTests : Play
 	static newsInstance Mission(int n)
 	{
 		news paper = System.GetComponent<news>();
-		paper.aw.Clear();
+		paper.allNews.Clear();
 		paper.createNews(n, false);
 		newsInstance mission = ((GameObject)Object.Instantiate(paper.newsInstance)).GetComponent<newsInstance>();
 		mission.transform.parent = GameObject.Find("newsInstances").transform;
-		mission.applyNews((UnityScript.Lang.Array)paper.aw[0]);
+		mission.applyNews((UnityScript.Lang.Array)paper.allNews[0]);
 		return mission;
 	}
 
